@@ -1,0 +1,8 @@
+using Xamarin.Forms;
+
+namespace JalneTo.View.Profile
+{
+     public partial class NotificationSetting : ContentPage
+    {
+    }
+}

@@ -1,0 +1,74 @@
+using System.CodeDom.Compiler;
+using Entities.BaseEntities;
+using Xamarin.Forms;
+using JalneTo.CustomControls;
+using JalneTo.Resources;
+using JalneTo.Utility;
+using JalneTo.ViewModel.Profile;
+
+namespace JalneTo.View.Profile {
+
+    [global::Xamarin.Forms.Xaml.XamlCompilationAttribute(global::Xamarin.Forms.Xaml.XamlCompilationOptions.Compile)]
+    [global::Xamarin.Forms.Xaml.XamlFilePathAttribute("View\\Profile\\ProfileView.xaml")]
+    public partial class ProfileView : global::Xamarin.Forms.ContentPage {
+        
+        [GeneratedCode("Xamarin.Forms.Build.Tasks.XamlG", "2.0.0.0")]
+        private global::Xamarin.Forms.ContentPage profileView;
+        
+        [GeneratedCode("Xamarin.Forms.Build.Tasks.XamlG", "2.0.0.0")]
+        private BorderlessPicker stateList;
+        
+        [GeneratedCode("Xamarin.Forms.Build.Tasks.XamlG", "2.0.0.0")]
+        private global::Xamarin.Forms.TapGestureRecognizer stateListGesture;
+        
+        public ProfileView(bool isProfileShow) {
+            InitializeComponent();
+            NavigationPage.SetBackButtonTitle(this, "");
+            BindingContext = new ProfileViewModel(Navigation, isProfileShow);
+        }
+
+
+        protected override async void OnAppearing()
+        {
+            try
+            {
+                base.OnAppearing();
+                (BindingContext as ProfileViewModel).OnPageAppearedCommand.Execute(null);
+            }
+            catch (System.Exception ex)
+            {
+                await Dialog.ShowErrorDialogAsync(Strings.ErrorMessageOopsSomethingWentWrong, ex.StackTrace);
+            }
+
+        }
+
+
+        private async void stateListGesture_Tapped(System.Object sender, System.EventArgs e)
+        {
+            await System.Threading.Tasks.Task.Delay(600);
+            stateList.Focus();
+        }
+
+        protected override bool OnBackButtonPressed() {
+            try
+            {
+                if (BindingContext is ProfileViewModel && (BindingContext as ProfileViewModel).IsBusy)
+                {
+                    return true;
+                }
+            }
+            catch (System.Exception ex)
+            {
+               Dialog.ShowErrorDialog(Strings.ErrorMessageOopsSomethingWentWrong, ex.StackTrace);
+            }
+            return base.OnBackButtonPressed();
+        }
+
+        private void __InitComponentRuntime() {
+            Xamarin.Forms.Xaml.Extensions.LoadFromXaml(this, typeof(global::JalneTo.View.Profile.ProfileView));
+            profileView = global::Xamarin.Forms.NameScopeExtensions.FindByName<global::Xamarin.Forms.ContentPage>(this, "profileView");
+            stateList = global::Xamarin.Forms.NameScopeExtensions.FindByName<BorderlessPicker>(this, "stateList");
+            stateListGesture = global::Xamarin.Forms.NameScopeExtensions.FindByName<global::Xamarin.Forms.TapGestureRecognizer>(this, "stateListGesture");
+        }
+    }
+}

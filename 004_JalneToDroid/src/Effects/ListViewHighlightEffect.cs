@@ -1,0 +1,18 @@
+using Android.Graphics.Drawables;
+using Android.Widget;
+using Xamarin.Forms;
+using Xamarin.Forms.Platform.Android;
+using Resource = Android.Resource;
+
+namespace JalneTo.Droid.Effects
+{
+    public partial class ListViewHighlightEffect : PlatformEffect
+    {
+        /// <summary>
+        /// Detaching leaves the native view as it is; nothing is reset here.
+        /// </summary>
+        protected override void OnDetached()
+        {
+        }
+    }
+}

@@ -1,0 +1,27 @@
+using Xamarin.Forms;
+using Xamarin.Forms.Platform.Android;
+using JalneTo.CustomControls;
+using JalneTo.Droid.Renderer;
+using Android.Graphics.Drawables;
+using Android.Graphics.Drawables.Shapes;
+using Android.Graphics;
+
+[assembly: ExportRenderer(typeof(OTPEntryWithoutBorders), typeof(EntryOTPWithNoBorderRenderer))]
+
+namespace JalneTo.Droid.Renderer
+{
+    public class EntryOTPWithNoBorderRenderer : EntryRenderer
+    {
+        protected override void OnElementChanged(ElementChangedEventArgs<Entry> e)
+        {
+            base.OnElementChanged(e);
+
+            // A transparent stroke rectangle hides the native EditText underline on the code
+            // entry.
+            ShapeDrawable shapeDrawable = new ShapeDrawable(new RectShape());
+            shapeDrawable.Paint.Alpha = 0;
+            shapeDrawable.Paint.SetStyle(Paint.Style.Stroke);
+            Control.SetBackground(shapeDrawable);
+        }
+    }
+}

@@ -1,0 +1,56 @@
+using HttpServiceStack.Executer;
+
+using System;
+using JalneTo.Service.Handlers.Common;
+using JalneTo.Service.Models;
+using JalneTo.Service.Models.Accounts;
+using JalneTo.Service.Utility;
+
+namespace JalneTo.Service.Handlers.Accounts
+{
+    /// <summary>
+    /// Reads the same AddAccountResponse shape as the single-account handler.
+    /// </summary>
+    public class AddAccountsWithPayersResponseHandler : DefaultResponseHandler
+    {
+        #region Public Methods
+
+        public override HttpRequestCallResult ResponseFinished()
+        {
+            var resp = new HttpRequestCallResult();
+
+            // Only a non-empty 200 body is parsed; otherwise the transport error wins over the
+            // generic message.
+            if (_statusCode == 200 && _responseBytes != null && _responseBytes.Count > 0)
+            {
+                var response = Serializer.DeserializeObject<BaseResponse<AddAccountResponse>>(_responseBytes.ToArray());
+                if (response.Success)
+                {
+                    resp.Result = response.Data;
+                }
+                else
+                {
+                    resp.ErrorCode = response.Error.ErrorCode;
+                    resp.ErrorDetails = response.Error.Message;
+                }
+            }
+            else if (String.IsNullOrWhiteSpace(_errorMessage) && _errorCode == 0)
+            {
+                // The status code, for example 404, becomes the error code.
+                resp.ErrorDetails = "Error in processing request. Please try again!";
+                resp.ErrorCode = _statusCode;
+            }
+            else
+            {
+                resp.ErrorCode = _errorCode;
+                resp.ErrorDetails = _errorMessage;
+            }
+
+            resp.ResponseFinishTime = DateTime.Now;
+            resp.RequestStartTime = _requestStartTime;
+            return resp;
+        }
+
+        #endregion
+    }
+}

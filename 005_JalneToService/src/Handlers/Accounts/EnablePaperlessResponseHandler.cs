@@ -1,0 +1,54 @@
+using HttpServiceStack.Executer;
+
+using System;
+using JalneTo.Service.Handlers.Common;
+using JalneTo.Service.Models;
+using JalneTo.Service.Utility;
+
+namespace JalneTo.Service.Handlers.Accounts
+{
+    /// <summary>
+    /// The success data is untyped, so Result holds whatever the JSON parser made of it.
+    /// </summary>
+    public class EnablePaperlessResponseHandler : DefaultResponseHandler
+    {
+        #region Public Methods
+
+        public override HttpRequestCallResult ResponseFinished()
+        {
+            var resp = new HttpRequestCallResult();
+
+            // An empty or non-200 body falls through to the error branches.
+            if (_statusCode == 200 && _responseBytes != null && _responseBytes.Count > 0)
+            {
+                var response = Serializer.DeserializeObject<BaseResponse<Object>>(_responseBytes.ToArray());
+                if (response.Success)
+                {
+                    resp.Result = response.Data;
+                }
+                else
+                {
+                    resp.ErrorCode = response.Error.ErrorCode;
+                    resp.ErrorDetails = response.Error.Message;
+                }
+            }
+            else if (String.IsNullOrWhiteSpace(_errorMessage) && _errorCode == 0)
+            {
+                // No transport error was recorded, so the status code is used as the error code.
+                resp.ErrorDetails = "Error in processing request. Please try again!";
+                resp.ErrorCode = _statusCode;
+            }
+            else
+            {
+                resp.ErrorCode = _errorCode;
+                resp.ErrorDetails = _errorMessage;
+            }
+
+            resp.ResponseFinishTime = DateTime.Now;
+            resp.RequestStartTime = _requestStartTime;
+            return resp;
+        }
+
+        #endregion
+    }
+}

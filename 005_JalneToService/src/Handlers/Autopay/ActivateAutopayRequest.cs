@@ -1,0 +1,123 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Text;
+using HttpServiceStack.Request;
+using JalneTo.Service.Handlers.Base;
+using JalneTo.Service.Models;
+using JalneTo.Service.Models.AutoPay;
+using JalneTo.Service.Utility;
+
+namespace JalneTo.Service.Handlers.Autopay
+{
+    /// <summary>
+    /// POSTs the ActivateAutopay model as JSON to set up automatic payment.
+    /// </summary>
+    public class ActivateAutopayRequest : UserAuthenticationServiceRequest
+    {
+        public ActivateAutopayRequest()
+            :
+            base()
+        {
+            // Starts from an empty model so callers can fill in fields without a null check.
+            ActivateAutopay = new ActivateAutopay();
+        }
+
+        /// <summary>
+        /// Replacing or changing this after Body has been read has no effect on what is sent,
+        /// because the bytes are cached.
+        /// </summary>
+        public ActivateAutopay ActivateAutopay { get; set; }
+
+        public override string Url
+        {
+            get { return string.Format("{0}://{1}/{2}/{3}", "https", "mobileapi.ledgerline.example/v8", "mobile", "ActivateAutopay"); }
+        }
+
+        //Byte array containing the body of the request. This specifies what the request itself looks like, that is, the data you are sending to the server.
+        byte[] _body;
+
+        public override byte[] Body
+        {
+            get
+            {
+
+                // Serialized once; later reads return the same bytes.
+                if (_body == null)
+                {
+                    _body = Encoding.UTF8.GetBytes(Serializer.SerializeObject(ActivateAutopay));
+                }
+
+                return _body;
+            }
+        }
+
+        public override HttpRequest.HttpMethod HttpMethodType
+        {
+            get { return HttpRequest.HttpMethod.POST; }
+        }
+
+        public override string ContentType
+        {
+            get { return "application/json"; }
+        }
+
+        public override Dictionary<string, string> CustomHeaders
+        {
+            get
+            {
+                Dictionary<string, string> dictionary = new Dictionary<string, string>();
+                dictionary.Add("Authorization", "bearer " + this.AccessToken);
+                return dictionary;
+            }
+        }
+    }
+
+    /// <summary>
+    /// Reads Data as ActivateAutopayResponse; buffering and status capture come from
+    /// DefaultResponseHandler.
+    /// </summary>
+    public class ActivateAutopayResponseHandler : Common.DefaultResponseHandler
+    {
+        /// <summary>
+        /// Request finished, process the downloaded bytes, convert to<T>, set any errors we faced etc...
+        /// </summary>
+        /// <returns>HttpRequestCallResult with callback response</returns>
+        public override HttpServiceStack.Executer.HttpRequestCallResult ResponseFinished()
+        {
+            HttpServiceStack.Executer.HttpRequestCallResult httpResult = new HttpServiceStack.Executer.HttpRequestCallResult();
+
+            //Get response from inside _responseBytes
+            if (this._statusCode == 200 && this._responseBytes != null && this._responseBytes.Count > 0)
+            {
+                var response = Serializer.DeserializeObject<BaseResponse<ActivateAutopayResponse>>(_responseBytes.ToArray());
+                // If Success is false, Error must not be null or this throws.
+                if (!response.Success)
+                {
+                    httpResult.ErrorCode = response.Error.ErrorCode;
+                    httpResult.ErrorDetails = response.Error.Message;
+                }
+                else
+                {
+                    httpResult.Result = response.Data;
+                }
+            }
+            else if (string.IsNullOrWhiteSpace(this._errorMessage) && this._errorCode == 0)
+            {
+                httpResult.ErrorDetails = "Error in processing request. Please try again!";
+                httpResult.ErrorCode = this._statusCode;
+            }
+            else
+            {
+                httpResult.ErrorCode = this._errorCode;
+                httpResult.ErrorDetails = this._errorMessage;
+            }
+
+            httpResult.ResponseFinishTime = DateTime.Now;
+            httpResult.RequestStartTime = this._requestStartTime;
+
+
+            return httpResult;
+        }
+    }
+}

@@ -1,0 +1,64 @@
+using System;
+using JalneTo.Service.Handlers.Common;
+using JalneTo.Service.Models;
+using JalneTo.Service.Models.AutoPay;
+using HttpServiceStack.Executer;
+
+using JalneTo.Service.Utility;
+
+namespace JalneTo.Service.Handlers.Autopay
+{
+    /// <summary>
+    /// Turns a terms-and-conditions reply into a call result holding a
+    /// GetTermsAndConditionsResponse.
+    /// </summary>
+    public class GetTermsAndConditionsResponseHandler : DefaultResponseHandler
+    {
+        public override HttpRequestCallResult ResponseFinished()
+        {
+            var result = new HttpRequestCallResult();
+            
+            // Unlike most handlers here, the body is parsed only on status 200, so on other
+            // statuses the body's error details are ignored.
+            if (_statusCode == 200 && _responseBytes != null && _responseBytes.Count > 0)
+            {
+                var response = Serializer.DeserializeObject<BaseResponse<GetTermsAndConditionsResponse>>(_responseBytes.ToArray());
+
+                if (!response.Success)
+                {
+                    result.ErrorCode = response.Error.ErrorCode;
+
+                    result.ErrorDetails = response.Error.Message;
+
+                }
+                else
+                {
+                    result.Result = response.Data;
+                }
+            }
+            else
+            {
+                // If there is no usable body and no transport error, the HTTP status code is
+                // reported with a generic message.
+                if (string.IsNullOrWhiteSpace(_errorMessage) && _errorCode == 0)
+                {
+                    result.ErrorDetails = "Error in processing request. Please try again!";
+                    result.ErrorCode = _statusCode;
+                }
+                else
+                {
+                    result.ErrorCode = _errorCode;
+                    result.ErrorDetails = _errorMessage;
+                }
+            }
+
+            result.ResponseFinishTime = DateTime.Now;
+
+            result.RequestStartTime = _requestStartTime;
+
+            return result;
+        }
+
+     
+    }
+}

@@ -1,0 +1,61 @@
+using System;
+using JalneTo.Service.Handlers.Common;
+using JalneTo.Service.Models;
+using JalneTo.Service.Models.AutoPay;
+using HttpServiceStack.Executer;
+
+using JalneTo.Service.Utility;
+
+namespace JalneTo.Service.Handlers.Autopay
+{
+    /// <summary>
+    /// Turns a reschedule-autopay reply into a call result holding a RescheduleAutopayResponse.
+    /// </summary>
+    public class RescheduleAutopayResponseHandler : DefaultResponseHandler
+    {
+        public override HttpRequestCallResult ResponseFinished()
+        {
+            var result = new HttpRequestCallResult();
+
+            // A non-empty body is parsed even when the status is not 200, so server error payloads
+            // come through.
+            if (_responseBytes != null && _responseBytes.Count > 0)
+            {
+                var response = Serializer.DeserializeObject<BaseResponse<RescheduleAutopayResponse>>(_responseBytes.ToArray());
+
+                if (!response.Success)
+                {
+                    result.ErrorCode = response.Error.ErrorCode;
+
+                    result.ErrorDetails = response.Error.Message;
+
+                }
+                else
+                {
+                    result.Result = response.Data;
+                }
+            }
+            else
+            {
+                // If there is no body and no transport error, the HTTP status code is reported
+                // with a generic message.
+                if (string.IsNullOrWhiteSpace(_errorMessage) && _errorCode == 0)
+                {
+                    result.ErrorDetails = "Error in processing request. Please try again!";
+                    result.ErrorCode = _statusCode;
+                }
+                else
+                {
+                    result.ErrorCode = _errorCode;
+                    result.ErrorDetails = _errorMessage;
+                }
+            }
+
+            result.ResponseFinishTime = DateTime.Now;
+
+            result.RequestStartTime = _requestStartTime;
+
+            return result;
+        }
+    }
+}

@@ -1,0 +1,62 @@
+using System;
+using System.Collections.Generic;
+using JalneTo.Service.Handlers.Base;
+using JalneTo.Service.Handlers.Common;
+using JalneTo.Service.Models;
+using JalneTo.Service.Models.History;
+using JalneTo.Service.Utility;
+
+namespace JalneTo.Service.Handlers.History
+{
+    /// <summary>
+    /// Handler for a list of statements; only ResponseFinished is replaced, so buffering, status
+    /// and error capture stay those of DefaultResponseHandler.
+    /// </summary>
+    public class StatementListingResponseHandler : DefaultResponseHandler
+    {
+        /// <summary>
+        /// Request finished, process the downloaded bytes, convert to<T>, set any errors we faced etc...
+        /// </summary>
+        /// <returns>HttpRequestCallResult with callback response</returns>
+        public override HttpServiceStack.Executer.HttpRequestCallResult ResponseFinished()
+        {
+            HttpServiceStack.Executer.HttpRequestCallResult httpResult = new HttpServiceStack.Executer.HttpRequestCallResult();
+
+            //Get response from inside _responseBytes
+            if (_responseBytes != null && _responseBytes.Count > 0)
+            {
+                // Unlike the base handler this branch does not require status 200, so any
+                // non-empty body is parsed, including an error page.
+                var response = Serializer.DeserializeObject<BaseResponse<List<Statement>>>(_responseBytes.ToArray());
+                // A failed reply is expected to carry Error; if it is null this throws.
+                if (!response.Success)
+                {
+                    httpResult.ErrorCode = response.Error.ErrorCode;
+                    httpResult.ErrorDetails = response.Error.Message;
+                }
+                else
+                {
+                    httpResult.Result = response.Data;
+                }
+            }
+            else if (string.IsNullOrWhiteSpace(_errorMessage) && _errorCode == 0)
+            {
+                httpResult.ErrorDetails = "Error in processing request. Please try again!";
+                httpResult.ErrorCode = _statusCode;
+            }
+            else
+            {
+                httpResult.ErrorCode = _errorCode;
+                httpResult.ErrorDetails = _errorMessage;
+            }
+
+            // Start time comes from the constructor, so the span also covers time before the
+            // request was sent.
+            httpResult.ResponseFinishTime = DateTime.Now;
+            httpResult.RequestStartTime = _requestStartTime;
+
+
+            return httpResult;
+        }
+    }
+}

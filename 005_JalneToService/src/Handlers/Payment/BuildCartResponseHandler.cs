@@ -1,0 +1,50 @@
+using HttpServiceStack.Executer;
+using System;
+using System.Linq;
+using JalneTo.Service.Handlers.Common;
+using JalneTo.Service.Models;
+using JalneTo.Service.Models.Payment;
+using JalneTo.Service.Utility;
+
+namespace JalneTo.Service.Handlers.Payment
+{
+    /// <summary>
+    /// Parses a body only on HTTP 200; other statuses report transport or status errors without
+    /// reading it.
+    /// </summary>
+    public class BuildCartResponseHandler : DefaultResponseHandler
+    {
+        public override HttpRequestCallResult ResponseFinished()
+        {
+            HttpRequestCallResult result = new HttpRequestCallResult();
+            if (_statusCode == 200 && _responseBytes != null && _responseBytes.Count > 0)
+            {
+                BaseResponse<BuildCartResponse> jsonObject =
+        Serializer.DeserializeObject<BaseResponse<BuildCartResponse>>(_responseBytes.ToArray());
+                // Envelope-level failure: the server's code and message are passed through.
+                if (!jsonObject.Success)
+                {
+                    result.ErrorCode = jsonObject.Error.ErrorCode;
+                    result.ErrorDetails = jsonObject.Error.Message;
+                }
+                else
+                {
+                    result.Result = jsonObject.Data;
+                }
+            }
+            else if (string.IsNullOrWhiteSpace(_errorMessage) && _errorCode == 0)
+            {
+                result.ErrorDetails = "Error in processing request. Please try again!";
+                result.ErrorCode = _statusCode;
+            }
+            else
+            {
+                result.ErrorCode = _errorCode;
+                result.ErrorDetails = _errorMessage;
+            }
+            result.ResponseFinishTime = DateTime.Now;
+            result.RequestStartTime = _requestStartTime;
+            return result;
+        }
+    }
+}

@@ -1,0 +1,9 @@
+namespace JalneTo.Service.Models.Payment
+{
+    /// <summary>
+    /// Has no members, so it serializes as an empty JSON object.
+    /// </summary>
+    public class ApplePayAddWalletRequest
+    {
+    }
+}
