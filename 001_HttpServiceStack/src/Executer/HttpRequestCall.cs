@@ -7,10 +7,10 @@ namespace HttpServiceStack.Executer
 	/// </summary>
 	public class HttpRequestCall
 	{
-        public HttpRequestCall(HttpRequest httpRequestHandler, HttpResponseHandler httpResponseHandler)
+        public HttpRequestCall(HttpRequest serviceRequest, HttpResponseHandler responseHandler)
         {
-            HttpRequest = httpRequestHandler;
-            HttpResponseHandler = httpResponseHandler;
+            HttpRequest = serviceRequest;
+            HttpResponseHandler = responseHandler;
         }
 
 		public HttpRequest HttpRequest { get; set;}

@@ -4,6 +4,11 @@ namespace HttpServiceStack.Executer
 {
     public class HttpRequestCallResult
     {
+        public enum ErrorCodeEnum
+        {
+            RECONNECT = HttpRequestExecuter.SESSION_EXPIRED_ERROR_CODE
+        }
+
         #region
 
         /// <summary>

@@ -37,6 +37,8 @@ namespace HttpServiceStack.Executer
 	    /// </summary>
 	    public const int API_EXCEPTION_ERROR_CODE = 503;
 
+        private static readonly string[] HTTP_VERBS = { "GET", "POST", "PUT", "PATCH", "DELETE" };
+
         public const string X_APP_VERSION = "x-app-version";
         public const string X_OS_TYPE = "x-os-type";
         public const string X_OS_VERSION = "x-os-version";
@@ -53,7 +55,7 @@ namespace HttpServiceStack.Executer
 		/// Always returns a result rather than throwing; errors go to the handler's ProcessError,
 		/// then ResponseFinished supplies the result.
 		/// </summary>
-		public async Task<HttpRequestCallResult> MakeRequest(HttpRequestCall httpRequestCall)
+		public async Task<HttpRequestCallResult> MakeRequest(HttpRequestCall mcdDECall)
 		{
 			try
 			{
@@ -74,7 +76,7 @@ namespace HttpServiceStack.Executer
 
 			    // Set only after the busy and connection checks, so those paths never touch the
 			    // request's handler.
-			    _httpRequestCall = httpRequestCall;
+			    _httpRequestCall = mcdDECall;
 			    var requestCallResult = await ExecuteTask();
 
 			    return requestCallResult;
@@ -130,7 +132,8 @@ namespace HttpServiceStack.Executer
 			}
 
             _httpWebRequest.ContentType = _httpRequestCall.HttpRequest.ContentType;
-            _httpWebRequest.Method = _httpRequestCall.HttpRequest.HttpMethodType.ToString();
+            // The aliases (Post, HttpPost, ...) share their verb's value, so the verb comes from the value.
+            _httpWebRequest.Method = HTTP_VERBS[(int)_httpRequestCall.HttpRequest.HttpMethodType];
             SetHeader();
 		}
 

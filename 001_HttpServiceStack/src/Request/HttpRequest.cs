@@ -15,7 +15,13 @@ namespace HttpServiceStack.Request
             POST,
             PUT,
             PATCH,
-            DELETE
+            DELETE,
+            Get = GET,
+            Post = POST,
+            Put = PUT,
+            Delete = DELETE,
+            HttpGet = GET,
+            HttpPost = POST
         }
 
         protected HttpRequest()

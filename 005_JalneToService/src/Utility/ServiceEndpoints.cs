@@ -6,13 +6,17 @@ namespace JalneTo.Service.Utility
     /// </summary>
     public class ServiceEndpoints
     {
-        public const string SCHEME = "https";
+        /// <summary>
+        /// JALNETO_API_URL (for example http://127.0.0.1:5080/v8), when set, gives SCHEME and DOMAIN.
+        /// </summary>
+        private static readonly string API_URL = System.Environment.GetEnvironmentVariable("JALNETO_API_URL");
+        public static readonly string SCHEME = string.IsNullOrEmpty(API_URL) ? "https" : API_URL.Substring(0, API_URL.IndexOf("://"));
         public const string VERSION = "/v8";
         /// <summary>
         /// VERSION is part of DOMAIN, so changing it moves every call. For example, DOMAIN is
         /// "mobileapi.sample.example/v8". SCHEME holds no "://".
         /// </summary>
-        public const string DOMAIN = "mobileapi.sample.example" + VERSION;
+        public static readonly string DOMAIN = string.IsNullOrEmpty(API_URL) ? "mobileapi.sample.example" + VERSION : API_URL.Substring(API_URL.IndexOf("://") + 3).TrimEnd('/');
 
         public const string RESOURCE_SEND_FORGOT_PASSWORD_EMAIL = "SendForgotPasswordEmail";
 

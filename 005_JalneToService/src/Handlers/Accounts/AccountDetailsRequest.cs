@@ -29,8 +29,8 @@ namespace JalneTo.Service.Handlers.Accounts
             {
                 // EbillId is a long and goes in unescaped, for example 42 gives "?eBillId=42";
                 // left unset it sends 0.
-                return string.Format("{0}://{1}/{2}/{3}?{4}={5}", "https", 
-                    "mobileapi.example/v8",
+                return string.Format("{0}://{1}/{2}/{3}?{4}={5}", ServiceEndpoints.SCHEME, 
+                    ServiceEndpoints.DOMAIN,
                     "mobile", 
                     "GetEbillDetails", 
                     "eBillId", EbillId);

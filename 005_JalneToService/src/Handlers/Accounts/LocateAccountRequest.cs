@@ -37,7 +37,7 @@ namespace JalneTo.Service.Handlers.Accounts
         {
             get
             {
-                return string.Format("{0}://{1}/{2}/{3}", "https", "mobileapi.example/v8",
+                return string.Format("{0}://{1}/{2}/{3}", ServiceEndpoints.SCHEME, ServiceEndpoints.DOMAIN,
                     "mobile", 
                     "LocateAccount");
             }

@@ -2,6 +2,7 @@ using HttpServiceStack.Executer;
 using HttpServiceStack.Request;
 using System.Collections.Generic;
 using JalneTo.Service.Handlers.Base;
+using JalneTo.Service.Utility;
 
 namespace JalneTo.Service.Handlers.Accounts
 {
@@ -14,7 +15,7 @@ namespace JalneTo.Service.Handlers.Accounts
         {
             get
             {
-                return string.Format("{0}://{1}/{2}/{3}", Protocol, XpressPaymentAPI, XpressPaymentAPIMethodName, EndPoint.PotentialBillers);
+                return string.Format("{0}://{1}/{2}/{3}", ServiceEndpoints.SCHEME, ServiceEndpoints.DOMAIN, ServiceEndpoints.RESOURCE_MOBILE, ServiceEndpoints.RESOURCE_POTENTIAL_BILLERS);
             }
         }
 

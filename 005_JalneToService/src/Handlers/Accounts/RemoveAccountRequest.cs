@@ -2,6 +2,7 @@ using HttpServiceStack.Executer;
 using HttpServiceStack.Request;
 using System.Collections.Generic;
 using JalneTo.Service.Handlers.Base;
+using JalneTo.Service.Utility;
 
 namespace JalneTo.Service.Handlers.Accounts
 {
@@ -18,7 +19,7 @@ namespace JalneTo.Service.Handlers.Accounts
             {
                 // For AccountId 42 this ends in "?accountId=42"; a long formats as digits only, so
                 // no escaping is needed.
-                return string.Format("{0}://{1}/{2}/{3}?{4}={5}", Protocol, XpressPaymentAPI, XpressPaymentAPIMethodName, EndPoint.RemoveAccount,
+                return string.Format("{0}://{1}/{2}/{3}?{4}={5}", ServiceEndpoints.SCHEME, ServiceEndpoints.DOMAIN, ServiceEndpoints.RESOURCE_MOBILE, ServiceEndpoints.RESOURCE_REMOVE_ACCOUNT,
                     "accountId", AccountId);
             }
         }

@@ -2,6 +2,7 @@ using HttpServiceStack.Executer;
 using HttpServiceStack.Request;
 using System.Collections.Generic;
 using JalneTo.Service.Handlers.Base;
+using JalneTo.Service.Utility;
 
 namespace JalneTo.Service.Handlers.Accounts
 {
@@ -18,7 +19,7 @@ namespace JalneTo.Service.Handlers.Accounts
                 // SearchText is placed into the query string as it is, with no URL encoding, so
                 // spaces, '&' or '=' in it end up raw in the URL; a null value yields an empty
                 // parameter.
-                return string.Format("{0}://{1}/{2}/{3}?{4}={5}", Protocol, XpressPaymentAPI, XpressPaymentAPIMethodName, EndPoint.SearchBillers, "searchText", SearchText);
+                return string.Format("{0}://{1}/{2}/{3}?{4}={5}", ServiceEndpoints.SCHEME, ServiceEndpoints.DOMAIN, ServiceEndpoints.RESOURCE_MOBILE, ServiceEndpoints.RESOURCE_SEARCH, "searchText", SearchText);
             }
         }
 

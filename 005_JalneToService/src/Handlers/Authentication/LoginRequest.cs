@@ -27,7 +27,7 @@ namespace JalneTo.Service.Handlers.Authentication
         {
             get
             {
-                return String.Format("{0}://{1}/{2}/{3}", "https", "mobileapi.example/v8",
+                return String.Format("{0}://{1}/{2}/{3}", ServiceEndpoints.SCHEME, ServiceEndpoints.DOMAIN,
                     "customer", "Login");
             }
         }

@@ -2,6 +2,7 @@ using System;
 using HttpServiceStack.Request;
 using System.Net;
 using JalneTo.Service.Handlers.Base;
+using JalneTo.Service.Utility;
 
 namespace JalneTo.Service.Handlers.Authentication
 {
@@ -17,8 +18,8 @@ namespace JalneTo.Service.Handlers.Authentication
              {
                  // Both tokens are URL-encoded because they are placed in the query string.
                  return String.Format("{0}://{1}/{2}/{3}?{4}={5}&{6}={7}",
-                                               "https",
-                                               "mobileapi.utilityportal.example/v8",
+                                               ServiceEndpoints.SCHEME,
+                                               ServiceEndpoints.DOMAIN,
                                                "customer",
                                                "RefreshToken",
                                                "token",

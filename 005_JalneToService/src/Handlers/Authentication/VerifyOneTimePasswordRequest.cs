@@ -21,8 +21,8 @@ namespace JalneTo.Service.Handlers.Authentication
              get
              {
                 return String.Format("{0}://{1}/{2}/{3}",     
-                                     "https",
-                                     "mobileapi.utilityportal.example/v8",
+                                     ServiceEndpoints.SCHEME,
+                                     ServiceEndpoints.DOMAIN,
                                      "customer",
                                      "VerifyOneTimePassword");}
         }

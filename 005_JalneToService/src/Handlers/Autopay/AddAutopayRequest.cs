@@ -27,7 +27,7 @@ namespace JalneTo.Service.Handlers.Autopay
 
         public override string Url
         {
-            get { return string.Format("{0}://{1}/{2}/{3}", "https", "mobileapi.ledgerline.example/v8", "mobile", "AddAutopay"); }
+            get { return string.Format("{0}://{1}/{2}/{3}", ServiceEndpoints.SCHEME, ServiceEndpoints.DOMAIN, "mobile", "AddAutopay"); }
         }
 
         //Byte array containing the body of the request. This specifies what the request itself looks like, that is, the data you are sending to the server.

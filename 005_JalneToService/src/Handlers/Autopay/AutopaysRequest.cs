@@ -17,7 +17,7 @@ namespace JalneTo.Service.Handlers.Autopay
 
         public override string Url
         {
-            get { return string.Format("{0}://{1}/{2}/{3}", "https", "mobileapi.ledgerline.example/v8", "mobile", "ListAutopays"); }
+            get { return string.Format("{0}://{1}/{2}/{3}", ServiceEndpoints.SCHEME, ServiceEndpoints.DOMAIN, "mobile", "ListAutopays"); }
         }
 
         public override HttpRequest.HttpMethod HttpMethodType

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using HttpServiceStack.Request;
 using JalneTo.Service.Handlers.Base;
 using Newtonsoft.Json;
+using JalneTo.Service.Utility;
 
 namespace JalneTo.Service.Handlers.Autopay
 {
@@ -31,8 +32,8 @@ namespace JalneTo.Service.Handlers.Autopay
                 // confirmation_number is inserted unencoded, so it must not contain characters
                 // that have a meaning in a URL.
                 return String.Format("{0}://{1}/{2}/{3}?{4}={5}",
-                                     "https",
-                                     "mobileapi.utilityportal.example/v8",
+                                     ServiceEndpoints.SCHEME,
+                                     ServiceEndpoints.DOMAIN,
                                      "schedulePayment",
                                      "Delete",
                                      "confirmation_number",

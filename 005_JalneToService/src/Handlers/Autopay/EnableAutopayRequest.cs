@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using HttpServiceStack.Request;
 using JalneTo.Service.Handlers.Base;
+using JalneTo.Service.Utility;
 
 namespace JalneTo.Service.Handlers.Autopay
 {
@@ -20,8 +21,8 @@ namespace JalneTo.Service.Handlers.Autopay
                 // AutopayId is nullable, and a null value formats as empty text, giving
                 // "autopayId=" with no value.
                 return String.Format("{0}://{1}/{2}/{3}?{4}={5}",
-                                           "https",
-                                           "mobileapi.utilityportal.example/v8",
+                                           ServiceEndpoints.SCHEME,
+                                           ServiceEndpoints.DOMAIN,
                                            "mobile",
                                            "EnableAutopay",
                                            "autopayId",

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using HttpServiceStack.Request;
 using JalneTo.Service.Handlers.Base;
+using JalneTo.Service.Utility;
 
 namespace JalneTo.Service.Handlers.Autopay
 {
@@ -19,8 +20,8 @@ namespace JalneTo.Service.Handlers.Autopay
             {
                 // The id goes in the query string, because this GET request sends no body.
                 return String.Format("{0}://{1}/{2}/{3}?{4}={5}",
-                                          "https",
-                                          "mobileapi.utilityportal.example/v8",
+                                          ServiceEndpoints.SCHEME,
+                                          ServiceEndpoints.DOMAIN,
                                           "mobile",
                                           "GetAutopay",
                                            "autopayId",

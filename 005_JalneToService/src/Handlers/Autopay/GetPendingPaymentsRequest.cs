@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using HttpServiceStack.Request;
 using JalneTo.Service.Handlers.Base;
+using JalneTo.Service.Utility;
 
 namespace JalneTo.Service.Handlers.Autopay
 {
@@ -16,8 +17,8 @@ namespace JalneTo.Service.Handlers.Autopay
             {
                 // No parameters are needed, because the bearer token identifies the user.
                 return String.Format("{0}://{1}/{2}/{3}",
-                    "https",
-                    "mobileapi.utilityportal.example/v8",
+                    ServiceEndpoints.SCHEME,
+                    ServiceEndpoints.DOMAIN,
                     "schedulePayment",
                     "GetList");
             }

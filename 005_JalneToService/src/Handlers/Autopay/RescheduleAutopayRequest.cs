@@ -29,8 +29,8 @@ namespace JalneTo.Service.Handlers.Autopay
             get
             {
                 return String.Format("{0}://{1}/{2}/{3}",
-                                           "https",
-                                           "mobileapi.utilityportal.example/v8",
+                                           ServiceEndpoints.SCHEME,
+                                           ServiceEndpoints.DOMAIN,
                                            "mobile",
                                            "RescheduleAutopay");
             }

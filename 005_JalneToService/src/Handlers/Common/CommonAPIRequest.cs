@@ -49,11 +49,11 @@ namespace JalneTo.Service.Handlers.Common
                 // Without parameters the URL has no "?" at all.
                 if (_parameters == null || _parameters.Count == 0)
                 {
-                    return string.Format("{0}://{1}/{2}/{3}", "https", "mobileapi.ledgerline.example/v8", "customer", this._EndPoint);
+                    return string.Format("{0}://{1}/{2}/{3}", ServiceEndpoints.SCHEME, ServiceEndpoints.DOMAIN, "customer", this._EndPoint);
                 }
                 else
                 {
-                    var uri = string.Format("{0}://{1}/{2}/{3}", "https", "mobileapi.ledgerline.example/v8", "customer", this._EndPoint);
+                    var uri = string.Format("{0}://{1}/{2}/{3}", ServiceEndpoints.SCHEME, ServiceEndpoints.DOMAIN, "customer", this._EndPoint);
                     uri = string.Format("{0}?", uri);
                     foreach (var p in _parameters)
                     {

@@ -19,23 +19,23 @@ namespace JalneTo.Service.Handlers.Common
         object _bodyContent = null;
         List<RequestParameter> _parameters = new List<RequestParameter>();
 
-        public DefaultCustomerAPIRequest(string endpoint, HttpRequest.HttpMethod method)
+        public DefaultCustomerAPIRequest(string resource, HttpRequest.HttpMethod httpMethod)
         {
-            this._EndPoint = endpoint;
-            this._Method = method;
+            this._EndPoint = resource;
+            this._Method = httpMethod;
         }
 
-        public DefaultCustomerAPIRequest(string endpoint, HttpRequest.HttpMethod method, object bodyContent)
+        public DefaultCustomerAPIRequest(string resource, HttpRequest.HttpMethod httpMethod, object requestBodyObject)
         {
-            this._EndPoint = endpoint;
-            this._Method = method;
-            this._bodyContent = bodyContent;
+            this._EndPoint = resource;
+            this._Method = httpMethod;
+            this._bodyContent = requestBodyObject;
         }
 
-        public DefaultCustomerAPIRequest(string endpoint, HttpRequest.HttpMethod method, List<RequestParameter> parameters)
+        public DefaultCustomerAPIRequest(string resource, HttpRequest.HttpMethod httpMethod, List<RequestParameter> parameters)
         {
-            this._EndPoint = endpoint;
-            this._Method = method;
+            this._EndPoint = resource;
+            this._Method = httpMethod;
             this._parameters = parameters;
         }
 
@@ -45,13 +45,13 @@ namespace JalneTo.Service.Handlers.Common
             {
                 if (_parameters == null || _parameters.Count == 0)
                 {
-                    return string.Format("{0}://{1}/{2}/{3}", "https", "mobileapi.ledgerline.example/v8", "customer", this._EndPoint);
+                    return string.Format("{0}://{1}/{2}/{3}", ServiceEndpoints.SCHEME, ServiceEndpoints.DOMAIN, "customer", this._EndPoint);
                 }
                 else
                 {
                     // The query is built without encoding, so parameter values must already be
                     // URL-safe.
-                    var uri = string.Format("{0}://{1}/{2}/{3}", "https", "mobileapi.ledgerline.example/v8", "customer", this._EndPoint);
+                    var uri = string.Format("{0}://{1}/{2}/{3}", ServiceEndpoints.SCHEME, ServiceEndpoints.DOMAIN, "customer", this._EndPoint);
                     uri = string.Format("{0}?", uri);
                     foreach (var p in _parameters)
                     {

@@ -23,36 +23,36 @@ namespace JalneTo.Service.Handlers.Common
         /// </summary>
         string _controller = string.Empty;
 
-        public DefaultMobileAPIRequest(string endpoint, HttpServiceStack.Request.HttpRequest.HttpMethod method)
+        public DefaultMobileAPIRequest(string resource, HttpServiceStack.Request.HttpRequest.HttpMethod httpMethod)
         {
-            this._EndPoint = endpoint;
-            this._Method = method;
+            this._EndPoint = resource;
+            this._Method = httpMethod;
         }
 
-        public DefaultMobileAPIRequest(string endpoint, HttpServiceStack.Request.HttpRequest.HttpMethod method, object bodyContent)
+        public DefaultMobileAPIRequest(string resource, HttpServiceStack.Request.HttpRequest.HttpMethod httpMethod, object requestBodyObject)
         {
-            this._EndPoint = endpoint;
-            this._Method = method;
-            this._bodyContent = bodyContent;
+            this._EndPoint = resource;
+            this._Method = httpMethod;
+            this._bodyContent = requestBodyObject;
         }
 
         /// <summary>
         /// The only overload that takes both a body and query parameters; the body is still sent
         /// only for POST.
         /// </summary>
-        public DefaultMobileAPIRequest(string endpoint, HttpServiceStack.Request.HttpRequest.HttpMethod method, object bodyContent, List<RequestParameter> parameters, string controller)
+        public DefaultMobileAPIRequest(string resource, HttpServiceStack.Request.HttpRequest.HttpMethod httpMethod, object requestBodyObject, List<RequestParameter> parameters, string controller)
         {
-            this._EndPoint = endpoint;
-            this._Method = method;
-            this._bodyContent = bodyContent;
+            this._EndPoint = resource;
+            this._Method = httpMethod;
+            this._bodyContent = requestBodyObject;
             this._parameters = parameters;
             this._controller = controller;
         }
 
-        public DefaultMobileAPIRequest(string endpoint, HttpServiceStack.Request.HttpRequest.HttpMethod method, List<RequestParameter> parameters)
+        public DefaultMobileAPIRequest(string resource, HttpServiceStack.Request.HttpRequest.HttpMethod httpMethod, List<RequestParameter> parameters)
         {
-            this._EndPoint = endpoint;
-            this._Method = method;
+            this._EndPoint = resource;
+            this._Method = httpMethod;
             this._parameters = parameters;
         }
 
@@ -60,10 +60,10 @@ namespace JalneTo.Service.Handlers.Common
         /// A null controller is not equal to string.Empty, so it is not replaced by "mobile" and
         /// yields an empty path segment.
         /// </summary>
-        public DefaultMobileAPIRequest(string endpoint, HttpServiceStack.Request.HttpRequest.HttpMethod method, List<RequestParameter> parameters, string controller)
+        public DefaultMobileAPIRequest(string resource, HttpServiceStack.Request.HttpRequest.HttpMethod httpMethod, List<RequestParameter> parameters, string controller)
         {
-            this._EndPoint = endpoint;
-            this._Method = method;
+            this._EndPoint = resource;
+            this._Method = httpMethod;
             this._parameters = parameters;
             this._controller = controller;
         }
@@ -74,11 +74,11 @@ namespace JalneTo.Service.Handlers.Common
             {
                 if (_parameters == null || _parameters.Count == 0)
                 {
-                    return string.Format("{0}://{1}/{2}/{3}", "https", "mobileapi.ledgerline.example/v8", _controller == string.Empty ? "mobile" : this._controller, this._EndPoint);
+                    return string.Format("{0}://{1}/{2}/{3}", ServiceEndpoints.SCHEME, ServiceEndpoints.DOMAIN, _controller == string.Empty ? "mobile" : this._controller, this._EndPoint);
                 }
                 else
                 {
-                    var uri = string.Format("{0}://{1}/{2}/{3}", "https", "mobileapi.ledgerline.example/v8", _controller == string.Empty ? "mobile" : this._controller, this._EndPoint);
+                    var uri = string.Format("{0}://{1}/{2}/{3}", ServiceEndpoints.SCHEME, ServiceEndpoints.DOMAIN, _controller == string.Empty ? "mobile" : this._controller, this._EndPoint);
                     uri = string.Format("{0}?", uri);
                     foreach (var p in _parameters)
                     {

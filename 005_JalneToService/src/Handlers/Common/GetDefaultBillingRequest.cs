@@ -19,7 +19,7 @@ namespace JalneTo.Service.Handlers.Common
         {
             get
             {
-                return string.Format("{0}://{1}/{2}/{3}", "https", "mobileapi.ledgerline.example/v8", "mobile", "GetDefaultBilling");
+                return string.Format("{0}://{1}/{2}/{3}", ServiceEndpoints.SCHEME, ServiceEndpoints.DOMAIN, "mobile", "GetDefaultBilling");
             }
         }
 

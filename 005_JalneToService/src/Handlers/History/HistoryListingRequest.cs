@@ -16,7 +16,7 @@ namespace JalneTo.Service.Handlers.History
         {
             // MonthsBack goes into the query as text, so 3 yields "?monthsBack=3"; it is not
             // range-checked here.
-            get { return string.Format("{0}://{1}/{2}/{3}?{4}={5}", Constants.ApiScheme, Constants.ApiHost, Constants.MobileService, Constants.GetHistoryService, "monthsBack", MonthsBack); }
+            get { return string.Format("{0}://{1}/{2}/{3}?{4}={5}", ServiceEndpoints.SCHEME, ServiceEndpoints.DOMAIN, ServiceEndpoints.RESOURCE_MOBILE, ServiceEndpoints.RESOURCE_RESCHEDULE_PAYMENT_HISTORY, "monthsBack", MonthsBack); }
         }
 
         public override HttpRequest.HttpMethod HttpMethodType
@@ -29,7 +29,7 @@ namespace JalneTo.Service.Handlers.History
             get
             {
                 Dictionary<string, string> headers = new Dictionary<string, string>();
-                headers.Add(Constants.Authorization, Constants.BearerAppender + AccessToken);
+                headers.Add(ServiceConstants.AUTHORIZATION, ServiceConstants.BEARER + " " + AccessToken);
                 return headers;
             }
         }

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using HttpServiceStack.Request;
 using JalneTo.Service.Handlers.Base;
+using JalneTo.Service.Utility;
 
 
 namespace JalneTo.Service.Handlers.History
@@ -14,7 +15,7 @@ namespace JalneTo.Service.Handlers.History
         {
             get
             {
-                return string.Format("{0}://{1}/{2}/{3}?{4}={5}", "https", "mobileapi.ledgerline.example/v8", "mobile", "Receipt",
+                return string.Format("{0}://{1}/{2}/{3}?{4}={5}", ServiceEndpoints.SCHEME, ServiceEndpoints.DOMAIN, "mobile", "Receipt",
                     "xtransId", XTransId);
             }
         }

@@ -32,7 +32,7 @@ namespace JalneTo.Service.Handlers.Payment
 
         public override string Url
         {
-            get { return string.Format("{0}://{1}/{2}/{3}", Constants.ApiScheme, Constants.ApiHost, Constants.MobileService,Constants.BuildCartService); }
+            get { return string.Format("{0}://{1}/{2}/{3}", ServiceEndpoints.SCHEME, ServiceEndpoints.DOMAIN, ServiceEndpoints.RESOURCE_MOBILE,ServiceEndpoints.RESOURCE_BUILD_CART); }
         }
 
         public override byte[] Body
@@ -54,7 +54,7 @@ namespace JalneTo.Service.Handlers.Payment
         }
         public override string ContentType
         {
-            get { return KnownMimes.Json; }
+            get { return ServiceConstants.APPLICATION_JSON; }
         }
 
 
@@ -66,7 +66,7 @@ namespace JalneTo.Service.Handlers.Payment
             get
             {
                 Dictionary<string, string> headers = new Dictionary<string, string>();
-                headers.Add(Constants.Authorization, Constants.BearerAppender + AccessToken);
+                headers.Add(ServiceConstants.AUTHORIZATION, ServiceConstants.BEARER + " " + AccessToken);
                 return headers;
             }
         }

@@ -22,7 +22,7 @@ namespace JalneTo.Service.Handlers.Payment
 
         public override string Url
         {
-            get { return string.Format("{0}://{1}/{2}/{3}", Constants.ApiScheme, Constants.ApiHost, Constants.MobileService, Constants.CheckoutCartService); }
+            get { return string.Format("{0}://{1}/{2}/{3}", ServiceEndpoints.SCHEME, ServiceEndpoints.DOMAIN, ServiceEndpoints.RESOURCE_MOBILE, ServiceEndpoints.RESOURCE_CHECKOUT_CART); }
         }
 
         public override byte[] Body
@@ -44,7 +44,7 @@ namespace JalneTo.Service.Handlers.Payment
         }
         public override string ContentType
         {
-            get { return KnownMimes.Json; }
+            get { return ServiceConstants.APPLICATION_JSON; }
         }
 
 
@@ -56,7 +56,7 @@ namespace JalneTo.Service.Handlers.Payment
             get
             {
                 Dictionary<string, string> customheaders = new Dictionary<string, string>();
-                customheaders.Add(Constants.Authorization, Constants.BearerAppender + AccessToken);
+                customheaders.Add(ServiceConstants.AUTHORIZATION, ServiceConstants.BEARER + " " + AccessToken);
                 return customheaders;
             }
         }

@@ -13,7 +13,7 @@ namespace JalneTo.Service.Handlers.Profile
             get
             {                
                // Customer path, not mobile, unlike the wallet calls.
-               return "https://mobileapi.example/v8/customer/GetTermsAndConditions";
+               return $"{ServiceEndpoints.SCHEME}://{ServiceEndpoints.DOMAIN}/customer/GetTermsAndConditions";
             }
         }
 

@@ -22,7 +22,7 @@ namespace JalneTo.Service.Handlers.Profile
 
         public override string Url
         {
-            get { return string.Format("{0}://{1}/{2}/{3}", Constants.ApiScheme, Constants.ApiHost, Constants.CustomerService, Constants.ChangeEmail); }
+            get { return string.Format("{0}://{1}/{2}/{3}", ServiceEndpoints.SCHEME, ServiceEndpoints.DOMAIN, ServiceEndpoints.RESOURCE_CUSTOMER, ServiceEndpoints.RESOURCE_CHANGE_EMAIL); }
         }
 
         public override byte[] Body
@@ -44,7 +44,7 @@ namespace JalneTo.Service.Handlers.Profile
         }
         public override string ContentType
         {
-            get { return KnownMimes.Json; }
+            get { return ServiceConstants.APPLICATION_JSON; }
         }
 
 
@@ -57,7 +57,7 @@ namespace JalneTo.Service.Handlers.Profile
             get
             {
                 Dictionary<string, string> customheaders = new Dictionary<string, string>();
-                customheaders.Add(Constants.Authorization, Constants.BearerAppender + AccessToken);
+                customheaders.Add(ServiceConstants.AUTHORIZATION, ServiceConstants.BEARER + " " + AccessToken);
                 return customheaders;
             }
         }

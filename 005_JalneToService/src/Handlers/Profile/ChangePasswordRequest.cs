@@ -23,7 +23,7 @@ namespace JalneTo.Service.Handlers.Profile
             get
             {
                 return
-                    "https://mobileapi.example/v8/customer/ChangePassword";
+                    $"{ServiceEndpoints.SCHEME}://{ServiceEndpoints.DOMAIN}/customer/ChangePassword";
             }
         }
 

@@ -22,7 +22,7 @@ namespace JalneTo.Service.Handlers.Profile
 
         public override string Url
         {
-            get { return string.Format("{0}://{1}/{2}/{3}", Constants.ApiScheme, Constants.ApiHost, Constants.CustomerService, Constants.GenerateMobileCodeService); }
+            get { return string.Format("{0}://{1}/{2}/{3}", ServiceEndpoints.SCHEME, ServiceEndpoints.DOMAIN, ServiceEndpoints.RESOURCE_CUSTOMER, ServiceEndpoints.RESOURCE_GENERATE_MOBILE_VERIFICATION_CODE); }
         }
 
         public override byte[] Body
@@ -44,7 +44,7 @@ namespace JalneTo.Service.Handlers.Profile
         }
         public override string ContentType
         {
-            get { return KnownMimes.Json; }
+            get { return ServiceConstants.APPLICATION_JSON; }
         }
 
 
@@ -56,7 +56,7 @@ namespace JalneTo.Service.Handlers.Profile
             get
             {
                 Dictionary<string, string> headers = new Dictionary<string, string>();
-                headers.Add(Constants.Authorization, Constants.BearerAppender + AccessToken);
+                headers.Add(ServiceConstants.AUTHORIZATION, ServiceConstants.BEARER + " " + AccessToken);
                 return headers;
             }
         }

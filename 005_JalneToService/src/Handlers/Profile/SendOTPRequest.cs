@@ -1,5 +1,4 @@
 using HttpServiceStack.Request;
-using HttpServiceStack.Utility;
 using System.Collections.Generic;
 using JalneTo.Service.Handlers.Base;
 using JalneTo.Service.Models.Profile;
@@ -17,7 +16,7 @@ namespace JalneTo.Service.Handlers.Profile
 
         public override string Url
         {
-            get { return string.Format("{0}://{1}/{2}/{3}", Constants.ApiScheme, Constants.ApiHost, Constants.CustomerService, Constants.GenerateMobileCodeService); }
+            get { return string.Format("{0}://{1}/{2}/{3}", ServiceEndpoints.SCHEME, ServiceEndpoints.DOMAIN, ServiceEndpoints.RESOURCE_CUSTOMER, ServiceEndpoints.RESOURCE_GENERATE_MOBILE_VERIFICATION_CODE); }
         }
 
         public override HttpRequest.HttpMethod HttpMethodType
@@ -33,7 +32,7 @@ namespace JalneTo.Service.Handlers.Profile
             get
             {
                 Dictionary<string, string> headers = new Dictionary<string, string>();
-                headers.Add(Constants.Authorization, Constants.BearerAppender + AccessToken);
+                headers.Add(ServiceConstants.AUTHORIZATION, ServiceConstants.BEARER + " " + AccessToken);
                 return headers;
             }
         }

@@ -22,7 +22,7 @@ namespace JalneTo.Service.Handlers.Profile
 
         public override string Url
         {
-            get { return string.Format("{0}://{1}/{2}/{3}", Constants.ApiScheme, Constants.ApiHost, Constants.CustomerService, Constants.UpdateProfileService); }
+            get { return string.Format("{0}://{1}/{2}/{3}", ServiceEndpoints.SCHEME, ServiceEndpoints.DOMAIN, ServiceEndpoints.RESOURCE_CUSTOMER, ServiceEndpoints.RESOURCE_UPDATE); }
         }
 
         public override byte[] Body
@@ -43,7 +43,7 @@ namespace JalneTo.Service.Handlers.Profile
         }
         public override string ContentType
         {
-            get { return KnownMimes.Json; }
+            get { return ServiceConstants.APPLICATION_JSON; }
         }
 
 
@@ -55,7 +55,7 @@ namespace JalneTo.Service.Handlers.Profile
             get
             {
                 Dictionary<string, string> customheaders = new Dictionary<string, string>();
-                customheaders.Add(Constants.Authorization, Constants.BearerAppender + AccessToken);
+                customheaders.Add(ServiceConstants.AUTHORIZATION, ServiceConstants.BEARER + " " + AccessToken);
                 return customheaders;
             }
         }

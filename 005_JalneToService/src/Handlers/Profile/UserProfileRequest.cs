@@ -13,7 +13,7 @@ namespace JalneTo.Service.Handlers.Profile
 
         public override string Url
         {
-            get { return string.Format("{0}://{1}/{2}/{3}", Constants.ApiScheme, Constants.ApiHost, Constants.CustomerService, Constants.ProfileService); }
+            get { return string.Format("{0}://{1}/{2}/{3}", ServiceEndpoints.SCHEME, ServiceEndpoints.DOMAIN, ServiceEndpoints.RESOURCE_CUSTOMER, ServiceEndpoints.RESOURCE_GET_LOGGED_IN_USER_PROFILE); }
         }
 
         public override HttpRequest.HttpMethod HttpMethodType
@@ -29,7 +29,7 @@ namespace JalneTo.Service.Handlers.Profile
             get
             {
                 Dictionary<string, string> headers = new Dictionary<string, string>();
-                headers.Add(Constants.Authorization, Constants.BearerAppender + AccessToken);
+                headers.Add(ServiceConstants.AUTHORIZATION, ServiceConstants.BEARER + " " + AccessToken);
                 return headers;
             }
         }

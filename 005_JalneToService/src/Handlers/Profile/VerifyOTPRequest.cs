@@ -1,5 +1,4 @@
 using HttpServiceStack.Request;
-using HttpServiceStack.Utility;
 using System.Collections.Generic;
 using System.Text;
 using JalneTo.Service.Handlers.Base;
@@ -32,7 +31,7 @@ namespace JalneTo.Service.Handlers.Profile
 
         public override string Url
         {
-            get { return string.Format("{0}://{1}/{2}/{3}", Constants.ApiScheme, Constants.ApiHost, Constants.CustomerService, Constants.VerifyCodeService); }
+            get { return string.Format("{0}://{1}/{2}/{3}", ServiceEndpoints.SCHEME, ServiceEndpoints.DOMAIN, ServiceEndpoints.RESOURCE_CUSTOMER, ServiceEndpoints.RESOURCE_VERIFY_MOBILE_VERIFICATION_CODE); }
         }
 
         public override HttpRequest.HttpMethod HttpMethodType
@@ -56,7 +55,7 @@ namespace JalneTo.Service.Handlers.Profile
 
         public override string ContentType
         {
-            get { return KnownMimes.Json; }
+            get { return ServiceConstants.APPLICATION_JSON; }
         }
         /// <summary>
         /// Each read builds a new header set carrying the current AccessToken.
@@ -66,7 +65,7 @@ namespace JalneTo.Service.Handlers.Profile
             get
             {
                 Dictionary<string, string> headers = new Dictionary<string, string>();
-                headers.Add(Constants.Authorization, Constants.BearerAppender + AccessToken);
+                headers.Add(ServiceConstants.AUTHORIZATION, ServiceConstants.BEARER + " " + AccessToken);
                 return headers;
             }
         }

@@ -18,7 +18,7 @@ namespace JalneTo.Service.Handlers.Wallet
             {
                 // A default WalletId of zero is sent as zero, not left out.
                 return
-                    $"https://mobileapi.example/v8/mobile/DeletePayMethod?walletId={WalletId}";
+                    $"{ServiceEndpoints.SCHEME}://{ServiceEndpoints.DOMAIN}/mobile/DeletePayMethod?walletId={WalletId}";
             }
         }
 

@@ -17,7 +17,7 @@ namespace JalneTo.Service.Handlers.Wallet
                 // The routing number is inserted into the query without encoding; a null value
                 // gives an empty parameter.
                 return
-                    $"https://mobileapi.example/v8/mobile/GetBankNameByRoutingNumber?routingNumber={RoutingNumber}";
+                    $"{ServiceEndpoints.SCHEME}://{ServiceEndpoints.DOMAIN}/mobile/GetBankNameByRoutingNumber?routingNumber={RoutingNumber}";
             }
         }
 

@@ -1,7 +1,5 @@
 using System;
 using HttpServiceStack.Executer;
-using HttpServiceStack.UnderlyingContracts;
-using HttpServiceStack.Utility;
 using JalneTo.Service.Handlers.Common;
 using JalneTo.Service.Models;
 using JalneTo.Service.Models.Wallet;

@@ -16,7 +16,7 @@ namespace JalneTo.Service.Handlers.Wallet
             {
                 // A WalletId of zero is sent as zero when it is never set.
                 return
-                    $"https://mobileapi.example/v8/mobile/GetPayMethod?walletId={WalletId}";
+                    $"{ServiceEndpoints.SCHEME}://{ServiceEndpoints.DOMAIN}/mobile/GetPayMethod?walletId={WalletId}";
             }
         }
 

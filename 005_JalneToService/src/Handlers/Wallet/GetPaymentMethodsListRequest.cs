@@ -15,7 +15,7 @@ namespace JalneTo.Service.Handlers.Wallet
             get
             {
                 return
-                    "https://mobileapi.example/v8/mobile/PayMethods";
+                    $"{ServiceEndpoints.SCHEME}://{ServiceEndpoints.DOMAIN}/mobile/PayMethods";
             }
         }
 

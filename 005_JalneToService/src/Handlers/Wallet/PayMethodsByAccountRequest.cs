@@ -22,7 +22,7 @@ namespace JalneTo.Service.Handlers.Wallet
             get
             {
                 return
-                    "https://mobileapi.example/v8/mobile/PayMethodsByAccount";
+                    $"{ServiceEndpoints.SCHEME}://{ServiceEndpoints.DOMAIN}/mobile/PayMethodsByAccount";
             }
         }
 
