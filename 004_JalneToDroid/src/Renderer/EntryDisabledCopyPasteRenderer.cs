@@ -13,7 +13,7 @@ using Android.Graphics;
 using Android.Graphics.Drawables;
 using Android.Graphics.Drawables.Shapes;
 
-[assembly: ExportRenderer(typeof(DisabledCopyPasteEntry), typeof(EntryDisabledCopyPasteRenderer))]
+[assembly: ExportRenderer(typeof(EntryDisabledCopyPaste), typeof(EntryDisabledCopyPasteRenderer))]
 
 namespace JalneTo.Droid.Renderer
 {

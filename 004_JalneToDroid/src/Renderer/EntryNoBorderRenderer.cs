@@ -7,7 +7,7 @@ using Android.Graphics.Drawables.Shapes;
 using Android.Graphics;
 using Android.Text;
 
-[assembly: ExportRenderer(typeof(CustomEntryWithoutBorders), typeof(EntryNoBorderRenderer))]
+[assembly: ExportRenderer(typeof(EntryNoBorder), typeof(EntryNoBorderRenderer))]
 
 namespace JalneTo.Droid.Renderer
 {

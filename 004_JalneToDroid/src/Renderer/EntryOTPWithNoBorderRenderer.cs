@@ -6,7 +6,7 @@ using Android.Graphics.Drawables;
 using Android.Graphics.Drawables.Shapes;
 using Android.Graphics;
 
-[assembly: ExportRenderer(typeof(OTPEntryWithoutBorders), typeof(EntryOTPWithNoBorderRenderer))]
+[assembly: ExportRenderer(typeof(EntryOTPWithNoBorder), typeof(EntryOTPWithNoBorderRenderer))]
 
 namespace JalneTo.Droid.Renderer
 {
