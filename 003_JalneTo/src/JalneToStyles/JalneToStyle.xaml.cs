@@ -3,6 +3,7 @@ using Xamarin.Forms.Xaml;
 
 namespace JalneTo.JalneToStyles
 {
+    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class JalneToStyle : ResourceDictionary
     {
         public JalneToStyle()
