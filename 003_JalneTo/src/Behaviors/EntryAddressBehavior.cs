@@ -4,6 +4,12 @@ namespace JalneTo.Behaviors
 {
     public partial class EntryAddressBehavior : Behavior<Entry>
     {
+        protected override void OnAttachedTo(Entry bindable)
+        {
+            base.OnAttachedTo(bindable);
+            bindable.TextChanged += OnEntryTextChanged;
+        }
+
         /// <summary>
         /// Unhooks TextChanged so a detached Entry stops running this filter.
         /// </summary>
@@ -11,6 +17,14 @@ namespace JalneTo.Behaviors
         {
             base.OnDetachingFrom(bindable);
             bindable.TextChanged -= OnEntryTextChanged;
+        }
+
+        /// <summary>
+        /// Letters, digits, spaces and # , . ' / -.
+        /// </summary>
+        private void OnEntryTextChanged(object sender, TextChangedEventArgs e)
+        {
+            EntryTextFilter.Keep(sender, e, @"^[a-zA-Z0-9 #,.'/-]*$");
         }
     }
 }

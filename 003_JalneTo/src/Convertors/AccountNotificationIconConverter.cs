@@ -28,19 +28,19 @@ namespace JalneTo.Convertors
             {
                 // Each name must match the embedded resource's full manifest name, including its
                 // folder path.
-                return ImageSource.FromResource("JalneTo.Images.bill_due.png", null);
+                return ImageSource.FromResource("JalneTo.Images.bill_due.png", typeof(AccountNotificationIconConverter).Assembly);
             }
             else if(notificationModelEnum == NotificationModelEnum.AutopaySuccess)
             {
-                return ImageSource.FromResource("JalneTo.Images.autopay_success.png", null);
+                return ImageSource.FromResource("JalneTo.Images.autopay_success.png", typeof(AccountNotificationIconConverter).Assembly);
             }
             else if (notificationModelEnum == NotificationModelEnum.AutopayFailed)
             {
-                return ImageSource.FromResource("JalneTo.Images.autopay_failed.png", null);
+                return ImageSource.FromResource("JalneTo.Images.autopay_failed.png", typeof(AccountNotificationIconConverter).Assembly);
             }
             else if (notificationModelEnum == NotificationModelEnum.CardExpires)
             {
-                return ImageSource.FromResource("JalneTo.Images.credit_card_expiry.png", null);
+                return ImageSource.FromResource("JalneTo.Images.credit_card_expiry.png", typeof(AccountNotificationIconConverter).Assembly);
             }
 
             return imageSource;

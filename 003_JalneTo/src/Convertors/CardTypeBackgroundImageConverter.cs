@@ -34,29 +34,29 @@ namespace JalneTo.Convertors
 
             if (cardTypes == CardTypes.Visa)
             {
-                return ImageSource.FromResource(VISA_BACKGROUND, null);
+                return ImageSource.FromResource(VISA_BACKGROUND, typeof(CardTypeBackgroundImageConverter).Assembly);
             }            
             else if (cardTypes == CardTypes.MasterCard)
             {
-                return ImageSource.FromResource(MASTERCARD_BACKGROUND, null);
+                return ImageSource.FromResource(MASTERCARD_BACKGROUND, typeof(CardTypeBackgroundImageConverter).Assembly);
             }
             else if (cardTypes == CardTypes.AmericanExpress)
             {
-                return ImageSource.FromResource(AMERICAN_EXPRESS_BACKGROUND, null);
+                return ImageSource.FromResource(AMERICAN_EXPRESS_BACKGROUND, typeof(CardTypeBackgroundImageConverter).Assembly);
             }
             else if (cardTypes == CardTypes.JCB)
             {
-                return ImageSource.FromResource(JCB_BACKGROUND, null);
+                return ImageSource.FromResource(JCB_BACKGROUND, typeof(CardTypeBackgroundImageConverter).Assembly);
             }
             else if (cardTypes == CardTypes.Discover)
             {
-                return ImageSource.FromResource(DICOVER_BACKGROUND, null);
+                return ImageSource.FromResource(DICOVER_BACKGROUND, typeof(CardTypeBackgroundImageConverter).Assembly);
             }
             else
             {
                 // Fallback for any CardTypes member without its own image, so new members still
                 // get a background.
-                return ImageSource.FromResource(OTHER_CARD_BACKGROUND, null);
+                return ImageSource.FromResource(OTHER_CARD_BACKGROUND, typeof(CardTypeBackgroundImageConverter).Assembly);
             }
         }
 

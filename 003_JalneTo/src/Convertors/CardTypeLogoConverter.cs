@@ -21,15 +21,15 @@ namespace JalneTo.Convertors
 
             if (valueLowercase.ToLower().Equals("visa"))
             {
-                return ImageSource.FromResource("JalneTo.Images.visa_logo.png", null);
+                return ImageSource.FromResource("JalneTo.Images.visa_logo.png", typeof(CardTypeLogoConverter).Assembly);
             }
             else if (valueLowercase.ToLower().Equals("americanexpress"))
             {
-                return ImageSource.FromResource("JalneTo.Images.american_express_logo.png", null);
+                return ImageSource.FromResource("JalneTo.Images.american_express_logo.png", typeof(CardTypeLogoConverter).Assembly);
             }
             else if (valueLowercase.ToLower().Equals("mastercard"))
             {
-                return ImageSource.FromResource("JalneTo.Images.mastercard_logo.png", null);
+                return ImageSource.FromResource("JalneTo.Images.mastercard_logo.png", typeof(CardTypeLogoConverter).Assembly);
             }
             // Only Visa, American Express and Mastercard have logos. Any other value, such as
             // "jcb", returns null.

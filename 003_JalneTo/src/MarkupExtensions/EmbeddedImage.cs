@@ -1,5 +1,4 @@
 using System;
-using System.Reflection;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
@@ -20,7 +19,7 @@ namespace JalneTo.MarkupExtensions
         {
             if (string.IsNullOrWhiteSpace(ResourceId))
                 return null;
-            return ImageSource.FromResource(ResourceId, (Assembly)null);
+            return ImageSource.FromResource(ResourceId, typeof(EmbeddedImage).Assembly);
         }
     }
 }

@@ -5,7 +5,6 @@ using System.Resources;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using JalneTo.Contracts;
-using JalneTo.Resources;
 
 namespace JalneTo.MarkupExtensions
 {

@@ -5,6 +5,8 @@ namespace JalneTo.Utility
     /// </summary>
     public enum Events
     {
-        SmsRecieved
+        SmsRecieved,
+        // Same value, so Notify from the SMS receiver reaches pages subscribed to SmsRecieved.
+        VERIFICATION_CODE = SmsRecieved
     }
 }

@@ -4,8 +4,8 @@ using System.Threading.Tasks;
 using Plugin.Fingerprint;
 using Plugin.Fingerprint.Abstractions;
 using Xamarin.Forms;
+using Xamarin.Forms.Internals;
 using JalneTo.Contracts;
-using JalneTo.Resources;
 using JalneTo.View;
 #endregion
 

@@ -1,8 +1,7 @@
 #region NAMESPACES
 using System;
 using Xamarin.Forms;
-using JalneTo.Enums;
-using JalneTo.Resources;
+using Xamarin.Forms.Internals;
 #endregion
 
 namespace JalneTo.Utility
