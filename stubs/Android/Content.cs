@@ -12,6 +12,10 @@ namespace Android.Content
     {
         public Resources Resources { get; } = new Resources();
 
+        public string PackageName => "com.example.jalneto";
+
+        public Android.Content.PM.PackageManager PackageManager { get; } = new Android.Content.PM.PackageManager();
+
         /// <summary>
         /// Starts the activity the intent asks for; TestPhone.StartedIntents keeps it.
         /// </summary>
@@ -178,5 +182,39 @@ namespace Android.Util
             ComplexUnitType.Dip => value * metrics.Density,
             _ => throw new ArgumentOutOfRangeException(nameof(unit))
         };
+    }
+}
+
+namespace Android.Content.PM
+{
+    [Flags]
+    public enum PackageInfoFlags
+    {
+        Signatures = 0x40,
+        SigningCertificates = 0x8000000
+    }
+
+    /// <summary>
+    /// The installed app's package; it is signed with this stand-in's own debug certificate.
+    /// </summary>
+    public sealed class PackageManager : Java.Lang.Object
+    {
+        public PackageInfo GetPackageInfo(string packageName, PackageInfoFlags flags) => new PackageInfo { PackageName = packageName };
+    }
+
+    public sealed class PackageInfo : Java.Lang.Object
+    {
+        public string PackageName { get; set; }
+
+        public IList<Signature> Signatures { get; } = new[] { new Signature("3082016f30820119a00302010202") };
+    }
+
+    public sealed class Signature : Java.Lang.Object
+    {
+        readonly string _chars;
+
+        public Signature(string chars) => _chars = chars;
+
+        public string ToCharsString() => _chars;
     }
 }

@@ -54,3 +54,24 @@ namespace Android.Runtime
         }
     }
 }
+
+namespace Java.Util
+{
+    /// <summary>
+    /// The phone's language and country, as set in its settings.
+    /// </summary>
+    public sealed class Locale : Java.Lang.Object
+    {
+        readonly string _language, _country;
+
+        public Locale(string language, string country)
+        {
+            _language = language;
+            _country = country;
+        }
+
+        public static Locale Default { get; set; } = new Locale("en", "US");
+
+        public override string ToString() => string.IsNullOrEmpty(_country) ? _language : _language + "_" + _country;
+    }
+}

@@ -2,7 +2,6 @@ using Android.Graphics.Drawables;
 using Android.Widget;
 using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
-using Resource = Android.Resource;
 
 namespace JalneTo.Droid.Effects
 {

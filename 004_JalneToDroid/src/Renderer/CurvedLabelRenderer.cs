@@ -2,7 +2,6 @@ using System;
 using Android.Content;
 using Android.Graphics;
 using Android.Graphics.Drawables;
-using Android.Text;
 using Android.Util;
 using Android.Views;
 using Android.Widget;
@@ -12,7 +11,6 @@ using JalneTo.CustomControls;
 using JalneTo.Droid.Renderer;
 using System.ComponentModel;
 using Android.Runtime;
-using Android.Views.InputMethods;
 
 [assembly: ExportRenderer(typeof(CurvedLabel), typeof(CurvedLabelRenderer))]
 

@@ -9,7 +9,7 @@ namespace JalneTo.Droid.Renderer
 {
     public class CustomWebViewRenderer : WebViewRenderer
     {
-        protected override void OnElementChanged(ElementChangedEventArgs<WebView> e)
+        protected override void OnElementChanged(ElementChangedEventArgs<Xamarin.Forms.WebView> e)
         {
             base.OnElementChanged(e);
             if (Control != null && e.NewElement != null)

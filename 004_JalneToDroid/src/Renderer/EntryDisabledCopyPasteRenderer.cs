@@ -1,8 +1,6 @@
 using System;
 using Android.Content;
-using Android.Text;
 using Android.Views;
-using Android.Views.InputMethods;
 using Android.Widget;
 using Xamarin.Forms.Platform.Android;
 using JalneTo.Droid.Renderer;

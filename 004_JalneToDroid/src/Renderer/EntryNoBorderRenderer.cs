@@ -5,7 +5,6 @@ using JalneTo.Droid.Renderer;
 using Android.Graphics.Drawables;
 using Android.Graphics.Drawables.Shapes;
 using Android.Graphics;
-using Android.Text;
 
 [assembly: ExportRenderer(typeof(EntryNoBorder), typeof(EntryNoBorderRenderer))]
 

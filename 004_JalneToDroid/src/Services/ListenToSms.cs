@@ -22,7 +22,7 @@ namespace JalneTo.Droid.Services
         /// </summary>
         public void ListenToSmsRetriever()
         {
-            SmsRetrieverClient client = SmsRetriever.GetClient(Application.Context);
+            SmsRetrieverClient client = SmsRetriever.GetClient(Android.App.Application.Context);
             var listenSmsRespondTask = client.StartSmsRetriever();
             // These listeners only observe whether listening started; they do nothing with the
             // result.
