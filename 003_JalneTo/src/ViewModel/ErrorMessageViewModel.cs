@@ -36,7 +36,7 @@ namespace JalneTo.ViewModel
         {
             _isEditEnable = false;
             OkButtonCommand = new Command(async (obj) => await OkCommand());
-            ShareDetailsButtonCommand = new Command((obj) => ShareDetailsCommand());
+            ShareDetailsButtonCommand = new Command(async (obj) => await ShareDetailsCommand());
             EditButtonCommand = new Command((obj) => EditDetailsCommand());
             // This text is editable (see IsEditEnable), so whatever the user changes is what gets
             // shared.
@@ -75,13 +75,13 @@ namespace JalneTo.ViewModel
         /// Opens the mail client with SystemInformation as the body; the body is escaped so
         /// newlines and commas survive inside the mailto URI, and null is sent as an empty body.
         /// </summary>
-        private void ShareDetailsCommand()
+        private async System.Threading.Tasks.Task ShareDetailsCommand()
         {
             try
             {
                 var finalFormattedString = string.Format(EMAIL_DATA_TEMPLATE, "support@mail.example", "Error Details.", SystemInformation);
 
-                Device.OpenUri(new Uri($"mailto:support@mail.example?subject=Error Details&body={Uri.EscapeDataString(SystemInformation ?? string.Empty)}", UriKind.Absolute));
+                await Launcher.OpenAsync(new Uri($"mailto:support@mail.example?subject=Error Details&body={Uri.EscapeDataString(SystemInformation ?? string.Empty)}", UriKind.Absolute));
             }
             catch (Exception exp)
             {

@@ -8,16 +8,9 @@ using Xamarin.Forms.Xaml;
 using JalneTo.ViewModel.Authentication;
 using JalneTo.ViewModel.AutoPay;
 using JalneTo.View.UserControls;
-using JalneTo.Model.Utility;
-using JalneTo.Startup;
 using Xamarin.Essentials;
-using JalneTo.Model.DTOs;
 using Xamarin.Forms.PlatformConfiguration;
-using JalneTo.Modals;
-using JalneTo.Constants;
-using JalneTo.Util;
 using JalneTo.MarkupExtensions;
-using JalneTo.Model.Response;
 
 namespace JalneTo.View.UserPopups
 {
@@ -45,7 +38,7 @@ namespace JalneTo.View.UserPopups
         }
         void PopupPage_Disappearing(object sender, System.EventArgs e)
         {
-            DialogResult = (BindingContext as AccountTakeOverPopupViewModel).DialogResult;
+            DialogResult = ((Update_PopupViewModel)BindingContext).DialogResult;
         }
     }
 }

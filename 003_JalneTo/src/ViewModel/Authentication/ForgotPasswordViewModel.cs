@@ -3,6 +3,7 @@ using System;
 using System.Threading.Tasks;
 using System.Windows.Input;
 using Xamarin.Forms;
+using JalneTo.Logic.Commands;
 using JalneTo.Logic.Commands.Authentication;
 using System.Net;
 using JalneTo.Api;
