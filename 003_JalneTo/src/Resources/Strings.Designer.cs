@@ -1879,5 +1879,59 @@ namespace JalneTo.Resources {
                 return ResourceManager.GetString("VerifyLinkEmailAddressInfoLabelText", resourceCulture);
             }
         }
+        
+        public static string LinkButtonTextSignUp {
+            get {
+                return ResourceManager.GetString("LinkButtonTextSignUp", resourceCulture);
+            }
+        }
+        
+        public static string LabelTextPersonal {
+            get {
+                return ResourceManager.GetString("LabelTextPersonal", resourceCulture);
+            }
+        }
+        
+        public static string LabelTextBusiness {
+            get {
+                return ResourceManager.GetString("LabelTextBusiness", resourceCulture);
+            }
+        }
+        
+        public static string LabelTextBusinessName {
+            get {
+                return ResourceManager.GetString("LabelTextBusinessName", resourceCulture);
+            }
+        }
+        
+        public static string PrivacyPolicyPageTitle {
+            get {
+                return ResourceManager.GetString("PrivacyPolicyPageTitle", resourceCulture);
+            }
+        }
+        
+        public static string SignUpPageTitle {
+            get {
+                return ResourceManager.GetString("SignUpPageTitle", resourceCulture);
+            }
+        }
+        
+        public static string LabelTextAccountType {
+            get {
+                return ResourceManager.GetString("LabelTextAccountType", resourceCulture);
+            }
+        }
+        
+        public static string LabelTextCodeNotReceived {
+            get {
+                return ResourceManager.GetString("LabelTextCodeNotReceived", resourceCulture);
+            }
+        }
+        
+        public static string LabelTextCVVHelp {
+            get {
+                return ResourceManager.GetString("LabelTextCVVHelp", resourceCulture);
+            }
+        }
     }
 }
