@@ -1933,5 +1933,11 @@ namespace JalneTo.Resources {
                 return ResourceManager.GetString("LabelTextCVVHelp", resourceCulture);
             }
         }
+        
+        public static string NoHistoryAvailable {
+            get {
+                return ResourceManager.GetString("NoHistoryAvailable", resourceCulture);
+            }
+        }
     }
 }
