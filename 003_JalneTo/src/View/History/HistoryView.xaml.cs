@@ -45,7 +45,7 @@ namespace JalneTo.View.History
             }
             catch(Exception ex)
             {
-                await Utility.Dialog.ShowErrorDialogAsync(Resources.Strings.ErrorMessageOopsSomethingWentWrong, ex.StackTrace);
+                await Utility.Dialog.ShowErrorDialogAsync(JalneTo.Resources.Strings.ErrorMessageOopsSomethingWentWrong, ex.StackTrace);
             }
         }
 
@@ -78,7 +78,7 @@ namespace JalneTo.View.History
             }
             catch(Exception ex)
             {
-                await Utility.Dialog.ShowErrorDialogAsync(Resources.Strings.ErrorMessageOopsSomethingWentWrong, ex.StackTrace);
+                await Utility.Dialog.ShowErrorDialogAsync(JalneTo.Resources.Strings.ErrorMessageOopsSomethingWentWrong, ex.StackTrace);
             }
         }
 
@@ -94,7 +94,7 @@ namespace JalneTo.View.History
             }
             catch(Exception ex)
             {
-                await Utility.Dialog.ShowErrorDialogAsync(Resources.Strings.ErrorMessageOopsSomethingWentWrong, ex.StackTrace);
+                await Utility.Dialog.ShowErrorDialogAsync(JalneTo.Resources.Strings.ErrorMessageOopsSomethingWentWrong, ex.StackTrace);
             }
         }
     }

@@ -1,7 +1,6 @@
 using System;
 
 using JalneTo.Logic.Models.History;
-using JalneTo.Logic.Service.History;
 using JalneTo.Resources;
 using JalneTo.Utility;
 using JalneTo.ViewModel.History;

@@ -1,5 +1,3 @@
-using System.CodeDom.Compiler;
-using Entities.BaseEntities;
 using Xamarin.Forms;
 using JalneTo.CustomControls;
 using JalneTo.Resources;
@@ -9,17 +7,7 @@ using JalneTo.ViewModel.Profile;
 namespace JalneTo.View.Profile {
 
     [global::Xamarin.Forms.Xaml.XamlCompilationAttribute(global::Xamarin.Forms.Xaml.XamlCompilationOptions.Compile)]
-    [global::Xamarin.Forms.Xaml.XamlFilePathAttribute("View\\Profile\\ProfileView.xaml")]
     public partial class ProfileView : global::Xamarin.Forms.ContentPage {
-        
-        [GeneratedCode("Xamarin.Forms.Build.Tasks.XamlG", "2.0.0.0")]
-        private global::Xamarin.Forms.ContentPage profileView;
-        
-        [GeneratedCode("Xamarin.Forms.Build.Tasks.XamlG", "2.0.0.0")]
-        private BorderlessPicker stateList;
-        
-        [GeneratedCode("Xamarin.Forms.Build.Tasks.XamlG", "2.0.0.0")]
-        private global::Xamarin.Forms.TapGestureRecognizer stateListGesture;
         
         public ProfileView(bool isProfileShow) {
             InitializeComponent();
@@ -62,13 +50,6 @@ namespace JalneTo.View.Profile {
                Dialog.ShowErrorDialog(Strings.ErrorMessageOopsSomethingWentWrong, ex.StackTrace);
             }
             return base.OnBackButtonPressed();
-        }
-
-        private void __InitComponentRuntime() {
-            Xamarin.Forms.Xaml.Extensions.LoadFromXaml(this, typeof(global::JalneTo.View.Profile.ProfileView));
-            profileView = global::Xamarin.Forms.NameScopeExtensions.FindByName<global::Xamarin.Forms.ContentPage>(this, "profileView");
-            stateList = global::Xamarin.Forms.NameScopeExtensions.FindByName<BorderlessPicker>(this, "stateList");
-            stateListGesture = global::Xamarin.Forms.NameScopeExtensions.FindByName<global::Xamarin.Forms.TapGestureRecognizer>(this, "stateListGesture");
         }
     }
 }
