@@ -20,7 +20,7 @@ namespace JalneTo.Api
         /// <summary>
         /// One static client shared by every instance and request.
         /// </summary>
-        public static RestClient client = new RestClient($"{"https"}://{"mobileapi.billing.example/v8"}");
+        public static RestClient client = new RestClient($"{ServiceEndpoints.SCHEME}://{ServiceEndpoints.DOMAIN}");
         public string Controller { get; set; }
         public APIRequestExecuter(string endPoint,List<RequestParameter> parameters)
         {

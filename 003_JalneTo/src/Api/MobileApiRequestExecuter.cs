@@ -614,6 +614,7 @@ namespace JalneTo.Api
                     Mapper.Initialize(cfg =>
                     {
                         cfg.CreateMap<SaveAutopayResponse, SaveAutopayResponseModel>();
+                        cfg.CreateMap<FeeDisclosure, FeeModel>().ForMember(d => d.IsLanbevikFee, o => o.MapFrom(s => s.IsXbpFee));
                     });
                     return Mapper.Map<SaveAutopayResponseModel>(saveAutopayResponse);
                 }
@@ -658,7 +659,7 @@ namespace JalneTo.Api
                         cfg.CreateMap<SecondaryWallet, SecondaryWalletModel>();
                         cfg.CreateMap<JalneTo.Service.Models.Wallet.BillingInfo, JalneTo.Logic.Models.Wallet.BillingInfoModel>();
                         cfg.CreateMap<JalneTo.Service.Models.Accounts.FullAddress, JalneTo.Logic.Models.Accounts.FullAddressModel>();
-                        cfg.CreateMap<JalneTo.Service.Models.Payment.FeeDisclosure, JalneTo.Logic.Models.Payment.FeeModel>();
+                        cfg.CreateMap<JalneTo.Service.Models.Payment.FeeDisclosure, JalneTo.Logic.Models.Payment.FeeModel>().ForMember(d => d.IsLanbevikFee, o => o.MapFrom(s => s.IsXbpFee));
                     });
                     return Mapper.Map<GetAutoPayResponseModel>(getAutoPayResponse);
                 }
@@ -1193,7 +1194,7 @@ namespace JalneTo.Api
                     Mapper.Initialize(cfg =>
                     {
                         cfg.CreateMap<BuildCartResponse, BuildCartResponseModel>();
-                        cfg.CreateMap<FeeDisclosure, FeeModel>();
+                        cfg.CreateMap<FeeDisclosure, FeeModel>().ForMember(d => d.IsLanbevikFee, o => o.MapFrom(s => s.IsXbpFee));
                     });
 
                     return Mapper.Map<BuildCartResponseModel>(apiResponse);
@@ -1241,7 +1242,7 @@ namespace JalneTo.Api
                         cfg.CreateMap<BillingInfo, BillingInfo>();
                         cfg.CreateMap<JalneTo.Service.Models.Wallet.FullAddress, JalneTo.Logic.Models.Accounts.FullAddressModel>();
                         cfg.CreateMap<JalneTo.Service.Models.Payment.ConfirmCartBillingInfo, ConfirmCartBillingInfoModel>();
-                        cfg.CreateMap<FeeDisclosure, FeeModel>();
+                        cfg.CreateMap<FeeDisclosure, FeeModel>().ForMember(d => d.IsLanbevikFee, o => o.MapFrom(s => s.IsXbpFee));
                         cfg.CreateMap<Disclaimer, DisclaimerModel>();
 
                     });
@@ -1293,11 +1294,11 @@ namespace JalneTo.Api
                     Mapper.Reset();
                     Mapper.Initialize(cfg =>
                     {
-                        cfg.CreateMap<CheckoutCartResponse, CheckoutCartResponseModel>();
+                        cfg.CreateMap<CheckoutCartResponse, CheckoutCartResponseModel>().ForMember(d => d.LANBEVIKFee, o => o.MapFrom(s => s.XBPFee));
                         cfg.CreateMap<CheckoutPaymentMethod, CheckoutPaymentMethodModel>();
                         cfg.CreateMap<JalneTo.Service.Models.Wallet.BillingInfo, JalneTo.Logic.Models.Wallet.BillingInfoModel>();
                         cfg.CreateMap<JalneTo.Service.Models.Wallet.FullAddress, JalneTo.Logic.Models.Accounts.FullAddressModel>();
-                        cfg.CreateMap<FeeDisclosure, FeeModel>();
+                        cfg.CreateMap<FeeDisclosure, FeeModel>().ForMember(d => d.IsLanbevikFee, o => o.MapFrom(s => s.IsXbpFee));
                     });
 
                     return new CommandResult { Error = string.Empty, ErrorCode = 0, Status = true, Data = Mapper.Map<CheckoutCartResponseModel>(apiResponse) };
@@ -1343,7 +1344,7 @@ namespace JalneTo.Api
                     Mapper.Initialize(cfg =>
                     {
                         cfg.CreateMap<JalneTo.Service.Models.Payment.SchedulePaymentResponse, JalneTo.Logic.Models.Payment.SchedulePaymentResponseModel>();
-                        cfg.CreateMap<SchedulePaymentTransItems, SchedulePaymentTransItemsModel>();
+                        cfg.CreateMap<SchedulePaymentTransItems, SchedulePaymentTransItemsModel>().ForMember(d => d.LanbevikFeeConf, o => o.MapFrom(s => s.XbpFeeConf));
                     });
                     return Mapper.Map<SchedulePaymentResponseModel>(apiResponse);
                 }
@@ -1505,7 +1506,7 @@ namespace JalneTo.Api
         /// A dialog appears only when errorCode is not 1. Both branches show error.message, so
         /// errorCode 1 is the only case that stays silent. A null error shows nothing.
         /// </summary>
-        private async System.Threading.Tasks.Task ShowError(JalneTo.Service.Utility.ApiResponse response)
+        private async System.Threading.Tasks.Task ShowError(ApiResponse response)
         {
 
             if (response.error != null)

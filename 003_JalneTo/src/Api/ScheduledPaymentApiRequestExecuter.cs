@@ -5,7 +5,6 @@ using RestSharp;
 using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
-using JalneTo.Abstraction;
 using JalneTo.Logic.Commands.Autopay;
 using JalneTo.Logic.Models.Autopay;
 using JalneTo.Resources;

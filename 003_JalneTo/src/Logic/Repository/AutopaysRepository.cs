@@ -208,7 +208,7 @@ namespace JalneTo.Logic.Repository
             {
                 cfg.CreateMap<Service.Models.AutoPay.AutopayListing, Models.Autopay.AutopayListingModel>();
                 // Included so any FeeDisclosure values inside the listing map to FeeModel.
-                cfg.CreateMap<Service.Models.Payment.FeeDisclosure, Models.Payment.FeeModel>();
+                cfg.CreateMap<Service.Models.Payment.FeeDisclosure, Models.Payment.FeeModel>().ForMember(d => d.IsLanbevikFee, o => o.MapFrom(s => s.IsXbpFee));
             });
 
             // Maps into the existing instance so the list keeps the same object.

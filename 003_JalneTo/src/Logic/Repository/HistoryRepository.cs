@@ -10,7 +10,6 @@ using JalneTo.Logic.Models.History;
 using System.Linq;
 using System.Threading.Tasks;
 using AutoMapper;
-using JalneTo.Logic.Utility;
 using System;
 
 namespace JalneTo.Logic.Repository

@@ -6,7 +6,6 @@ using HttpServiceStack.Request;
 using JalneTo.Service.Utility;
 using System.Threading.Tasks;
 using JalneTo.Logic.Models.Profile;
-using JalneTo.Logic.Utility;
 
 namespace JalneTo.Logic.Repository
 {

@@ -9,7 +9,6 @@ using System.Linq;
 using System.Threading.Tasks;
 using AutoMapper;
 using JalneTo.Logic.Models.Accounts;
-using JalneTo.Logic.Utility;
 using JalneTo.Api;
 
 namespace JalneTo.Logic.Repository

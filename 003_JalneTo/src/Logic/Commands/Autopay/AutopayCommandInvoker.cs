@@ -225,6 +225,7 @@ namespace JalneTo.Logic.Commands.Autopay
             AutoMapper.Mapper.Initialize(cfg =>
             {
                 cfg.CreateMap<SaveAutopayResponse, SaveAutopayResponseModel>();
+                cfg.CreateMap<Service.Models.Payment.FeeDisclosure, Logic.Models.Payment.FeeModel>().ForMember(d => d.IsLanbevikFee, o => o.MapFrom(s => s.IsXbpFee));
             });
             return AutoMapper.Mapper.Map<SaveAutopayResponseModel>(saveAutopayResponse);
         }
@@ -283,7 +284,7 @@ namespace JalneTo.Logic.Commands.Autopay
                 cfg.CreateMap<Service.Models.Wallet.BillingInfo, Logic.Models.Wallet.BillingInfoModel>();
                 cfg.CreateMap<FullAddress, FullAddressModel>();
                 // Here fee disclosures from the service map onto the logic-layer FeeModel type.
-                cfg.CreateMap<Service.Models.Payment.FeeDisclosure, Logic.Models.Payment.FeeModel>();
+                cfg.CreateMap<Service.Models.Payment.FeeDisclosure, Logic.Models.Payment.FeeModel>().ForMember(d => d.IsLanbevikFee, o => o.MapFrom(s => s.IsXbpFee));
             });
             return AutoMapper.Mapper.Map<GetAutoPayResponseModel>(getAutoPayResponse);
         }

@@ -1,0 +1,9 @@
+namespace JalneTo.Logic.Models.Accounts
+{
+    /// <summary>
+    /// Reply to an account takeover; the server sends nothing in it.
+    /// </summary>
+    public class AccountTakeOverModel
+    {
+    }
+}
