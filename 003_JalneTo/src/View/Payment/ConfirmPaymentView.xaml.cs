@@ -32,7 +32,7 @@ namespace JalneTo.View.Payment
             {
                 // Constructor failures are reported and swallowed, so the page is still created
                 // and may be missing its BindingContext or its payment method view.
-                Dialog.ShowErrorDialog(Resources.Strings.ErrorMessageOopsSomethingWentWrong, ex.StackTrace);
+                Dialog.ShowErrorDialog(JalneTo.Resources.Strings.ErrorMessageOopsSomethingWentWrong, ex.StackTrace);
             }
         }
 
@@ -50,7 +50,7 @@ namespace JalneTo.View.Payment
             }
             catch (Exception ex)
             {
-                Dialog.ShowErrorDialog(Resources.Strings.ErrorMessageOopsSomethingWentWrong, ex.StackTrace);
+                Dialog.ShowErrorDialog(JalneTo.Resources.Strings.ErrorMessageOopsSomethingWentWrong, ex.StackTrace);
             }
         }
 
@@ -71,7 +71,7 @@ namespace JalneTo.View.Payment
             }
             catch (Exception ex)
             {
-                Dialog.ShowErrorDialog(Resources.Strings.ErrorMessageOopsSomethingWentWrong, ex.StackTrace);
+                Dialog.ShowErrorDialog(JalneTo.Resources.Strings.ErrorMessageOopsSomethingWentWrong, ex.StackTrace);
             }
         }
 
@@ -95,7 +95,7 @@ namespace JalneTo.View.Payment
             }
             catch (Exception ex)
             {
-                await Dialog.ShowErrorDialogAsync(Resources.Strings.ErrorMessageOopsSomethingWentWrong, ex.StackTrace);
+                await Dialog.ShowErrorDialogAsync(JalneTo.Resources.Strings.ErrorMessageOopsSomethingWentWrong, ex.StackTrace);
             }
         }
 

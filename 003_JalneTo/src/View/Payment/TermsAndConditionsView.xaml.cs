@@ -1,6 +1,5 @@
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using JalneTo.Resource;
 using JalneTo.ViewModel.Payment;
 
 namespace JalneTo.View.Payment

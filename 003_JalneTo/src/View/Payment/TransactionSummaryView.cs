@@ -5,7 +5,6 @@ using JalneTo.ViewModel.Payment;
 namespace JalneTo.View.Payment
 {
     [XamlCompilation(XamlCompilationOptions.Compile)]
-    [XamlFilePath("View\\Payment\\TransactionSummaryView.xaml")]
     public partial class TransactionSummaryView : Xamarin.Forms.ContentPage
     {
         public TransactionSummaryView(CheckoutCartResponseModel checkoutCartResponse, string errorMessage)

@@ -90,7 +90,7 @@ namespace JalneTo.View.Wallet
             {
                 var addPaymentBindingContext = BindingContext as AddPaymentMethodViewModel;
                 // Only the edit view model is reset. In the add flow, typing here changes nothing.
-                if (addPaymentBindingContext == null)
+                if (addPaymentBindingContext == null || addPaymentBindingContext is EditBankingMethodViewModel)
                 {
                     // A length of 1 marks the first character of a re-entered routing number. The
                     // old account is cleared, the type returns to personal checking, and the bank

@@ -9,8 +9,11 @@ namespace JalneTo.View.Wallet
     {
         #region CodeBehind
 
-        private sealed partial class ac
+        private sealed class BankDetailsTemplate
         {
+            internal WalletView root;
+            internal object[] parentValues;
+
             /// <summary>
             /// Builds one list cell in code: a three-column grid whose middle column holds the bank
             /// card, a background image with the bank name, account number and routing number laid

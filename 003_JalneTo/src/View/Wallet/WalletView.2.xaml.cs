@@ -8,7 +8,6 @@ using FormsView = Xamarin.Forms.View;
 
 namespace JalneTo.View.Wallet
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class WalletView : ContentPage
     {
         /// <summary>
@@ -28,7 +27,7 @@ namespace JalneTo.View.Wallet
             resources.Add("cardTypeLogoConverter", new CardTypeLogoConverter());
             resources.Add("cardExpirationMonthConverter", new CardExpirationMonthConverter());
             resources.Add("cardExpirationYearConverter", new CardExpirationYearConverter());
-            resources.Add("bankingStackHeight", new OnPlatform<double> { iOS = 80d, Android = 80d });
+            resources.Add("bankingStackHeight", (double)new OnPlatform<double> { iOS = 80d, Android = 80d });
             resources.Add(new Style(typeof(StackLayout))
             {
                 Setters = { new Setter { Property = StackLayout.SpacingProperty, Value = 0d } }

@@ -13,20 +13,24 @@ namespace JalneTo.View.Wallet
         #region Load Data Templates
 
         /// <summary>
-        /// Loads the data template for a new list view cell.
+        /// Builds the small card cell of the wallet list.
         /// </summary>
-        /// <returns>The DataTemplate for the new list view cell.</returns>
-        private object LoadDataTemplate()
+        private sealed class SmallCardsTemplate
         {
-            // The factory runs once per realized cell, so every control below is created fresh per
-            // card; bindings resolve against that cell's BindingContext, the card item.
-            return new DataTemplate(() =>
+            internal WalletView root;
+            internal object[] parentValues;
+
+            /// <summary>
+            /// Loads a new list view cell.
+            /// </summary>
+            /// <returns>The new list view cell.</returns>
+            internal object LoadDataTemplate()
             {
                 var cell = new ViewCell();
 
                 var listCellStack = new StackLayout
                 {
-                    Style = (Style)Application.Current.Resources["listViewStackLayout"]
+                    Style = (Style)root.FindStaticResource("listViewStackLayout")
                 };
 
                 var listCellGrid = new Grid
@@ -64,7 +68,7 @@ namespace JalneTo.View.Wallet
 
                 var cardImage = new Image
                 {
-                    Style = (Style)Application.Current.Resources["cardTypeBackgroundImage"],
+                    Style = (Style)root.FindStaticResource("cardTypeBackgroundImage"),
                     WidthRequest = 300,
                     HeightRequest = 160
                 };
@@ -72,7 +76,7 @@ namespace JalneTo.View.Wallet
                 // "cardTypeBackgroundImageConverter" key throws KeyNotFoundException when the
                 // first cell is built.
                 cardImage.SetBinding(Image.SourceProperty, new Binding { Path = "CardType",
-                    Converter = (Xamarin.Forms.IValueConverter)Application.Current.Resources["cardTypeBackgroundImageConverter"]
+                    Converter = (Xamarin.Forms.IValueConverter)root.FindStaticResource("cardTypeBackgroundImageConverter")
                 });
                 cardGrid.Children.Add(cardImage);
 
@@ -85,7 +89,7 @@ namespace JalneTo.View.Wallet
 
                 var cardNumberStack = new StackLayout
                 {
-                    Style = (Style)Application.Current.Resources["cardNumberTextStack"],
+                    Style = (Style)root.FindStaticResource("cardNumberTextStack"),
                     Orientation = StackOrientation.Horizontal
                 };
 
@@ -93,28 +97,28 @@ namespace JalneTo.View.Wallet
                 // come from the card data.
                 var cardNumber = new Label
                 {
-                    Style = (Style)Application.Current.Resources["cardNumberText"],
+                    Style = (Style)root.FindStaticResource("cardNumberText"),
                     Text = "XXXX"
                 };
                 cardNumberStack.Children.Add(cardNumber);
 
                 var cardNumber1 = new Label
                 {
-                    Style = (Style)Application.Current.Resources["cardNumberText"],
+                    Style = (Style)root.FindStaticResource("cardNumberText"),
                     Text = "XXXX"
                 };
                 cardNumberStack.Children.Add(cardNumber1);
 
                 var cardNumber2 = new Label
                 {
-                    Style = (Style)Application.Current.Resources["cardNumberText"],
+                    Style = (Style)root.FindStaticResource("cardNumberText"),
                     Text = "XXXX"
                 };
                 cardNumberStack.Children.Add(cardNumber2);
 
                 var cardNumber3 = new Label
                 {
-                    Style = (Style)Application.Current.Resources["cardNumberText"]
+                    Style = (Style)root.FindStaticResource("cardNumberText")
                 };
                 // Bound to LastFour, so a card shows as e.g. "XXXX XXXX XXXX 1234"; a null or
                 // empty value leaves the fourth group blank.
@@ -125,47 +129,47 @@ namespace JalneTo.View.Wallet
 
                 var cardExpirationStack = new StackLayout
                 {
-                    Style = (Style)Application.Current.Resources["expireDateOuterStack"]
+                    Style = (Style)root.FindStaticResource("expireDateOuterStack")
                 };
 
                 var cardExpireLabel = new Label
                 {
-                    Style = (Style)Application.Current.Resources["expireLabel"],
+                    Style = (Style)root.FindStaticResource("expireLabel"),
                     Text = (string)new TranslateExtension { Text = "CardLabelTextExpires" }.ProvideValue(null)
                 };
                 cardExpirationStack.Children.Add(cardExpireLabel);
 
                 var cardExpireStack = new StackLayout
                 {
-                    Style = (Style)Application.Current.Resources["expireDateStack"]
+                    Style = (Style)root.FindStaticResource("expireDateStack")
                 };
 
                 var cardExpirationMonth = new Label
                 {
-                    Style = (Style)Application.Current.Resources["expireDateLabel"]
+                    Style = (Style)root.FindStaticResource("expireDateLabel")
                 };
                 // Month and year are converted separately and joined by a literal "/" label, so
                 // the displayed order is always month first.
                 cardExpirationMonth.SetBinding(Label.TextProperty,
                     new Binding { Path = "ExpirationMonth",
-                        Converter = (Xamarin.Forms.IValueConverter)Application.Current.Resources["cardExpirationMonthConverter"]
+                        Converter = (Xamarin.Forms.IValueConverter)root.FindStaticResource("cardExpirationMonthConverter")
                     });
                 cardExpireStack.Children.Add(cardExpirationMonth);
 
                 var cardExpirationSlash = new Label
                 {
-                    Style = (Style)Application.Current.Resources["expireDateLabel"],
+                    Style = (Style)root.FindStaticResource("expireDateLabel"),
                     Text = "/"
                 };
                 cardExpireStack.Children.Add(cardExpirationSlash);
 
                 var cardExpirationYear = new Label
                 {
-                    Style = (Style)Application.Current.Resources["expireDateLabel"]
+                    Style = (Style)root.FindStaticResource("expireDateLabel")
                 };
                 cardExpirationYear.SetBinding(Label.TextProperty,
                     new Binding { Path = "ExpirationYear",
-                        Converter = (Xamarin.Forms.IValueConverter)Application.Current.Resources["cardExpirationYearConverter"]
+                        Converter = (Xamarin.Forms.IValueConverter)root.FindStaticResource("cardExpirationYearConverter")
                     });
                 cardExpireStack.Children.Add(cardExpirationYear);
 
@@ -190,7 +194,7 @@ namespace JalneTo.View.Wallet
                 cell.View = listCellStack;
 
                 return cell;
-            });
+            }
         }
 
         #endregion

@@ -2,7 +2,6 @@ using RestSharp.Extensions;
 using System;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using JalneTo.Model.SessionData;
 using JalneTo.Resources;
 using JalneTo.Utility;
 using JalneTo.ViewModel.Wallet;

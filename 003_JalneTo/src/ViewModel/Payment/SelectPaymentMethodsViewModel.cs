@@ -70,7 +70,7 @@ namespace JalneTo.ViewModel.Payment
 
             // The message text is prepared here but kept hidden until a card is selected in
             // SelectedPaymentMethodIndex.
-            if (IsFeeDisclosureVisible && ConfirmCartCommand.FeeDisclosure.IsXbpFee && ConfirmCartCommand.FeeDisclosure.TransactionLimit > 0)
+            if (IsFeeDisclosureVisible && ConfirmCartCommand.FeeDisclosure.IsLanbevikFee && ConfirmCartCommand.FeeDisclosure.TransactionLimit > 0)
             {
                 this.IsMaxWarningMessageShow = false;
                 // "C" formats the limit as currency in the current culture.
@@ -209,7 +209,7 @@ namespace JalneTo.ViewModel.Payment
                     // Assumes PaymentMethodList is loaded and the index is in range; an
                     // out-of-range index throws before the value is stored.
                     PaymentMethodBaseModel obj = PaymentMethodList[value];
-                    if (obj.IsCard && this.IsFeeDisclosureVisible && ConfirmCartCommand.FeeDisclosure.IsXbpFee && ConfirmCartCommand.FeeDisclosure.TransactionLimit > 0)
+                    if (obj.IsCard && this.IsFeeDisclosureVisible && ConfirmCartCommand.FeeDisclosure.IsLanbevikFee && ConfirmCartCommand.FeeDisclosure.TransactionLimit > 0)
                     {
                         this.IsMaxWarningMessageShow = true;
                     }
@@ -488,8 +488,6 @@ namespace JalneTo.ViewModel.Payment
         private async Task GetUserPaymentMethods()
         {
             ShowAPIIndicator();
-            //get account data
-            UserPaymentMethods = _walletRepository.GetPayMethodsByAccount();
             //refresh if needed
             var errorMessage = await _walletRepository.ReloadPayMethodsByAccount(new PayMethodsByAccountRequestModel()
             {
@@ -499,6 +497,8 @@ namespace JalneTo.ViewModel.Payment
                 EntityName = ConfirmCartCommand.EntityName,
                 PhoneNumber = ConfirmCartCommand.PhoneNumber
             });
+            //get account data
+            UserPaymentMethods = _walletRepository.GetPayMethodsByAccount();
             // Hidden before any dialog so the indicator is not left over the dialog.
             HideAPIIndicator();
             if (!string.IsNullOrEmpty(errorMessage))
@@ -636,7 +636,7 @@ namespace JalneTo.ViewModel.Payment
                 await Dialog.ShowInformationDialog(Strings.ErrorAmountShouldGreaterThanZero);
                 return false;
             }
-            else if (ConfirmCartCommand.FeeDisclosure != null && ConfirmCartCommand.FeeDisclosure.IsXbpFee && ConfirmCartCommand.Amount > ConfirmCartCommand.FeeDisclosure.TransactionLimit && this.IsMaxWarningMessageShow && ConfirmCartCommand.FeeDisclosure.TransactionLimit > 0)
+            else if (ConfirmCartCommand.FeeDisclosure != null && ConfirmCartCommand.FeeDisclosure.IsLanbevikFee && ConfirmCartCommand.Amount > ConfirmCartCommand.FeeDisclosure.TransactionLimit && this.IsMaxWarningMessageShow && ConfirmCartCommand.FeeDisclosure.TransactionLimit > 0)
             {
                 // N2 gives two decimals with group separators, for example a limit of 1500 becomes
                 // the currency symbol followed by "1,500.00".
@@ -814,13 +814,13 @@ namespace JalneTo.ViewModel.Payment
                 // The token is read by splitting on commas and colons rather than by a JSON
                 // parser; only the four keys matched below are copied, and any other row is
                 // ignored.
-                List<string> tokenData = responseJson.Split(",").ToList();
+                List<string> tokenData = responseJson.Split(',').ToList();
                 MobileApiRequestExecuter apiRequestExecuter = new MobileApiRequestExecuter();
 
                 ApplePayRequest applePayRequest = new ApplePayRequest();
                 foreach (string row in tokenData)
                 {
-                    string[] property = row.Split(":");
+                    string[] property = row.Split(':');
                     // A row whose key opens a nested object, such as
                     // "header":{"publicKeyHash":"x", splits into three parts, so the key is then
                     // the second part; a plain "key":"value" row splits into two and the key is

@@ -607,7 +607,7 @@ namespace JalneTo.ViewModel.Payment
                     saveAutopayCommand.Email = profileData.Email;
                 }
 
-                await _navigation.PushAsync(new AddAutopayPaymentMethodsView(saveAutopayCommand, isCreatingNewPayment: true));
+                await _navigation.PushAsync(new AddAutopayPaymentMethodsView(saveAutopayCommand, isCancelToolbarButtonShow: true));
             }
             catch (Exception exception)
             {

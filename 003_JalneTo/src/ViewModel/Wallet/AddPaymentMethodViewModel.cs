@@ -18,7 +18,6 @@ using JalneTo.Logic.Repository;
 using JalneTo.Resources;
 using JalneTo.Service.Models.Wallet;
 using JalneTo.Utility;
-using JalneTo.View.Common;
 using JalneTo.View.UserPopups;
 using JalneTo.ViewModel.UserControls;
 
@@ -46,6 +45,10 @@ namespace JalneTo.ViewModel.Wallet
         private ObservableCollection<StateModel> _stateList = null;
         private StateModel _selectedState = null;
         private bool _isDefaultBillingVisible = false;
+        /// <summary>
+        /// Set by the edit view models: a blank card number or security code keeps the stored one.
+        /// </summary>
+        protected bool _isEditing = false;
         #endregion
 
         #region Constructor
@@ -634,7 +637,7 @@ namespace JalneTo.ViewModel.Wallet
         /// <summary>
         /// validate banking details
         /// </summary>
-        private async Task<bool> ValidateBankingDetails()
+        protected async Task<bool> ValidateBankingDetails()
         {
             List<string> lstReqError = new List<string>();
             string errorMessage = string.Empty;
@@ -723,7 +726,7 @@ namespace JalneTo.ViewModel.Wallet
         /// <summary>
         /// Validate the card details.
         /// </summary>
-        private async Task<bool> ValidateCardDetails()
+        protected async Task<bool> ValidateCardDetails()
         {
             List<string> lstReqError = new List<string>();
             string errorMessage = string.Empty;
@@ -746,7 +749,7 @@ namespace JalneTo.ViewModel.Wallet
 
                 if (string.IsNullOrWhiteSpace(this.PaymentMethodCommand.CardNumber))
                 {
-                    lstReqError.Add(Strings.LabelTextCardNumber);
+                    if (!_isEditing) lstReqError.Add(Strings.LabelTextCardNumber);
                 }
                 else
                 {
@@ -789,7 +792,7 @@ namespace JalneTo.ViewModel.Wallet
                 }
                 if (string.IsNullOrWhiteSpace(this.PaymentMethodCommand.CardSecurityCode))
                 {
-                    lstReqError.Add(Strings.LabelTextSecurityCode);
+                    if (!_isEditing) lstReqError.Add(Strings.LabelTextSecurityCode);
                 }
                 else
                 {

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
-using Rg.Plugins.Popup.Extensions;
 using Application = Xamarin.Forms.Application;
 using JalneTo.Utility;
 using JalneTo;
@@ -12,13 +11,6 @@ using Dialog = JalneTo.Utility.Dialog;
 using HttpServiceStack;
 using System.Runtime.CompilerServices;
 using JalneTo.Api;
-using JalneTo.Model.CommonSvc;
-using JalneTo.Logic.Models.User;
-using JalneTo.View.MakeAPayment;
-using JalneTo.Service.Location.Country;
-using JalneTo.Logic.Commands.Lookups;
-using JalneTo.Logic.Commands.MakeAPayment.Payment;
-using JalneTo.Logic.Extensions;
 using JalneTo.ViewModel.UserControls;
 using JalneTo.Logic.Commands.Autopay;
 using JalneTo.View.Wallet;
@@ -26,7 +18,6 @@ using Localization = JalneTo.Resources;
 using JalneTo.Logic.Models.Wallet;
 using JalneTo.Logic.Commands.Wallet;
 using JalneTo.View;
-using JalneTo.Logic.Models.MakeAPayment;
 
 namespace JalneTo.ViewModel.Wallet
 {

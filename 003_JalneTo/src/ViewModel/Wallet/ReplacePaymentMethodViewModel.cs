@@ -232,22 +232,21 @@ namespace JalneTo.ViewModel.Wallet
             {
                 var associateAutopay = _associateAutopays.FirstOrDefault();
 
-                // The cached list is read before the reload is awaited, so the removals below act
-                // on the object taken before the refresh.
-                UserPaymentMethods = _walletRepository.GetPayMethodsByAccount();
-
                 errorMessage = await _walletRepository.ReloadPayMethodsByAccount(new PayMethodsByAccountRequestModel()
                 {
                     AccountNumber = associateAutopay.AccountNumber,
                     ConfId = associateAutopay.ConfId,
                     EntityId = associateAutopay.EntityId
                 });
+
+                // Read after the reload, so the removals below act on the fresh list.
+                UserPaymentMethods = _walletRepository.GetPayMethodsByAccount();
             }
             else
             {
-                UserPaymentMethods = _walletRepository.GetPaymentMethods();
-
                 errorMessage = await _walletRepository.ReloadPaymentMethods();
+
+                UserPaymentMethods = _walletRepository.GetPaymentMethods();
             }
 
             HideAPIIndicator();
@@ -303,8 +302,7 @@ namespace JalneTo.ViewModel.Wallet
                 // Read before the loop so every automatic payment gets the same replacement id.
                 var newWalletId = PaymentMethodList[SelectedPaymentMethodIndex].WalletId;
 
-                // With no automatic payments nothing is saved or deleted, and the busy indicator
-                // stays on.
+                // With no automatic payments nothing is saved; the method is still deleted.
                 if (_associateAutopays != null && _associateAutopays.Count() > 0)
                 {
                     foreach (var autopayDetails in _associateAutopays)
@@ -321,6 +319,11 @@ namespace JalneTo.ViewModel.Wallet
                                 var saveAutopayCommand = new SaveAutopayCommand
                                 {
                                     AutopayId = getAutopayResponse.AutopayId,
+                                    AccountNumber = autopayDetails.AccountNumber,
+                                    ConfId = autopayDetails.ConfId,
+                                    EntityId = autopayDetails.EntityId,
+                                    PrimaryWalletId = getAutopayResponse.PrimaryWallet != null ? getAutopayResponse.PrimaryWallet.WalletId : 0,
+                                    SecondaryWalletId = getAutopayResponse.SecondaryWallet != null ? getAutopayResponse.SecondaryWallet.WalletId : 0,
                                     DayOfMonth = getAutopayResponse.DayOfMonth,
                                     DaysBeforeDueDate = getAutopayResponse.DaysBeforeDueDate,
                                     Email = getAutopayResponse.Email,
@@ -337,7 +340,7 @@ namespace JalneTo.ViewModel.Wallet
                                 };
 
                                 // Only the slot that held the released method is replaced; the
-                                // other slot is left unset on the command.
+                                // other slot keeps its stored wallet.
                                 if (autopayDetails.IsPrimaryPaymentMethod)
                                 {
                                     saveAutopayCommand.PrimaryWalletId = newWalletId;
@@ -351,20 +354,20 @@ namespace JalneTo.ViewModel.Wallet
                             }
                         }
                     }
+                }
 
-                    // Deletion runs only after every save has been awaited, so no automatic
-                    // payment is left pointing at the removed method while saves are still
-                    // pending.
-                    var isDeleted = await new MobileApiRequestExecuter().DeletePaymentMethod(new DeletePaymentMethodCommand { WalletId = _walletId });
+                // Deletion runs only after every save has been awaited, so no automatic
+                // payment is left pointing at the removed method while saves are still
+                // pending.
+                var isDeleted = await new MobileApiRequestExecuter().DeletePaymentMethod(new DeletePaymentMethodCommand { WalletId = _walletId });
 
-                    HideAPIIndicator();
+                HideAPIIndicator();
 
-                    // When the delete returns false the page stays open with no message.
-                    if (isDeleted)
-                    {
-                        await Dialog.ShowInformationDialog(Strings.DialogTextDeletePaymentMethodSuccessfully);
-                        await _navigation.PopToRootAsync();
-                    }
+                // When the delete returns false the page stays open with no message.
+                if (isDeleted)
+                {
+                    await Dialog.ShowInformationDialog(Strings.DialogTextDeletePaymentMethodSuccessfully);
+                    await _navigation.PopToRootAsync();
                 }
             }
             catch (Exception ex)
