@@ -1939,5 +1939,47 @@ namespace JalneTo.Resources {
                 return ResourceManager.GetString("NoHistoryAvailable", resourceCulture);
             }
         }
+        
+        public static string LabelTextTapToScanCard {
+            get {
+                return ResourceManager.GetString("LabelTextTapToScanCard", resourceCulture);
+            }
+        }
+        
+        public static string LabelTextUseDefaultBillingAddress {
+            get {
+                return ResourceManager.GetString("LabelTextUseDefaultBillingAddress", resourceCulture);
+            }
+        }
+        
+        public static string LabelTextSaveAsDefaultBillingAddress {
+            get {
+                return ResourceManager.GetString("LabelTextSaveAsDefaultBillingAddress", resourceCulture);
+            }
+        }
+        
+        public static string LabelTextChecking {
+            get {
+                return ResourceManager.GetString("LabelTextChecking", resourceCulture);
+            }
+        }
+        
+        public static string LabelTextSavings {
+            get {
+                return ResourceManager.GetString("LabelTextSavings", resourceCulture);
+            }
+        }
+        
+        public static string LabelTextFee {
+            get {
+                return ResourceManager.GetString("LabelTextFee", resourceCulture);
+            }
+        }
+        
+        public static string LabelTextDaysBeforeDueDate {
+            get {
+                return ResourceManager.GetString("LabelTextDaysBeforeDueDate", resourceCulture);
+            }
+        }
     }
 }
