@@ -1,5 +1,4 @@
 using System;
-using Rg.Plugins.Popup.Extensions;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using JalneTo.Logic.Models.Accounts;

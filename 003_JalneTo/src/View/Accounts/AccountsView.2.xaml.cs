@@ -1,9 +1,7 @@
 using JalneTo.Service;
-using JalneTo.Helpers;
 using Xamarin.Forms;
 using AutoMapper;
 using System.Linq;
-using DeviceEnclosureHandler;
 using Xamarin.Essentials;
 
 namespace JalneTo.View.Accounts

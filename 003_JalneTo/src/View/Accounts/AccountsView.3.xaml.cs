@@ -7,7 +7,6 @@ using JalneTo.Utility;
 
 namespace JalneTo.View.Accounts
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class AccountsView : ContentPage
     {
         /// <summary>

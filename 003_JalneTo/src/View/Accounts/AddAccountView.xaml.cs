@@ -1,12 +1,9 @@
 using Microsoft.AppCenter.Crashes;
-using Rg.Plugins.Popup.Extensions;
 using System;
 using System.ComponentModel;
 using JalneTo.CustomControls;
-using JalneTo.Logic.Enums;
 using JalneTo.Logic.Models.Accounts;
 using JalneTo.Resources;
-using JalneTo.Service.Helpers;
 using JalneTo.ViewModel.Accounts;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;

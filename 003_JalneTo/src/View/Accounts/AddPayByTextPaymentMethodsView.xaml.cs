@@ -1,4 +1,6 @@
+using System;
 using JalneTo.Logic.Models.Accounts;
+using JalneTo.Resources;
 using JalneTo.ViewModel.Accounts;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
@@ -12,6 +14,19 @@ namespace JalneTo.View.Accounts
         {
             BindingContext = new AddPayByTextPaymentMethodsViewModel(Navigation, userAccount);
             InitializeComponent();
+        }
+
+        protected override async void OnAppearing()
+        {
+            try
+            {
+                base.OnAppearing();
+                (BindingContext as AddPayByTextPaymentMethodsViewModel).OnPageAppearedCommand.Execute(null);
+            }
+            catch (Exception ex)
+            {
+                await Utility.Dialog.ShowErrorDialogAsync(Strings.ErrorMessageOopsSomethingWentWrong, ex.StackTrace);
+            }
         }
     }
 }

@@ -1,7 +1,6 @@
 using System;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using JalneTo.Helper;
 using JalneTo.Logic.Models.Payment;
 
 namespace JalneTo.View.UserControls

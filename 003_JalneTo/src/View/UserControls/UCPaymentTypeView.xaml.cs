@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using JalneTo.Logic.Common;
 using JalneTo.ViewModel;
 using JalneTo.ViewModel.Autopay;
 using JalneTo.JalneToStyles;

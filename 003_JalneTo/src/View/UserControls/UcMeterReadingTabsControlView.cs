@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 
 using Xamarin.Forms;
 
@@ -7,10 +8,8 @@ using JalneTo.Logic.Models.Accounts;
 using JalneTo.Resources;
 
 using JalneTo.Utility;
-using JalneTo.ViewModel.Services;
 using JalneTo.JalneToStyles;
 
-using JalneTo.Extensions;
 using JalneTo.Service.Models.Accounts;
 
 namespace JalneTo.View.UserControls
@@ -91,7 +90,7 @@ namespace JalneTo.View.UserControls
                         // A series gets a tab only on its first appearance, and only if at least
                         // one meter id is non-blank after trimming. Repeated and meterless series
                         // are skipped and use no tab index.
-                        if (lstEmptySeries.FindLast((item) => item == configModel.Series) == null && configModel.MeterIds.FindLast((id) => id.Trim().Length > 0) != null)
+                        if (lstEmptySeries.FindLast((item) => item == configModel.Series) == null && configModel.MeterIds.LastOrDefault((id) => id.Trim().Length > 0) != null)
                         {
                             UCCustomTabItemView tabModel = new UCCustomTabItemView(tabIndex)
                             {

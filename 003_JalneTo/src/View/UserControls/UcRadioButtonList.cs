@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using JalneTo.Logic.Common;
 using JalneTo.ViewModel;
 using JalneTo.ViewModel.Autopay;
 using Xamarin.Forms;
@@ -115,11 +114,11 @@ namespace JalneTo.View.UserControls
             // title (Quarterly is 3, Annually is 12). They are not sequential positions.
             List<PaymenFrequency> lstPaymentFrequency = new List<PaymenFrequency>()
                 {
-                new PaymenFrequency(){ Id = 1,Title = Resources.Strings.PaymenFrequencyMonthly},
-                new PaymenFrequency(){ Id = 2,Title = Resources.Strings.PaymenFrequencyBiMonthly},
-                new PaymenFrequency(){ Id = 3,Title = Resources.Strings.PaymenFrequencyQuarterly},
-                new PaymenFrequency(){ Id = 6,Title = Resources.Strings.PaymenFrequencySemiAnnually},
-                new PaymenFrequency(){ Id = 12,Title = Resources.Strings.PaymenFrequencyAnnually},
+                new PaymenFrequency(){ Id = 1,Title = JalneTo.Resources.Strings.PaymenFrequencyMonthly},
+                new PaymenFrequency(){ Id = 2,Title = JalneTo.Resources.Strings.PaymenFrequencyBiMonthly},
+                new PaymenFrequency(){ Id = 3,Title = JalneTo.Resources.Strings.PaymenFrequencyQuarterly},
+                new PaymenFrequency(){ Id = 6,Title = JalneTo.Resources.Strings.PaymenFrequencySemiAnnually},
+                new PaymenFrequency(){ Id = 12,Title = JalneTo.Resources.Strings.PaymenFrequencyAnnually},
                 };
 
             return lstPaymentFrequency;

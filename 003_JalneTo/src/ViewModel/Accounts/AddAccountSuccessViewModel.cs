@@ -18,9 +18,7 @@ namespace JalneTo.ViewModel.Accounts
     using JalneTo.Logic.Commands.Autopay;
     using JalneTo.Logic.Models.Accounts;
     using JalneTo.Logic.Models.Autopay;
-    using JalneTo.Logic.Models.Payments;
     using JalneTo.Logic.Models.Profile;
-    using JalneTo.Logic.Request;
     using JalneTo.Logic.Repository;
     using JalneTo.ViewModel.UserControls;
 
@@ -181,7 +179,22 @@ namespace JalneTo.ViewModel.Accounts
 
         private async Task SetAutoPay()
         {
-            await SaveAutoPay();
+            try
+            {
+                // As in the autopay list: an autopay that another payer controls is taken over
+                // (after the popup's OK) before the setup goes on.
+                AutopayListingModel autopay = await new AutopaysRepository().GetAutopaysByAccountNumber(AddAccountSuccessModel.AccountNumber.Replace(".", string.Empty).Replace("-", string.Empty), AddAccountSuccessModel.EntityId);
+                if (autopay != null && autopay.IsController == false && autopay.ApMasterId != null)
+                {
+                    await AccountTakeOverPopUp(AddAccountSuccessModel);
+                    return;
+                }
+                await SaveAutoPay();
+            }
+            catch (Exception ex)
+            {
+                await Dialog.ShowErrorDialogAsync(Resources.Strings.ErrorMessageOopsSomethingWentWrong, ex.StackTrace);
+            }
         }
 
 

@@ -1,25 +1,15 @@
-using System.Runtime.CompilerServices;
 using Xamarin.Forms;
-using static Xamarin.Essentials.Permissions;
 
 namespace JalneTo.ViewModel.UserControls
 {
-    /// <summary>
-    /// View model behind UcExtendedEntry. Every setter stores the value and raises a change
-    /// notification on each assignment, even when the value is unchanged.
-    /// </summary>
-    public class UcExtendedEntryViewModel : ViewModelBase
+    //Xaml View model class for extended entry user control
+    public class UcExtendedEntryViewModel : BaseViewModel
     {
-
         private string _imageSource;
         public string ImageSource
         {
             get => _imageSource;
-            set
-            {
-                _imageSource = value;
-                NotifyPropertyChanged();
-            }
+            set => SetValue(ref _imageSource, value);
         }
 
         private string _entryText;
@@ -29,45 +19,28 @@ namespace JalneTo.ViewModel.UserControls
         public string EntryText
         {
             get => _entryText;
-            set
-            {
-                _entryText = value;
-                NotifyPropertyChanged();
-            }
+            set => SetValue(ref _entryText, value);
         }
 
         private string _labelName;
         public string LabelName
         {
             get => _labelName;
-            set
-            {
-                _labelName = value;
-                NotifyPropertyChanged();
-            }
+            set => SetValue(ref _labelName, value);
         }
 
         private bool _isTapable;
         public bool IsTapable
         {
             get => _isTapable;
-            set
-            {
-                _isTapable = value;
-                NotifyPropertyChanged();
-            }
+            set => SetValue(ref _isTapable, value);
         }
 
         private Command _tapGestureCommand;
         public Command TapGestureCommand
         {
             get => _tapGestureCommand;
-            set
-            {
-                _tapGestureCommand = value;
-                NotifyPropertyChanged();
-            }
+            set => SetValue(ref _tapGestureCommand, value);
         }
-
     }
 }
