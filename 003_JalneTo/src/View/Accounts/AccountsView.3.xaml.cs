@@ -380,7 +380,7 @@ namespace JalneTo.View.Accounts
         private object FindResource(string key)
         {
             if (Resources != null && Resources.TryGetValue(key, out var value))
-                return value;
+                return value is OnPlatform<double> platformValue ? (double)platformValue : value;
             if (Application.Current != null && Application.Current.Resources.TryGetValue(key, out value))
                 return value;
             return null;
