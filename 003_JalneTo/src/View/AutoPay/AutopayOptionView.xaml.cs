@@ -16,6 +16,14 @@ namespace JalneTo.View.AutoPay
             // The view model receives this page's Navigation so its tap commands push onto the
             // same stack.
             BindingContext = new AutopayOptionViewModel(Navigation);
+
+            // As the AutoPays tab's root, it shows the page another tab sends through
+            // HomeViewModel's "AutoPayRedirect".
+            MessagingCenter.Subscribe<ContentPage>(this, "AutoChildRedirect", (page) =>
+            {
+                if (page.Parent == null)
+                    Navigation.PushAsync(page);
+            });
         }
 
         private async void ContentPage_Appearing(object sender, System.EventArgs e)

@@ -8,6 +8,12 @@ namespace JalneTo.View.Autopay
 {
     public partial class AutopayView : ContentPage
     {
+        private AutopayView autopayView;
+        private StackLayout parentStack;
+        private Grid parentGrid;
+        private StackLayout outerStack;
+        private ListView autopayList;
+
         private void InitializeComponent()
         {
             var resources = new ResourceDictionary();

@@ -1,8 +1,6 @@
-using Rg.Plugins.Popup.Extensions;
 using System;
 using JalneTo.Resources;
 using JalneTo.Utility;
-using JalneTo.View.Popup;
 using JalneTo.ViewModel.Autopay;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
@@ -57,6 +55,13 @@ namespace JalneTo.View.Autopay
             {
                 await Dialog.ShowErrorDialogAsync(Strings.ErrorMessageOopsSomethingWentWrong, ex.StackTrace);
             }
+        }
+
+        private void ReloadPage(string sender)
+        {
+            // Reruns the appearing logic so a notification reloads the list without navigating
+            // away.
+            OnAppearing();
         }
     }
 }

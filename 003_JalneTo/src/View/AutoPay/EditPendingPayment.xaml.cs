@@ -33,7 +33,7 @@ namespace JalneTo.View.AutoPay
             }
             catch (Exception ex)
             {
-                await Utility.Dialog.ShowErrorDialogAsync(Resources.Strings.ErrorMessageOopsSomethingWentWrong, ex.StackTrace);
+                await Utility.Dialog.ShowErrorDialogAsync(JalneTo.Resources.Strings.ErrorMessageOopsSomethingWentWrong, ex.StackTrace);
             }
         }
 
@@ -50,7 +50,7 @@ namespace JalneTo.View.AutoPay
             }
             catch (Exception ex)
             {
-                await Utility.Dialog.ShowErrorDialogAsync(Resources.Strings.ErrorMessageOopsSomethingWentWrong, ex.StackTrace);
+                await Utility.Dialog.ShowErrorDialogAsync(JalneTo.Resources.Strings.ErrorMessageOopsSomethingWentWrong, ex.StackTrace);
             }
 
         }
@@ -77,7 +77,7 @@ namespace JalneTo.View.AutoPay
             }
             catch (Exception ex)
             {
-                await Utility.Dialog.ShowErrorDialogAsync(Resources.Strings.ErrorMessageOopsSomethingWentWrong, ex.StackTrace);
+                await Utility.Dialog.ShowErrorDialogAsync(JalneTo.Resources.Strings.ErrorMessageOopsSomethingWentWrong, ex.StackTrace);
             }
         }
 
@@ -90,7 +90,7 @@ namespace JalneTo.View.AutoPay
             }
             catch (Exception ex)
             {
-                await Utility.Dialog.ShowErrorDialogAsync(Resources.Strings.ErrorMessageOopsSomethingWentWrong, ex.StackTrace);
+                await Utility.Dialog.ShowErrorDialogAsync(JalneTo.Resources.Strings.ErrorMessageOopsSomethingWentWrong, ex.StackTrace);
             }
         }
 
@@ -102,7 +102,7 @@ namespace JalneTo.View.AutoPay
             }
             catch (Exception ex)
             {
-                await Utility.Dialog.ShowErrorDialogAsync(Resources.Strings.ErrorMessageOopsSomethingWentWrong, ex.StackTrace);
+                await Utility.Dialog.ShowErrorDialogAsync(JalneTo.Resources.Strings.ErrorMessageOopsSomethingWentWrong, ex.StackTrace);
             }
         }
 
@@ -120,7 +120,7 @@ namespace JalneTo.View.AutoPay
             }
             catch (Exception ex)
             {
-                await Utility.Dialog.ShowErrorDialogAsync(Resources.Strings.ErrorMessageOopsSomethingWentWrong, ex.StackTrace);
+                await Utility.Dialog.ShowErrorDialogAsync(JalneTo.Resources.Strings.ErrorMessageOopsSomethingWentWrong, ex.StackTrace);
             }
         }
 

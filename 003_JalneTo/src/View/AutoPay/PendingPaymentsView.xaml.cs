@@ -38,9 +38,9 @@ namespace JalneTo.View.AutoPay
         void Button_Clicked(object sender, EventArgs e)
         {
             Button button = sender as Button;
-            // Which command runs depends on the button's displayed text. Any text other than
-            // exactly "EDIT" or "DELETE" runs PayNowCommand.
-            switch (button.Text)
+            // Which command runs depends on the button's displayed text, compared in upper case.
+            // Any text other than "EDIT" or "DELETE" runs PayNowCommand.
+            switch (button.Text.ToUpperInvariant())
             {
                 case "EDIT":
                     ((PendingPaymentsViewModel)BindingContext).EditCommand.Execute(button.CommandParameter);

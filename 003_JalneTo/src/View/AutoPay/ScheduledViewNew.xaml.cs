@@ -3,7 +3,6 @@ using Rg.Plugins.Popup.Services;
 using System;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using JalneTo.Entities.Autopay;
 using JalneTo.Logic.Commands.Autopay;
 using JalneTo.Utility;
 using JalneTo.View.UserControls;
@@ -131,6 +130,11 @@ namespace JalneTo.View.AutoPay
         {
             try
             {
+                // The picker lists the days "1" to "28" as text.
+                if (scheduleCalendar.SelectedIndex >= 0 && this.BindingContext is ScheduleViewModel vm)
+                {
+                    vm.SaveAutopayCommand.DayOfMonth = Convert.ToInt32(scheduleCalendar.SelectedItem);
+                }
             }
             catch (Exception ex)
             {

@@ -163,6 +163,12 @@ namespace JalneTo.ViewModel.Autopay
             {
                 if (await Validate())
                 {
+                    // Only the chosen option's amount is kept: full amount (with or without a
+                    // limit) or a set amount.
+                    if (IsFullAmountShow || IsLimitAmountLock)
+                        SaveAutopayCommand.PayAmount = string.Empty;
+                    if (!IsLimitAmountLock)
+                        SaveAutopayCommand.MaxPayAmount = string.Empty;
                     await _navigation.PushAsync(new AddAutopayPaymentMethodsView(SaveAutopayCommand, true));
                 }
             }

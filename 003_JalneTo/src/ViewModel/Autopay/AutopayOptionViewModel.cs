@@ -16,7 +16,7 @@ namespace JalneTo.ViewModel.AutoPay
     /// <summary>
     /// Menu page that leads either to autopay setup or to the list of pending payments.
     /// </summary>
-    class AutopayOptionViewModel : BaseViewModel
+    public class AutopayOptionViewModel : BaseViewModel
     {
 
         #region Properties

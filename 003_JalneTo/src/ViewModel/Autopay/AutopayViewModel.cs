@@ -8,13 +8,11 @@ using System.Windows.Input;
 using Xamarin.Essentials;
 using Xamarin.Forms;
 using JalneTo.Api;
-using JalneTo.Analytics;
 using JalneTo.Logic.Commands;
 using JalneTo.Logic.Commands.Account;
 using JalneTo.Logic.Commands.Autopay;
 using JalneTo.Logic.Commands.Payment;
 using JalneTo.Logic.Models.Autopay;
-using JalneTo.Logic.Models.Payee;
 using JalneTo.Logic.Repository;
 using JalneTo.Resources;
 using JalneTo.Utility;
@@ -60,7 +58,9 @@ namespace JalneTo.ViewModel.Autopay
             // the page closes and pushes any page sent under this key onto this navigation stack.
             MessagingCenter.Subscribe<ContentPage>(this, "AutoChildRedirect", (sender) =>
             {
-                _navigation.PushAsync(sender);
+                // The tab's root page may have pushed it already.
+                if (sender.Parent == null)
+                    _navigation.PushAsync(sender);
             });
         }
 
@@ -490,12 +490,11 @@ namespace JalneTo.ViewModel.Autopay
 
             await PopupNavigation.PushAsync(accountTakeOverPopup);
 
-            // The handler fires on every message this popup view model sends under the title key.
-            // The local flag lets only the first positive result start a takeover, so one
-            // confirmation cannot run the save flow twice. The subscription stays registered after
-            // the popup closes.
+            // The handler takes the first answer (OK or Cancel) of this popup and then removes
+            // itself, so an earlier popup's subscription cannot run the save flow again.
             MessagingCenter.Subscribe<AccountTakeOverPopupViewModel>(this, Strings.AccountTakeOverTitle, (sender) =>
             {
+                MessagingCenter.Unsubscribe<AccountTakeOverPopupViewModel>(this, Strings.AccountTakeOverTitle);
                 if (sender.DialogResult && ispopup)
                 {
                     ispopup = false;

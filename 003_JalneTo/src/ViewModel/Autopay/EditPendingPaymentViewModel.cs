@@ -8,7 +8,6 @@ using JalneTo.Logic.Models.Payment;
 using JalneTo.Logic.Repository;
 using JalneTo.Resources;
 using JalneTo.Utility;
-using JalneTo.View.CardOnFile.WalletSelectionFlow;
 using JalneTo.View.Payment;
 using Xamarin.Forms;
 
@@ -124,7 +123,7 @@ namespace JalneTo.ViewModel.AutoPay
                     {
                         AccountNumber = PendingPaymentModel.Account_Num,
                         Amount = command.Amount,
-                        ConfId = PendingPaymentModel.Conf_Id,
+                        ConfId = (int)PendingPaymentModel.Conf_Id,
                         EntityId = PendingPaymentModel.Entity_Id,
                         IsController = true,
                         TransactionId = PendingPaymentModel.Confirmation_Num,
@@ -132,7 +131,7 @@ namespace JalneTo.ViewModel.AutoPay
                         PaymentMethod = new CheckoutPaymentMethodModel()
                         {
                             WalletId = PendingPaymentModel.Wallet_Id,
-                            WalletName = wallet.LastFour
+                            WalletName = wallet?.LastFour
                         }
                     };
                     await _navigation.PopAsync();

@@ -8,13 +8,11 @@ using JalneTo.Logic.Commands;
 using JalneTo.Logic.Commands.Authentication;
 using JalneTo.Logic.Commands.Autopay;
 using JalneTo.Logic.Commands.Payment;
-using JalneTo.Logic.Interfaces;
 using JalneTo.Logic.Models;
 using JalneTo.Logic.Models.Accounts;
 using JalneTo.Logic.Models.Autopay;
 using JalneTo.Logic.Models.Payment;
 using JalneTo.Logic.Repository;
-using JalneTo.Logic.Validator.Impl;
 using JalneTo.ViewModel.UserControls;
 using JalneTo.Api;
 using JalneTo.Utility;
@@ -139,7 +137,7 @@ namespace JalneTo.ViewModel.AutoPay
                 {
                     AccountNumber = paymentModel.Account_Num,
                     Amount = paymentModel.Total_To_Account,
-                    ConfId = paymentModel.Conf_Id,
+                    ConfId = (int)paymentModel.Conf_Id,
                     EntityId = paymentModel.Entity_Id,
                     WalletId = paymentModel.Wallet_Id,
                     TotalAmount = paymentModel.Total_Plus_Fees,

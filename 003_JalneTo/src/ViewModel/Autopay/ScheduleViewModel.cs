@@ -54,6 +54,10 @@ namespace JalneTo.ViewModel.Autopay
             // is never called, so the view gets no change notification.
             GetDaysList();
             SaveAutopayCommand = saveAutopayCommand;
+            // -1 marks "no days-before-due-date option chosen": a new autopay, or one that runs on
+            // a day of the month.
+            if (!(SaveAutopayCommand.AutopayId > 0) || SaveAutopayCommand.DayOfMonth > 0)
+                SaveAutopayCommand.DaysBeforeDueDate = -1;
             // The earliest date that can be picked is tomorrow; this replaces the field's initial
             // value of today.
             MinDate = DateTime.Now.AddDays(1);
@@ -166,7 +170,7 @@ namespace JalneTo.ViewModel.Autopay
                 await Dialog.ShowInformationDialog(Strings.ErrorValidationPleaseSelectDueDateOrCalendarDate);
                 return false;
             }
-            else if (SaveAutopayCommand.DaysBeforeDueDate > 0 && SaveAutopayCommand.RunPeriod > 0)
+            else if (SaveAutopayCommand.DaysBeforeDueDate >= 0 && SaveAutopayCommand.DayOfMonth > 0)
             {
                 await Dialog.ShowInformationDialog(Strings.ErrorValidationOnlyOneDateOptionCanBeSelected);
                 return false;

@@ -4,7 +4,6 @@ using System.Threading.Tasks;
 using System.Windows.Input;
 using JalneTo.Api;
 using JalneTo.Logic.Commands.Autopay;
-using JalneTo.Logic.Commands.Payment.Inquiry;
 using JalneTo.Logic.Repository;
 using JalneTo.Resources;
 using JalneTo.Service.Models.AutoPay;
@@ -193,15 +192,15 @@ namespace JalneTo.ViewModel.Autopay
             PaymentMethod = SaveAutopayCommand.PaymentMethod;
 
             // A fixed PayAmount takes precedence, then a MaxPayAmount cap, else the full amount.
-            // Amounts are shown with two decimals, e.g. "12.5" becomes "12.50". Non-numeric text
-            // throws here and is caught in OnPageAppeared.
-            if (SaveAutopayCommand.PayAmount != string.Empty)
+            // Amounts are shown with two decimals, e.g. "12.5" becomes "12.50"; blank or 0 counts
+            // as not set.
+            if (double.TryParse(SaveAutopayCommand.PayAmount, out double payAmount) && payAmount > 0)
             {
-                PaymentAmount = string.Format(Strings.LabelTextPayValue, double.Parse(SaveAutopayCommand.PayAmount).ToString("0.00"));
+                PaymentAmount = string.Format(Strings.LabelTextPayValue, payAmount.ToString("0.00"));
             }
-            else if (SaveAutopayCommand.MaxPayAmount != string.Empty)
+            else if (double.TryParse(SaveAutopayCommand.MaxPayAmount, out double maxPayAmount) && maxPayAmount > 0)
             {
-                PaymentAmount = string.Format(Strings.LabeTextPayFullAmountButNotMoreThan, double.Parse(SaveAutopayCommand.MaxPayAmount).ToString("0.00"));
+                PaymentAmount = string.Format(Strings.LabeTextPayFullAmountButNotMoreThan, maxPayAmount.ToString("0.00"));
             }
             else
             {
