@@ -97,6 +97,10 @@ namespace JalneTo.ViewModel.Accounts
 
         private async Task OnPageAppeared()
         {
+            // Loaded once; coming back from the messages, meter or pay by text page keeps it.
+            if (BillingDetails != null || IsBusy)
+                return;
+
             try
             {
                 IsBusy = true;
