@@ -50,6 +50,13 @@ namespace Android.Graphics.Drawables
     {
     }
 
+    public class ColorDrawable : Drawable
+    {
+        public ColorDrawable(Color color) => Color = color;
+
+        public Color Color { get; }
+    }
+
     public enum ShapeType
     {
         Rectangle,

@@ -119,6 +119,18 @@ namespace Android.Widget
         public ActionMode.ICallback CustomInsertionActionModeCallback { get; set; }
     }
 
+    public class ListView : ViewGroup
+    {
+        public ListView(Context context) : base(context)
+        {
+        }
+
+        /// <summary>
+        /// What a row shows while it is pressed or selected.
+        /// </summary>
+        public Android.Graphics.Drawables.Drawable Selector { get; set; }
+    }
+
     public class EditText : TextView
     {
         public EditText(Context context) : base(context)

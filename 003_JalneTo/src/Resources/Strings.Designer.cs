@@ -1981,5 +1981,83 @@ namespace JalneTo.Resources {
                 return ResourceManager.GetString("LabelTextDaysBeforeDueDate", resourceCulture);
             }
         }
+        
+        public static string LabelTextDayOfMonth {
+            get {
+                return ResourceManager.GetString("LabelTextDayOfMonth", resourceCulture);
+            }
+        }
+        
+        public static string LabelTextNoEndDate {
+            get {
+                return ResourceManager.GetString("LabelTextNoEndDate", resourceCulture);
+            }
+        }
+        
+        public static string LabelTextEndDate {
+            get {
+                return ResourceManager.GetString("LabelTextEndDate", resourceCulture);
+            }
+        }
+        
+        public static string LabelTextSetAmount {
+            get {
+                return ResourceManager.GetString("LabelTextSetAmount", resourceCulture);
+            }
+        }
+        
+        public static string LabelTextLimitAmount {
+            get {
+                return ResourceManager.GetString("LabelTextLimitAmount", resourceCulture);
+            }
+        }
+        
+        public static string LabelTextPrimaryPaymentMethod {
+            get {
+                return ResourceManager.GetString("LabelTextPrimaryPaymentMethod", resourceCulture);
+            }
+        }
+        
+        public static string LabelTextBackupPaymentMethod {
+            get {
+                return ResourceManager.GetString("LabelTextBackupPaymentMethod", resourceCulture);
+            }
+        }
+        
+        public static string LabelTextPendingPaymentsInfo {
+            get {
+                return ResourceManager.GetString("LabelTextPendingPaymentsInfo", resourceCulture);
+            }
+        }
+        
+        public static string MessageTextAreYouSureRemoveAccount {
+            get {
+                return ResourceManager.GetString("MessageTextAreYouSureRemoveAccount", resourceCulture);
+            }
+        }
+        
+        public static string ButtonTitleRemoveAccount {
+            get {
+                return ResourceManager.GetString("ButtonTitleRemoveAccount", resourceCulture);
+            }
+        }
+        
+        public static string LabelTextViewMessages {
+            get {
+                return ResourceManager.GetString("LabelTextViewMessages", resourceCulture);
+            }
+        }
+        
+        public static string LabelTextViewMeterReadings {
+            get {
+                return ResourceManager.GetString("LabelTextViewMeterReadings", resourceCulture);
+            }
+        }
+        
+        public static string LabelTextPayByText {
+            get {
+                return ResourceManager.GetString("LabelTextPayByText", resourceCulture);
+            }
+        }
     }
 }

@@ -16,7 +16,7 @@ namespace JalneTo.Droid.Services
         {
         }
         Android.Widget.ImageView _icon;
-        public override View OnCreateView(Android.Views.LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)
+        public override Android.Views.View OnCreateView(Android.Views.LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)
         {
             return base.OnCreateView(inflater, container, savedInstanceState);
         }
