@@ -15,6 +15,15 @@ namespace JalneTo.Tests
         }
 
         [Fact]
+        public async Task SignedInUserLandsOnAccounts()
+        {
+            using var phone = new Phone();
+            var home = await phone.SignIn();
+            Assert.False((await SessionRepository.UserSessionRepository.GetCurrentSession()).IsLocked());
+            Assert.Same(home.Children[0], home.CurrentPage);
+        }
+
+        [Fact]
         public async Task NewerServerVersionOpensTheUpdatePopup()
         {
             using var phone = new Phone(serverVersion: "9.0.0");

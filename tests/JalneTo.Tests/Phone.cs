@@ -4,6 +4,9 @@ using System.Linq;
 using System.Threading.Tasks;
 using Android;
 using JalneTo.Droid;
+using JalneTo.View;
+using JalneTo.View.Authentication;
+using JalneTo.ViewModel.Authentication;
 using JalneTo.Stubs.ApiServer;
 using Rg.Plugins.Popup.Services;
 using SessionRepository;
@@ -18,15 +21,53 @@ namespace JalneTo.Tests
     /// </summary>
     public sealed class Phone : IDisposable
     {
+        public const string Email = "ann@example.com";
+        public const string Password = "Secret123";
+
         public MobileApi Api { get; }
 
         public Phone(string serverVersion = null)
         {
             UserSessionRepository.ClearSession();
+            TestPhone.AlertAnswers.Clear();
+            TestPhone.ActionSheetAnswers.Clear();
+            TestPhone.PromptAnswers.Clear();
             Api = MobileApi.Start($"http://127.0.0.1:{Loopback.Port}");
             if (serverVersion != null)
                 Api.State.CurrentAppVersion = serverVersion;
             TestPhone.Launch(new MainActivity());
+        }
+
+        /// <summary>
+        /// A customer who signed up and verified the e-mail earlier logs in on the login page.
+        /// </summary>
+        public async Task<HomeView> SignIn(string email = Email, string password = Password)
+        {
+            lock (Api.State)
+            {
+                if (Api.State.FindUser(email) == null)
+                    Api.State.Users.Add(new JalneTo.Stubs.ApiServer.User { Id = Api.State.NextId(), Email = email, Password = password, Verified = true, TermsAccepted = true, FirstName = "Ann", LastName = "Lee", Address = "12 Elm Street", City = "Springfield", State = "IL", ZipCode = "62701" });
+            }
+            var login = (LoginViewModel)(await WaitFor<LoginView>()).BindingContext;
+            login.LoginCommand.Email = email;
+            login.LoginCommand.Password = password;
+            login.LoginButtonCommand.Execute(null);
+            await Until(() => Application.Current.MainPage is HomeView);
+            return (HomeView)Application.Current.MainPage;
+        }
+
+        /// <summary>
+        /// Waits until the condition holds, as the user waits for the screen.
+        /// </summary>
+        public static async Task Until(Func<bool> condition, int seconds = 10)
+        {
+            var clock = Stopwatch.StartNew();
+            while (!condition())
+            {
+                if (clock.Elapsed > TimeSpan.FromSeconds(seconds))
+                    throw new Xunit.Sdk.XunitException($"Still waiting; {Shown?.GetType().Name} is shown.");
+                await Task.Delay(50);
+            }
         }
 
         /// <summary>
@@ -54,14 +95,8 @@ namespace JalneTo.Tests
         /// </summary>
         public static async Task<T> WaitFor<T>(int seconds = 10) where T : Page
         {
-            var clock = Stopwatch.StartNew();
-            while (clock.Elapsed < TimeSpan.FromSeconds(seconds))
-            {
-                if (Shown is T page)
-                    return page;
-                await Task.Delay(50);
-            }
-            throw new Xunit.Sdk.XunitException($"{typeof(T).Name} was not shown; {Shown?.GetType().Name} is.");
+            await Until(() => Shown is T, seconds);
+            return (T)Shown;
         }
 
         public void Dispose()
