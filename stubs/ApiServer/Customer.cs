@@ -17,7 +17,7 @@ namespace JalneTo.Stubs.ApiServer
                 if (user == null) throw new ApiError(404, "We could not find an account with this e-mail address.");
                 var password = r.Str("password");
                 bool temp = user.ResetCode != null && password == user.ResetCode && DateTime.UtcNow < user.ResetCodeExpires;
-                if (!temp && password != user.Password) throw new ApiError(422, "The password is incorrect.");
+                if (!temp && password != user.Password) throw new ApiError(400, "The password is incorrect.");
                 if (!user.Verified) throw new ApiError(403, "Please verify your e-mail address before logging in.");
                 if (temp)
                 {

@@ -183,44 +183,35 @@ namespace JalneTo.Api
 
         /// <summary>
         /// Returns the server's is_valid_version flag. It also returns true when the data
-        /// deserializes to null. It returns false on an error response, a null response or an
-        /// exception, so false does not by itself mean the version is outdated.
+        /// deserializes to null, and false on an error response or a null response. An exception
+        /// (no connection) is left to VersionChecker.IsLatestVersion, which counts the check as
+        /// passed.
         /// </summary>
         public async Task<bool> VersionChecker(string version)
         {
-            try
+            var requestParameters = new List<RequestParameter>
             {
-                var requestParameters = new List<RequestParameter>
+                new RequestParameter("version", version)
+            };
+            var response = await Get("application/VersionChecker", requestParameters);
+            if (response != null && !response.success)
+            {
+                if (response.error != null)
                 {
-                    new RequestParameter("version", version)
-                };
-                var response = await Get("application/VersionChecker", requestParameters);
-                if (response != null && !response.success)
-                {
-                    if (response.error != null)
-                    {
-                        await ShowError(response);
-                    }
-                    return false;
-
-                }
-                if (response != null)
-                {
-                    var apiResponse = JsonConvert.DeserializeObject<VersionCheckResponse>(response.data.ToString());
-                    if (apiResponse != null)
-                        return apiResponse.is_valid_version;
-                    else
-                        return true;
+                    await ShowError(response);
                 }
                 return false;
 
             }
-            catch (Exception ex)
+            if (response != null)
             {
-                Microsoft.AppCenter.Crashes.Crashes.TrackError(ex);
-                await Dialog.ShowErrorDialogAsync(Resources.Strings.ErrorMessageOopsSomethingWentWrong, ex.ToString());
-                return false;
+                var apiResponse = JsonConvert.DeserializeObject<VersionCheckResponse>(response.data.ToString());
+                if (apiResponse != null)
+                    return apiResponse.is_valid_version;
+                else
+                    return true;
             }
+            return false;
         }
 
         public async Task<bool> ResendVerifyEmail(ResendVerifyEmailCommand command)
