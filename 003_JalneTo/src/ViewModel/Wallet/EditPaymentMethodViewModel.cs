@@ -35,6 +35,7 @@ namespace JalneTo.ViewModel.Wallet
             _navigation = navigation;
             _walletId = walletId;
             _isEditing = true;
+            PaymentMethodCommand = new UpdatePaymentMethodCommand { WalletId = walletId };
             IsAddPaymentMethodButtonVisible = false;
             IsTapToScanCardVisibleAddPaymentMethod = false;
             OnPageAppearedCommand = new Command(async (obj) => await OnPageAppeared());
@@ -55,12 +56,12 @@ namespace JalneTo.ViewModel.Wallet
                 }
                 IsBusy = true;
                 var wallet = await new MobileApiRequestExecuter().GetWallet(_walletId.ToString());
-                IsBusy = false;
                 if (wallet != null)
                 {
                     _isLoaded = true;
                     Fill(wallet);
                 }
+                IsBusy = false;
             }
             catch (Exception ex)
             {
@@ -130,12 +131,7 @@ namespace JalneTo.ViewModel.Wallet
                 PaymentMethodCommand.MethodType = methodType;
                 PaymentMethodCommand.State = SelectedState?.Abbreviations ?? PaymentMethodCommand.State;
 
-                Mapper.Reset();
-                Mapper.Initialize(cfg => cfg.CreateMap<AddPaymentMethodCommand, UpdatePaymentMethodCommand>());
-                var command = Mapper.Map<UpdatePaymentMethodCommand>(PaymentMethodCommand);
-                command.WalletId = _walletId;
-
-                var walletId = await new MobileApiRequestExecuter().UpdatePaymentMethod(command);
+                var walletId = await new MobileApiRequestExecuter().UpdatePaymentMethod((UpdatePaymentMethodCommand)PaymentMethodCommand);
                 IsBusy = false;
                 if (walletId > 0)
                 {
@@ -158,7 +154,7 @@ namespace JalneTo.ViewModel.Wallet
                     await _navigation.PushAsync(new ConfirmDeleteView(_associateAutopays, _associatePayByTexts, _associateScheduledPayments, _walletId));
                     return;
                 }
-                if (!await Dialog.ShowConfirmationDialog(Strings.ConfirmDeletePageTitle, Strings.ConfirmWalletDeleteHeader))
+                if (!await Dialog.ShowConfirmationDialog(Strings.ConfirmDeletePageTitle, Strings.MessageForDedelePayMethodWithoutReplacing))
                 {
                     return;
                 }
