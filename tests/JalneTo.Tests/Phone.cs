@@ -29,6 +29,8 @@ namespace JalneTo.Tests
         public Phone(string serverVersion = null)
         {
             UserSessionRepository.ClearSession();
+            if (PopupNavigation.PopupStack.Count > 0)
+                PopupNavigation.PopAllAsync().Wait();
             TestPhone.AlertAnswers.Clear();
             TestPhone.ActionSheetAnswers.Clear();
             TestPhone.PromptAnswers.Clear();

@@ -86,7 +86,7 @@ namespace JalneTo.View
             // The selected tab is reported by its title, not by its index.
             try
             {
-                (BindingContext as HomeViewModel).TabPageChangedCommand.Execute(CurrentPage.Title);
+                (BindingContext as HomeViewModel)?.TabPageChangedCommand.Execute(CurrentPage.Title);
             }
             catch (Exception ex)
             {
