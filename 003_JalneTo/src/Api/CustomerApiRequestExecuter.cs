@@ -219,7 +219,9 @@ namespace JalneTo.Api
             {
                 Microsoft.AppCenter.Crashes.Crashes.TrackError(ex);
                 await Dialog.ShowErrorDialogAsync(Resources.Strings.ErrorMessageOopsSomethingWentWrong, ex.ToString());
-                return false;
+                // An unanswered check (no network) does not force an update, as in
+                // VersionChecker.IsLatestVersion.
+                return true;
             }
         }
 

@@ -1237,8 +1237,9 @@ namespace JalneTo.Api
                     Mapper.Reset();
                     Mapper.Initialize(cfg =>
                     {
-                        cfg.CreateMap<ConfirmCartResponse, ConfirmCartResponseModel>();
-                        cfg.CreateMap<PaymentMethods, PaymentMethodsModel>();
+                        // PaymentMethod stays unmapped (nothing reads it): on .NET 7+ AutoMapper 8
+                        // throws while matching CardDetails against the IList<Card> "Card".
+                        cfg.CreateMap<ConfirmCartResponse, ConfirmCartResponseModel>().ForMember(d => d.PaymentMethod, o => o.Ignore());
                         cfg.CreateMap<BillingInfo, BillingInfo>();
                         cfg.CreateMap<JalneTo.Service.Models.Wallet.FullAddress, JalneTo.Logic.Models.Accounts.FullAddressModel>();
                         cfg.CreateMap<JalneTo.Service.Models.Payment.ConfirmCartBillingInfo, ConfirmCartBillingInfoModel>();

@@ -157,10 +157,9 @@ namespace JalneTo.ViewModel.AutoPay
                 ConfirmCartCommand command = await BuildCart(userAccounts);
 
                 // The wallet and amount come from the scheduled payment, not from what BuildCart
-                // returned. The amount sent is Total_Plus_Fees, while checkoutCart.Amount carries
-                // Total_To_Account.
+                // returned; the server adds the fee to the amount.
                 command.WalletId = paymentMethod.WalletId;
-                command.Amount = paymentModel.Total_Plus_Fees;
+                command.Amount = paymentModel.Total_To_Account;
 
                 ConfirmCartResponseModel result = await new MobileApiRequestExecuter().ConfirmCart(command);
 
