@@ -103,9 +103,9 @@ namespace JalneTo.Tests
 
         public void Dispose()
         {
+            Api.Dispose();
             if (PopupNavigation.PopupStack.Count > 0)
                 PopupNavigation.PopAllAsync().Wait();
-            Api.Dispose();
         }
     }
 }
