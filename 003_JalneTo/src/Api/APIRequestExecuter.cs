@@ -21,6 +21,10 @@ namespace JalneTo.Api
         /// One static client shared by every instance and request.
         /// </summary>
         public static RestClient client = new RestClient($"{ServiceEndpoints.SCHEME}://{ServiceEndpoints.DOMAIN}");
+        /// <summary>
+        /// Held around each Mapper.Reset/Initialize/Map, which share AutoMapper's static configuration.
+        /// </summary>
+        internal static readonly object MapperLock = new object();
         public string Controller { get; set; }
         public APIRequestExecuter(string endPoint,List<RequestParameter> parameters)
         {

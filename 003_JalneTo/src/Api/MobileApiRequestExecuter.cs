@@ -545,12 +545,15 @@ namespace JalneTo.Api
                     var activateAutopayResponse = JsonConvert.DeserializeObject<ActivateAutopayResponse>(response.data.ToString());
                     // The static map set is replaced with this single map before Map is called, so
                     // the map must be registered here for this call to work.
-                    Mapper.Reset();
-                    Mapper.Initialize(cfg =>
+                    lock (MapperLock)
                     {
-                        cfg.CreateMap<ActivateAutopayResponse, ActivateAutopayResponseModel>();
-                    });
-                    return Mapper.Map<ActivateAutopayResponseModel>(activateAutopayResponse);
+                        Mapper.Reset();
+                        Mapper.Initialize(cfg =>
+                        {
+                            cfg.CreateMap<ActivateAutopayResponse, ActivateAutopayResponseModel>();
+                        });
+                        return Mapper.Map<ActivateAutopayResponseModel>(activateAutopayResponse);
+                    }
                 }
                 return null;
             }
@@ -610,13 +613,16 @@ namespace JalneTo.Api
                 if (response != null)
                 {
                     var saveAutopayResponse = JsonConvert.DeserializeObject<SaveAutopayResponse>(response.data.ToString());
-                    Mapper.Reset();
-                    Mapper.Initialize(cfg =>
+                    lock (MapperLock)
                     {
-                        cfg.CreateMap<SaveAutopayResponse, SaveAutopayResponseModel>();
-                        cfg.CreateMap<FeeDisclosure, FeeModel>().ForMember(d => d.IsLanbevikFee, o => o.MapFrom(s => s.IsXbpFee));
-                    });
-                    return Mapper.Map<SaveAutopayResponseModel>(saveAutopayResponse);
+                        Mapper.Reset();
+                        Mapper.Initialize(cfg =>
+                        {
+                            cfg.CreateMap<SaveAutopayResponse, SaveAutopayResponseModel>();
+                            cfg.CreateMap<FeeDisclosure, FeeModel>().ForMember(d => d.IsLanbevikFee, o => o.MapFrom(s => s.IsXbpFee));
+                        });
+                        return Mapper.Map<SaveAutopayResponseModel>(saveAutopayResponse);
+                    }
                 }
                 return null;
             }
@@ -651,17 +657,20 @@ namespace JalneTo.Api
                 if (response != null)
                 {
                     var getAutoPayResponse = JsonConvert.DeserializeObject<GetAutoPayResponse>(response.data.ToString());
-                    Mapper.Reset();
-                    Mapper.Initialize(cfg =>
+                    lock (MapperLock)
                     {
-                        cfg.CreateMap<GetAutoPayResponse, GetAutoPayResponseModel>();
-                        cfg.CreateMap<PrimaryWallet, PrimaryWalletModel>();
-                        cfg.CreateMap<SecondaryWallet, SecondaryWalletModel>();
-                        cfg.CreateMap<JalneTo.Service.Models.Wallet.BillingInfo, JalneTo.Logic.Models.Wallet.BillingInfoModel>();
-                        cfg.CreateMap<JalneTo.Service.Models.Accounts.FullAddress, JalneTo.Logic.Models.Accounts.FullAddressModel>();
-                        cfg.CreateMap<JalneTo.Service.Models.Payment.FeeDisclosure, JalneTo.Logic.Models.Payment.FeeModel>().ForMember(d => d.IsLanbevikFee, o => o.MapFrom(s => s.IsXbpFee));
-                    });
-                    return Mapper.Map<GetAutoPayResponseModel>(getAutoPayResponse);
+                        Mapper.Reset();
+                        Mapper.Initialize(cfg =>
+                        {
+                            cfg.CreateMap<GetAutoPayResponse, GetAutoPayResponseModel>();
+                            cfg.CreateMap<PrimaryWallet, PrimaryWalletModel>();
+                            cfg.CreateMap<SecondaryWallet, SecondaryWalletModel>();
+                            cfg.CreateMap<JalneTo.Service.Models.Wallet.BillingInfo, JalneTo.Logic.Models.Wallet.BillingInfoModel>();
+                            cfg.CreateMap<JalneTo.Service.Models.Accounts.FullAddress, JalneTo.Logic.Models.Accounts.FullAddressModel>();
+                            cfg.CreateMap<JalneTo.Service.Models.Payment.FeeDisclosure, JalneTo.Logic.Models.Payment.FeeModel>().ForMember(d => d.IsLanbevikFee, o => o.MapFrom(s => s.IsXbpFee));
+                        });
+                        return Mapper.Map<GetAutoPayResponseModel>(getAutoPayResponse);
+                    }
                 }
                 return null;
             }
@@ -692,12 +701,15 @@ namespace JalneTo.Api
                 if (response != null)
                 {
                     var rescheduleAutopayResponse = JsonConvert.DeserializeObject<RescheduleAutopayResponse>(response.data.ToString());
-                    Mapper.Reset();
-                    Mapper.Initialize(cfg =>
+                    lock (MapperLock)
                     {
-                        cfg.CreateMap<RescheduleAutopayResponse, RescheduleAutopayResponseModel>();
-                    });
-                    return Mapper.Map<RescheduleAutopayResponseModel>(rescheduleAutopayResponse);
+                        Mapper.Reset();
+                        Mapper.Initialize(cfg =>
+                        {
+                            cfg.CreateMap<RescheduleAutopayResponse, RescheduleAutopayResponseModel>();
+                        });
+                        return Mapper.Map<RescheduleAutopayResponseModel>(rescheduleAutopayResponse);
+                    }
                 }
                 return null;
             }

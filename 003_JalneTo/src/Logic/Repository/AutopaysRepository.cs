@@ -202,17 +202,20 @@ namespace JalneTo.Logic.Repository
         {
             // Replaces the static mapper configuration on every call. AccountRepository does the
             // same, so both maps are set up right before use.
-            Mapper.Reset();
-
-            Mapper.Initialize(cfg =>
+            lock (APIRequestExecuter.MapperLock)
             {
-                cfg.CreateMap<Service.Models.AutoPay.AutopayListing, Models.Autopay.AutopayListingModel>();
-                // Included so any FeeDisclosure values inside the listing map to FeeModel.
-                cfg.CreateMap<Service.Models.Payment.FeeDisclosure, Models.Payment.FeeModel>().ForMember(d => d.IsLanbevikFee, o => o.MapFrom(s => s.IsXbpFee));
-            });
+                Mapper.Reset();
 
-            // Maps into the existing instance so the list keeps the same object.
-            Mapper.Map(serviceAutopay, autopayModel, typeof(AutopayListing), typeof(AutopayListingModel));
+                Mapper.Initialize(cfg =>
+                {
+                    cfg.CreateMap<Service.Models.AutoPay.AutopayListing, Models.Autopay.AutopayListingModel>();
+                    // Included so any FeeDisclosure values inside the listing map to FeeModel.
+                    cfg.CreateMap<Service.Models.Payment.FeeDisclosure, Models.Payment.FeeModel>().ForMember(d => d.IsLanbevikFee, o => o.MapFrom(s => s.IsXbpFee));
+                });
+
+                // Maps into the existing instance so the list keeps the same object.
+                Mapper.Map(serviceAutopay, autopayModel, typeof(AutopayListing), typeof(AutopayListingModel));
+            }
         }
 
 

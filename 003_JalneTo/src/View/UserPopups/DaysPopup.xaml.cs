@@ -39,9 +39,9 @@ namespace JalneTo.View.UserPopups
         private async void Button_Clicked(object sender, EventArgs e)
         {
             var vm = this.BindingContext as ScheduleViewModel;
-            // Takes the day from the calendar label's text; non-numeric text throws
-            // FormatException, and null text yields 0.
-            vm.SaveAutopayCommand.DayOfMonth = Convert.ToInt32(scheduleCalendar.SelectedDate.Text);
+            // Takes the day from the calendar label's text; with no day tapped the day stays as it was.
+            if (scheduleCalendar.SelectedDate != null)
+                vm.SaveAutopayCommand.DayOfMonth = Convert.ToInt32(scheduleCalendar.SelectedDate.Text);
             await PopupNavigation.PopAllAsync();
         }
       

@@ -263,10 +263,9 @@ namespace JalneTo.ViewModel.Autopay
                     if (accountDetails != null)
                     {
 
-                        // A row the user does not control but that already has an autopay id asks
-                        // for takeover confirmation before anything else. The popup must confirm
-                        // before any save flow runs.
-                        if (accountDetails.IsController == false && accountDetails.ApMasterId != null)
+                        // A row the user does not control asks for takeover confirmation before
+                        // anything else. The popup must confirm before any save flow runs.
+                        if (accountDetails.IsController == false)
                         {
                             AccountTakeOverCommand command = await AccountTakeOverPopUp(accountDetails, true, data);
 
