@@ -178,13 +178,16 @@ namespace JalneTo.Api
                     // AutoMapper's static configuration is reset and rebuilt on every call. After
                     // this line, the static Mapper knows only the two maps below. Any later caller
                     // of the static Mapper must register its own maps first.
-                    Mapper.Reset();
-                    Mapper.Initialize(cfg =>
+                    lock (MapperLock)
                     {
-                        cfg.CreateMap<JalneTo.Service.Models.Accounts.LocateAccount, JalneTo.Logic.Models.Accounts.LocateAccountModel>();
-                        cfg.CreateMap<JalneTo.Service.Models.Accounts.AccountDetails, JalneTo.Logic.Models.Accounts.AccountDetailsModel>();
-                    });
-                    return Mapper.Map<JalneTo.Logic.Models.Accounts.LocateAccountModel>(locateAccount);
+                        Mapper.Reset();
+                        Mapper.Initialize(cfg =>
+                        {
+                            cfg.CreateMap<JalneTo.Service.Models.Accounts.LocateAccount, JalneTo.Logic.Models.Accounts.LocateAccountModel>();
+                            cfg.CreateMap<JalneTo.Service.Models.Accounts.AccountDetails, JalneTo.Logic.Models.Accounts.AccountDetailsModel>();
+                        });
+                        return Mapper.Map<JalneTo.Logic.Models.Accounts.LocateAccountModel>(locateAccount);
+                    }
                 }
                 return null;
             }
@@ -1202,14 +1205,17 @@ namespace JalneTo.Api
                 {
                     var apiResponse = JsonConvert.DeserializeObject<BuildCartResponse>(response.data.ToString());
 
-                    Mapper.Reset();
-                    Mapper.Initialize(cfg =>
+                    lock (MapperLock)
                     {
-                        cfg.CreateMap<BuildCartResponse, BuildCartResponseModel>();
-                        cfg.CreateMap<FeeDisclosure, FeeModel>().ForMember(d => d.IsLanbevikFee, o => o.MapFrom(s => s.IsXbpFee));
-                    });
+                        Mapper.Reset();
+                        Mapper.Initialize(cfg =>
+                        {
+                            cfg.CreateMap<BuildCartResponse, BuildCartResponseModel>();
+                            cfg.CreateMap<FeeDisclosure, FeeModel>().ForMember(d => d.IsLanbevikFee, o => o.MapFrom(s => s.IsXbpFee));
+                        });
 
-                    return Mapper.Map<BuildCartResponseModel>(apiResponse);
+                        return Mapper.Map<BuildCartResponseModel>(apiResponse);
+                    }
                 }
                 return null;
             }
@@ -1246,21 +1252,24 @@ namespace JalneTo.Api
                     var apiResponse = JsonConvert.DeserializeObject<ConfirmCartResponse>(response.data.ToString());
                     // The static configuration is rebuilt with every nested type of the confirm
                     // response. A type left out here would not map through this call.
-                    Mapper.Reset();
-                    Mapper.Initialize(cfg =>
+                    lock (MapperLock)
                     {
-                        // PaymentMethod stays unmapped (nothing reads it): on .NET 7+ AutoMapper 8
-                        // throws while matching CardDetails against the IList<Card> "Card".
-                        cfg.CreateMap<ConfirmCartResponse, ConfirmCartResponseModel>().ForMember(d => d.PaymentMethod, o => o.Ignore());
-                        cfg.CreateMap<BillingInfo, BillingInfo>();
-                        cfg.CreateMap<JalneTo.Service.Models.Wallet.FullAddress, JalneTo.Logic.Models.Accounts.FullAddressModel>();
-                        cfg.CreateMap<JalneTo.Service.Models.Payment.ConfirmCartBillingInfo, ConfirmCartBillingInfoModel>();
-                        cfg.CreateMap<FeeDisclosure, FeeModel>().ForMember(d => d.IsLanbevikFee, o => o.MapFrom(s => s.IsXbpFee));
-                        cfg.CreateMap<Disclaimer, DisclaimerModel>();
+                        Mapper.Reset();
+                        Mapper.Initialize(cfg =>
+                        {
+                            // PaymentMethod stays unmapped (nothing reads it): on .NET 7+ AutoMapper 8
+                            // throws while matching CardDetails against the IList<Card> "Card".
+                            cfg.CreateMap<ConfirmCartResponse, ConfirmCartResponseModel>().ForMember(d => d.PaymentMethod, o => o.Ignore());
+                            cfg.CreateMap<BillingInfo, BillingInfo>();
+                            cfg.CreateMap<JalneTo.Service.Models.Wallet.FullAddress, JalneTo.Logic.Models.Accounts.FullAddressModel>();
+                            cfg.CreateMap<JalneTo.Service.Models.Payment.ConfirmCartBillingInfo, ConfirmCartBillingInfoModel>();
+                            cfg.CreateMap<FeeDisclosure, FeeModel>().ForMember(d => d.IsLanbevikFee, o => o.MapFrom(s => s.IsXbpFee));
+                            cfg.CreateMap<Disclaimer, DisclaimerModel>();
 
-                    });
+                        });
 
-                    return Mapper.Map<ConfirmCartResponseModel>(apiResponse);
+                        return Mapper.Map<ConfirmCartResponseModel>(apiResponse);
+                    }
                 }
                 return null;
             }
@@ -1304,17 +1313,20 @@ namespace JalneTo.Api
                     var apiResponse = JsonConvert.DeserializeObject<CheckoutCartResponse>(response.data.ToString());
                     // Payment method, billing, address and fee types are mapped with the checkout
                     // response. All must be present because the configuration was just reset.
-                    Mapper.Reset();
-                    Mapper.Initialize(cfg =>
+                    lock (MapperLock)
                     {
-                        cfg.CreateMap<CheckoutCartResponse, CheckoutCartResponseModel>().ForMember(d => d.LANBEVIKFee, o => o.MapFrom(s => s.XBPFee));
-                        cfg.CreateMap<CheckoutPaymentMethod, CheckoutPaymentMethodModel>();
-                        cfg.CreateMap<JalneTo.Service.Models.Wallet.BillingInfo, JalneTo.Logic.Models.Wallet.BillingInfoModel>();
-                        cfg.CreateMap<JalneTo.Service.Models.Wallet.FullAddress, JalneTo.Logic.Models.Accounts.FullAddressModel>();
-                        cfg.CreateMap<FeeDisclosure, FeeModel>().ForMember(d => d.IsLanbevikFee, o => o.MapFrom(s => s.IsXbpFee));
-                    });
+                        Mapper.Reset();
+                        Mapper.Initialize(cfg =>
+                        {
+                            cfg.CreateMap<CheckoutCartResponse, CheckoutCartResponseModel>().ForMember(d => d.LANBEVIKFee, o => o.MapFrom(s => s.XBPFee));
+                            cfg.CreateMap<CheckoutPaymentMethod, CheckoutPaymentMethodModel>();
+                            cfg.CreateMap<JalneTo.Service.Models.Wallet.BillingInfo, JalneTo.Logic.Models.Wallet.BillingInfoModel>();
+                            cfg.CreateMap<JalneTo.Service.Models.Wallet.FullAddress, JalneTo.Logic.Models.Accounts.FullAddressModel>();
+                            cfg.CreateMap<FeeDisclosure, FeeModel>().ForMember(d => d.IsLanbevikFee, o => o.MapFrom(s => s.IsXbpFee));
+                        });
 
-                    return new CommandResult { Error = string.Empty, ErrorCode = 0, Status = true, Data = Mapper.Map<CheckoutCartResponseModel>(apiResponse) };
+                        return new CommandResult { Error = string.Empty, ErrorCode = 0, Status = true, Data = Mapper.Map<CheckoutCartResponseModel>(apiResponse) };
+                    }
                 }
                 // This line is reached only when response is null, because both success values
                 // return above. Reading response.error then throws, and the catch returns
@@ -1353,13 +1365,16 @@ namespace JalneTo.Api
                 {
                     // Transaction items nested in the response need the second map below.
                     var apiResponse = JsonConvert.DeserializeObject<JalneTo.Service.Models.Payment.SchedulePaymentResponse>(response.data.ToString());
-                    Mapper.Reset();
-                    Mapper.Initialize(cfg =>
+                    lock (MapperLock)
                     {
-                        cfg.CreateMap<JalneTo.Service.Models.Payment.SchedulePaymentResponse, JalneTo.Logic.Models.Payment.SchedulePaymentResponseModel>();
-                        cfg.CreateMap<SchedulePaymentTransItems, SchedulePaymentTransItemsModel>().ForMember(d => d.LanbevikFeeConf, o => o.MapFrom(s => s.XbpFeeConf));
-                    });
-                    return Mapper.Map<SchedulePaymentResponseModel>(apiResponse);
+                        Mapper.Reset();
+                        Mapper.Initialize(cfg =>
+                        {
+                            cfg.CreateMap<JalneTo.Service.Models.Payment.SchedulePaymentResponse, JalneTo.Logic.Models.Payment.SchedulePaymentResponseModel>();
+                            cfg.CreateMap<SchedulePaymentTransItems, SchedulePaymentTransItemsModel>().ForMember(d => d.LanbevikFeeConf, o => o.MapFrom(s => s.XbpFeeConf));
+                        });
+                        return Mapper.Map<SchedulePaymentResponseModel>(apiResponse);
+                    }
                 }
                 return null;
             }
@@ -1457,41 +1472,44 @@ namespace JalneTo.Api
         {
             // The static AutoMapper configuration is wiped here and replaced with the bill-details
             // maps only. Any map registered by an earlier call is gone afterwards.
-            Mapper.Reset();
-            Mapper.Initialize(cfg =>
+            lock (MapperLock)
             {
-                cfg.CreateMap<JalneTo.Service.Models.Accounts.BillingDetails, JalneTo.Logic.Models.Accounts.BillingDetailsModel>();
-                cfg.CreateMap<JalneTo.Service.Models.Accounts.BillingDetailsStatementServices, JalneTo.Logic.Models.Accounts.BillingDetailsStatementServicesModel>();
-                cfg.CreateMap<JalneTo.Service.Models.Accounts.BillingDetailsStatementAdjustments, JalneTo.Logic.Models.Accounts.BillingDetailsStatementAdjustmentsModel>();
-                cfg.CreateMap<JalneTo.Service.Models.Accounts.BillingDetailsAllowedPaymentMethod, JalneTo.Logic.Models.Accounts.BillingDetailsAllowedPaymentMethodModel>();
-                cfg.CreateMap<JalneTo.Service.Models.Accounts.BillingDetailsAPMaster, JalneTo.Logic.Models.Accounts.BillingDetailsAPMasterModel>();
-                cfg.CreateMap<JalneTo.Service.Models.Accounts.BillingDetailsAPSchedules, JalneTo.Logic.Models.Accounts.BillingDetailsAPSchedulesModel>();
-                cfg.CreateMap<JalneTo.Service.Models.Accounts.BillingDetailsConfPaymentTypes, JalneTo.Logic.Models.Accounts.BillingDetailsConfPaymentTypesModel>();
-                cfg.CreateMap<JalneTo.Service.Models.Accounts.BillingDetailsCustomizations, JalneTo.Logic.Models.Accounts.BillingDetailsCustomizationsModel>();
-                cfg.CreateMap<JalneTo.Service.Models.Accounts.BillingDetailsGraphConfig, JalneTo.Logic.Models.Accounts.BillingDetailsGraphConfigModel>();
-                cfg.CreateMap<JalneTo.Service.Models.Accounts.BillingDetailsEbills, JalneTo.Logic.Models.Accounts.BillingDetailsEbillsModel>();
-                cfg.CreateMap<JalneTo.Service.Models.Accounts.BillingDetailsEntity, JalneTo.Logic.Models.Accounts.BillingDetailsEntityModel>();
-                cfg.CreateMap<JalneTo.Service.Models.Accounts.BillingDetailsLinkedAccount, JalneTo.Logic.Models.Accounts.BillingDetailsLinkedAccountModel>();
-                cfg.CreateMap<JalneTo.Service.Models.Accounts.AccountDetailMeterReading, JalneTo.Logic.Models.Accounts.AccountDetailMeterReadingModel>();
-                cfg.CreateMap<JalneTo.Service.Models.Accounts.BillingDetailsTransactions, JalneTo.Logic.Models.Accounts.BillingDetailsTransactionsModel>();
-                cfg.CreateMap<JalneTo.Service.Models.Accounts.BillingDetailsKeyValue, JalneTo.Logic.Models.Accounts.BillingDetailsKeyValueModel>();
-                cfg.CreateMap<JalneTo.Service.Models.Accounts.StatementMessage, JalneTo.Logic.Models.Accounts.StatementMessageModel>();
-                cfg.CreateMap<JalneTo.Service.Models.Accounts.BillingDetailsBillAddress, JalneTo.Logic.Models.Accounts.BillingDetailsBillAddressModel>();
-                cfg.CreateMap<JalneTo.Service.Models.Accounts.BillingDetailsServiceAddress, JalneTo.Logic.Models.Accounts.BillingDetailsServiceAddressModel>();
-                cfg.CreateMap<JalneTo.Service.Models.Accounts.BillingDetailsInfo, JalneTo.Logic.Models.Accounts.BillingDetailsInfoModel>();
-                cfg.CreateMap<JalneTo.Service.Models.Accounts.BillingDetailsReadings, JalneTo.Logic.Models.Accounts.BillingDetailsReadingsModel>();
-                cfg.CreateMap<JalneTo.Service.Models.Accounts.BillingDetailsServices, JalneTo.Logic.Models.Accounts.BillingDetailsServicesModel>();
-                cfg.CreateMap<JalneTo.Service.Models.Accounts.BillingDetailsEntityAddress, JalneTo.Logic.Models.Accounts.BillingDetailsEntityAddressModel>();
-                cfg.CreateMap<JalneTo.Service.Models.Accounts.BillingDetailsAllowedPaymentMethod, JalneTo.Logic.Models.Accounts.BillingDetailsAllowedPaymentMethodModel>();
-                cfg.CreateMap<JalneTo.Service.Models.Accounts.MessageOptions, JalneTo.Logic.Models.Accounts.MessageOptionsModel>();
-                cfg.CreateMap<JalneTo.Service.Models.Accounts.BillingDetailsInfoFields, JalneTo.Logic.Models.Accounts.BillingDetailsInfoFieldsModel>();
-                cfg.CreateMap<JalneTo.Service.Models.Accounts.ScheduledPayment, JalneTo.Logic.Models.Accounts.ScheduledPaymentsModel>();
-                cfg.CreateMap<JalneTo.Service.Models.Accounts.Ebill_Message, JalneTo.Logic.Models.Accounts.EbillMessageModel>();
-                cfg.CreateMap<JalneTo.Service.Models.Accounts.GraphData, JalneTo.Logic.Models.Accounts.GraphDataModel>();
-                cfg.CreateMap<JalneTo.Service.Models.Accounts.AccountGraphConfig, JalneTo.Logic.Models.Accounts.AccountGraphConfigModel>();
+                Mapper.Reset();
+                Mapper.Initialize(cfg =>
+                {
+                    cfg.CreateMap<JalneTo.Service.Models.Accounts.BillingDetails, JalneTo.Logic.Models.Accounts.BillingDetailsModel>();
+                    cfg.CreateMap<JalneTo.Service.Models.Accounts.BillingDetailsStatementServices, JalneTo.Logic.Models.Accounts.BillingDetailsStatementServicesModel>();
+                    cfg.CreateMap<JalneTo.Service.Models.Accounts.BillingDetailsStatementAdjustments, JalneTo.Logic.Models.Accounts.BillingDetailsStatementAdjustmentsModel>();
+                    cfg.CreateMap<JalneTo.Service.Models.Accounts.BillingDetailsAllowedPaymentMethod, JalneTo.Logic.Models.Accounts.BillingDetailsAllowedPaymentMethodModel>();
+                    cfg.CreateMap<JalneTo.Service.Models.Accounts.BillingDetailsAPMaster, JalneTo.Logic.Models.Accounts.BillingDetailsAPMasterModel>();
+                    cfg.CreateMap<JalneTo.Service.Models.Accounts.BillingDetailsAPSchedules, JalneTo.Logic.Models.Accounts.BillingDetailsAPSchedulesModel>();
+                    cfg.CreateMap<JalneTo.Service.Models.Accounts.BillingDetailsConfPaymentTypes, JalneTo.Logic.Models.Accounts.BillingDetailsConfPaymentTypesModel>();
+                    cfg.CreateMap<JalneTo.Service.Models.Accounts.BillingDetailsCustomizations, JalneTo.Logic.Models.Accounts.BillingDetailsCustomizationsModel>();
+                    cfg.CreateMap<JalneTo.Service.Models.Accounts.BillingDetailsGraphConfig, JalneTo.Logic.Models.Accounts.BillingDetailsGraphConfigModel>();
+                    cfg.CreateMap<JalneTo.Service.Models.Accounts.BillingDetailsEbills, JalneTo.Logic.Models.Accounts.BillingDetailsEbillsModel>();
+                    cfg.CreateMap<JalneTo.Service.Models.Accounts.BillingDetailsEntity, JalneTo.Logic.Models.Accounts.BillingDetailsEntityModel>();
+                    cfg.CreateMap<JalneTo.Service.Models.Accounts.BillingDetailsLinkedAccount, JalneTo.Logic.Models.Accounts.BillingDetailsLinkedAccountModel>();
+                    cfg.CreateMap<JalneTo.Service.Models.Accounts.AccountDetailMeterReading, JalneTo.Logic.Models.Accounts.AccountDetailMeterReadingModel>();
+                    cfg.CreateMap<JalneTo.Service.Models.Accounts.BillingDetailsTransactions, JalneTo.Logic.Models.Accounts.BillingDetailsTransactionsModel>();
+                    cfg.CreateMap<JalneTo.Service.Models.Accounts.BillingDetailsKeyValue, JalneTo.Logic.Models.Accounts.BillingDetailsKeyValueModel>();
+                    cfg.CreateMap<JalneTo.Service.Models.Accounts.StatementMessage, JalneTo.Logic.Models.Accounts.StatementMessageModel>();
+                    cfg.CreateMap<JalneTo.Service.Models.Accounts.BillingDetailsBillAddress, JalneTo.Logic.Models.Accounts.BillingDetailsBillAddressModel>();
+                    cfg.CreateMap<JalneTo.Service.Models.Accounts.BillingDetailsServiceAddress, JalneTo.Logic.Models.Accounts.BillingDetailsServiceAddressModel>();
+                    cfg.CreateMap<JalneTo.Service.Models.Accounts.BillingDetailsInfo, JalneTo.Logic.Models.Accounts.BillingDetailsInfoModel>();
+                    cfg.CreateMap<JalneTo.Service.Models.Accounts.BillingDetailsReadings, JalneTo.Logic.Models.Accounts.BillingDetailsReadingsModel>();
+                    cfg.CreateMap<JalneTo.Service.Models.Accounts.BillingDetailsServices, JalneTo.Logic.Models.Accounts.BillingDetailsServicesModel>();
+                    cfg.CreateMap<JalneTo.Service.Models.Accounts.BillingDetailsEntityAddress, JalneTo.Logic.Models.Accounts.BillingDetailsEntityAddressModel>();
+                    cfg.CreateMap<JalneTo.Service.Models.Accounts.BillingDetailsAllowedPaymentMethod, JalneTo.Logic.Models.Accounts.BillingDetailsAllowedPaymentMethodModel>();
+                    cfg.CreateMap<JalneTo.Service.Models.Accounts.MessageOptions, JalneTo.Logic.Models.Accounts.MessageOptionsModel>();
+                    cfg.CreateMap<JalneTo.Service.Models.Accounts.BillingDetailsInfoFields, JalneTo.Logic.Models.Accounts.BillingDetailsInfoFieldsModel>();
+                    cfg.CreateMap<JalneTo.Service.Models.Accounts.ScheduledPayment, JalneTo.Logic.Models.Accounts.ScheduledPaymentsModel>();
+                    cfg.CreateMap<JalneTo.Service.Models.Accounts.Ebill_Message, JalneTo.Logic.Models.Accounts.EbillMessageModel>();
+                    cfg.CreateMap<JalneTo.Service.Models.Accounts.GraphData, JalneTo.Logic.Models.Accounts.GraphDataModel>();
+                    cfg.CreateMap<JalneTo.Service.Models.Accounts.AccountGraphConfig, JalneTo.Logic.Models.Accounts.AccountGraphConfigModel>();
 
-            });
-            return Mapper.Map<BillingDetailsModel>(billingDetails);
+                });
+                return Mapper.Map<BillingDetailsModel>(billingDetails);
+            }
         }
 
         /// <summary>

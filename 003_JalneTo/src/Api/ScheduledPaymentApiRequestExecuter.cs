@@ -64,13 +64,16 @@ namespace JalneTo.Api
 
                         // Mapper is static and global, so it is reset and rebuilt on every call.
                         // Any map configured elsewhere is lost once this runs.
-                        Mapper.Reset();
-                        Mapper.Initialize(cfg =>
+                        lock (MapperLock)
                         {
-                            cfg.CreateMap<GetPendingPaymentListResponse, PendingPaymentModel>();
-                        });
+                            Mapper.Reset();
+                            Mapper.Initialize(cfg =>
+                            {
+                                cfg.CreateMap<GetPendingPaymentListResponse, PendingPaymentModel>();
+                            });
 
-                        return Mapper.Map<List<PendingPaymentModel>>(apiResponse);
+                            return Mapper.Map<List<PendingPaymentModel>>(apiResponse);
+                        }
                     }
 
                     return null;

@@ -140,16 +140,19 @@ namespace JalneTo.Logic.Repository
             // The static mapper configuration is reset and rebuilt on every call, so maps set up
             // elsewhere through the static Mapper are gone afterwards. AutopaysRepository does the
             // same, so the map has to be configured right before mapping.
-            Mapper.Reset();
-
-            Mapper.Initialize(cfg =>
+            lock (JalneTo.Api.APIRequestExecuter.MapperLock)
             {
-                cfg.CreateMap<Service.Models.Accounts.UserAccounts, Models.Accounts.UserAccountsModel>();
-            });
+                Mapper.Reset();
 
-            // Maps into the existing instance rather than creating one, so the list keeps the same
-            // object.
-            Mapper.Map(serviceAccount, accountModel, typeof(Service.Models.Accounts.UserAccounts), typeof(Models.Accounts.UserAccountsModel));
+                Mapper.Initialize(cfg =>
+                {
+                    cfg.CreateMap<Service.Models.Accounts.UserAccounts, Models.Accounts.UserAccountsModel>();
+                });
+
+                // Maps into the existing instance rather than creating one, so the list keeps the same
+                // object.
+                Mapper.Map(serviceAccount, accountModel, typeof(Service.Models.Accounts.UserAccounts), typeof(Models.Accounts.UserAccountsModel));
+            }
         }
         private async Task<HttpRequestCallResult> GetAccountListAsync()
         {

@@ -272,12 +272,15 @@ namespace JalneTo.Logic.Repository
         /// </summary>
         private void MargeServiceHistory(HistoryModel historyModel, History serviceHistory)
         {
-            Mapper.Reset();
-            Mapper.Initialize(cfg =>
+            lock (JalneTo.Api.APIRequestExecuter.MapperLock)
             {
-                cfg.CreateMap<History, HistoryModel>();
-            });
-            Mapper.Map(serviceHistory, historyModel, typeof(History), typeof(HistoryModel));
+                Mapper.Reset();
+                Mapper.Initialize(cfg =>
+                {
+                    cfg.CreateMap<History, HistoryModel>();
+                });
+                Mapper.Map(serviceHistory, historyModel, typeof(History), typeof(HistoryModel));
+            }
         }
 
         /// <summary>
@@ -287,17 +290,20 @@ namespace JalneTo.Logic.Repository
         /// </summary>
         private void MargeServiceStatement(StatementModel statementModel, Statement serviceStatement)
         {
-            Mapper.Reset();
-            Mapper.Initialize(cfg =>
+            lock (JalneTo.Api.APIRequestExecuter.MapperLock)
             {
-                cfg.CreateMap<Statement, StatementModel>();
-                cfg.CreateMap<StatementEntity, StatementEntityModel>();
-                cfg.CreateMap<Service.Models.History.StatementEntity, StatementEntityModel>();
-                cfg.CreateMap<Service.Models.Accounts.FullAddress, Models.Accounts.FullAddressModel>();
-                cfg.CreateMap<Service.Models.Accounts.BillType, Models.Accounts.BillTypeModel>();
-                cfg.CreateMap<Service.Models.Accounts.AllowedPayMethods, Models.Accounts.AllowedPayMethodsModel>();
-            });
-            Mapper.Map(serviceStatement, statementModel, typeof(Statement), typeof(StatementModel));
+                Mapper.Reset();
+                Mapper.Initialize(cfg =>
+                {
+                    cfg.CreateMap<Statement, StatementModel>();
+                    cfg.CreateMap<StatementEntity, StatementEntityModel>();
+                    cfg.CreateMap<Service.Models.History.StatementEntity, StatementEntityModel>();
+                    cfg.CreateMap<Service.Models.Accounts.FullAddress, Models.Accounts.FullAddressModel>();
+                    cfg.CreateMap<Service.Models.Accounts.BillType, Models.Accounts.BillTypeModel>();
+                    cfg.CreateMap<Service.Models.Accounts.AllowedPayMethods, Models.Accounts.AllowedPayMethodsModel>();
+                });
+                Mapper.Map(serviceStatement, statementModel, typeof(Statement), typeof(StatementModel));
+            }
         }
         #endregion
     }

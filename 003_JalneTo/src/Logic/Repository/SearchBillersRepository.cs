@@ -168,14 +168,17 @@ namespace JalneTo.Logic.Repository
         /// </summary>
         private void MargeServiceBiller(EntityModel entityModel, Service.Models.Accounts.Entity serviceBiller)
         {
-            Mapper.Reset();
-            Mapper.Initialize(cfg =>
+            lock (JalneTo.Api.APIRequestExecuter.MapperLock)
             {
-                cfg.CreateMap<Service.Models.Accounts.FullAddress, FullAddressModel>();
-                cfg.CreateMap<Service.Models.Accounts.BillType, BillTypeModel>();
-                cfg.CreateMap<Service.Models.Accounts.Entity, EntityModel>();
-            });
-            Mapper.Map(serviceBiller, entityModel, typeof(Service.Models.Accounts.Entity), typeof(EntityModel));
+                Mapper.Reset();
+                Mapper.Initialize(cfg =>
+                {
+                    cfg.CreateMap<Service.Models.Accounts.FullAddress, FullAddressModel>();
+                    cfg.CreateMap<Service.Models.Accounts.BillType, BillTypeModel>();
+                    cfg.CreateMap<Service.Models.Accounts.Entity, EntityModel>();
+                });
+                Mapper.Map(serviceBiller, entityModel, typeof(Service.Models.Accounts.Entity), typeof(EntityModel));
+            }
         }
         /// <summary>
         /// Removes models whose EntityId is missing from the new list. An empty new list clears

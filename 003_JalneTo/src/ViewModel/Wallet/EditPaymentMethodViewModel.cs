@@ -103,14 +103,17 @@ namespace JalneTo.ViewModel.Wallet
                 }
             }
 
-            Mapper.Reset();
-            Mapper.Initialize(cfg =>
+            lock (JalneTo.Api.APIRequestExecuter.MapperLock)
             {
-                cfg.CreateMap<AssociateAutopay, AssociateAutopayModel>();
-                cfg.CreateMap<AssociatePayByText, AssociatePayByTextModel>();
-                cfg.CreateMap<AssociateScheduledPayment, AssociateScheduledPaymentModel>();
-            });
-            _associateAutopays = Mapper.Map<List<AssociateAutopayModel>>(wallet.assoc_auto_pays ?? new List<AssociateAutopay>());
+                Mapper.Reset();
+                Mapper.Initialize(cfg =>
+                {
+                    cfg.CreateMap<AssociateAutopay, AssociateAutopayModel>();
+                    cfg.CreateMap<AssociatePayByText, AssociatePayByTextModel>();
+                    cfg.CreateMap<AssociateScheduledPayment, AssociateScheduledPaymentModel>();
+                });
+                _associateAutopays = Mapper.Map<List<AssociateAutopayModel>>(wallet.assoc_auto_pays ?? new List<AssociateAutopay>());
+            }
             _associatePayByTexts = Mapper.Map<List<AssociatePayByTextModel>>(wallet.assoc_pay_by_text ?? new List<AssociatePayByText>());
             _associateScheduledPayments = Mapper.Map<List<AssociateScheduledPaymentModel>>(wallet.assoc_scheduled_payments ?? new List<AssociateScheduledPayment>());
         }
