@@ -1,5 +1,6 @@
-// Stands in for the company's mobile API: billers, the user's utility accounts and their bills,
+// Stands in for the company's mobile API: billers, the user's utility accounts and their bills (with meter-reading graphs),
 // paperless, take-over, payment history and statements.
+using System.Globalization;
 using static JalneTo.Stubs.ApiServer.ServerState;
 
 namespace JalneTo.Stubs.ApiServer
@@ -238,6 +239,29 @@ namespace JalneTo.Stubs.ApiServer
             var run = autopay == null ? null : RunDate(autopay);
             var paid = State.Payments.Where(p => p.User == user && p.Account == a && p.Status == "SUCCESS").ToList();
             static object KV(string label, string value) => new { label, value };
+            // Usage graphs, one per series of the bill's meters, over the bills up to this one.
+            var history = a.Bills.Where(x => x.MonthsAgo >= bill.MonthsAgo).OrderByDescending(x => x.MonthsAgo).ToList();
+            var graphs = bill.Readings.GroupBy(m => m.Series).Select(series => new
+            {
+                meter_ids = series.Select(m => m.MeterId).ToList(),
+                header = $"{series.Key} usage",
+                series = series.Key,
+                labels = history.Select(x => x.PeriodEnd.ToString("MMM yyyy", CultureInfo.InvariantCulture)).ToList(),
+                graph_readings = series.Select(m => new
+                {
+                    meter_id = m.MeterId,
+                    readings = history.Select(x => x.Readings.FirstOrDefault(r => r.MeterId == m.MeterId)?.Usage ?? 0).ToList(),
+                    graph_color = "#3B7DD8",
+                    meter_name = m.MeterId,
+                    previous_read_date = Date(bill.PeriodEnd.AddMonths(-1)),
+                    current_read_date = Date(bill.PeriodEnd),
+                    previous_reading = m.Previous.ToString(),
+                    current_reading = m.Current.ToString(),
+                    usage_reading = m.Usage.ToString(),
+                    graph_meter_name = series.Key,
+                    grid_meter_name = $"{series.Key} meter {m.MeterId}",
+                }).ToList(),
+            }).ToList();
             var services = bill.Services.Select(s => new { service = s.Service, service_amt = Money(s.Amount) }).ToList();
             return new
             {
@@ -311,8 +335,8 @@ namespace JalneTo.Stubs.ApiServer
                 linked_account = new { account_id = link.Id, paperless = link.Paperless, tag = AccountText(a) },
                 ap_schedules = run.HasValue ? new { ap_master_id = autopay.Id, run_date = Date(run.Value), run_time = "06:00" } : null,
                 pending_payments = new List<object>(),
-                graph_data = new List<object>(),
-                graph_config = new List<object>(),
+                graph_data = graphs,
+                graph_config = graphs.Select(g => new { graph_active = "true", graph_meter_name = g.series, graph_header = g.header }).ToList(),
                 disclaimer = "Payments made after 5 pm are posted on the next business day.",
             };
         }

@@ -119,8 +119,19 @@ namespace JalneTo.Stubs.ApiServer
         public string InvoiceNum { get; set; }
         public List<Charge> Services { get; set; } = new();
         public List<string> Messages { get; set; } = new();
+        public List<Reading> Readings { get; set; } = new();
         public DateTime PeriodEnd => DateTime.Today.AddMonths(-MonthsAgo).AddDays(-10);
         public DateTime DueDate => PeriodEnd.AddDays(25);
+    }
+
+    /// <summary>A meter read for a bill: the reading at the start and at the end of its period.</summary>
+    public sealed class Reading
+    {
+        public string MeterId { get; set; }
+        public string Series { get; set; }
+        public int Previous { get; set; }
+        public int Current { get; set; }
+        public int Usage => Current - Previous;
     }
 
     /// <summary>A utility account of a biller (catalogue); Balance goes down as payments are made.</summary>
