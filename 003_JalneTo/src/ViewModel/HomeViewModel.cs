@@ -65,7 +65,7 @@ namespace JalneTo.ViewModel
                    
                     // Blocks on the session task from inside the async handler.
                     var currentSession = UserSessionRepository.GetCurrentSession().Result;
-                    if (currentSession.AccessToken.Length > 0)
+                    if (currentSession == null || currentSession.AccessToken.Length > 0)
                         ShowModelLogin();
                     else if (currentSession.IsTokenExpired())
                     {

@@ -47,10 +47,13 @@ namespace Xamarin.Forms.Platform.Android
         /// <summary>
         /// The shown pages are the top modal page (or MainPage) and, down from it, each container's
         /// current page; the pages that left get Disappearing, then those that came Appearing.
-        /// Every page met is platform-enabled, so its dialogs are sent.
+        /// Every page met is platform-enabled, so its dialogs are sent. An application that is no
+        /// longer the current one (a later launch replaced it) is not on the screen.
         /// </summary>
         void Refresh()
         {
+            if (Application.Current != _application)
+                return;
             lock (_gate)
             {
                 if (_refreshing)
