@@ -1,33 +1,28 @@
-using System.Windows.Input;
+using System.Runtime.CompilerServices;
 
 namespace JalneTo.ViewModel.UserControls
 {
-    //Xaml View model class for link button user control
-    public class UcLinkButtonViewModel : BaseViewModel
+    public class UcLinkButtonViewModel : ViewModelBase
     {
-        /// <summary>
-        /// False by default, so the link starts disabled until set.
-        /// </summary>
-        private bool _isLinkButtonEnabled;
+
         private string _linkButtonText;
 
-        //Button command
-        public ICommand LinkButtonCommand { get; set; }
-
-        //Property to check if the button is enabled
-        public bool IsLinkButtonEnabled
-        {
-            get => _isLinkButtonEnabled;
-            set => SetValue(ref _isLinkButtonEnabled, value);
-        }
-
         /// <summary>
-        /// Shown as the link label's text.
+        /// Shown as the link label's text. Every assignment notifies, even an unchanged value.
         /// </summary>
         public string LinkButtonText
         {
-            get => _linkButtonText;
-            set => SetValue(ref _linkButtonText, value);
+            get
+            {
+                return _linkButtonText;
+            }
+
+            set
+            {
+                _linkButtonText = value;
+                NotifyPropertyChanged();
+            }
         }
+
     }
 }
