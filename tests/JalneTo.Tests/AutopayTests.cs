@@ -84,10 +84,6 @@ namespace JalneTo.Tests
         /// </summary>
         static async Task<AccountsView> SignIn(Phone phone)
         {
-            // An update popup left by an earlier test's app (its server is newer) is not this app's.
-            await Phone.Until(() => Phone.Shown is View.Authentication.LoginView || Phone.Shown is Update_PopupView);
-            if (Phone.Shown is Update_PopupView)
-                await Rg.Plugins.Popup.Services.PopupNavigation.PopAllAsync();
             await phone.SignIn();
             var page = await Phone.WaitFor<AccountsView>();
             var accounts = (AccountsViewModel)page.BindingContext;

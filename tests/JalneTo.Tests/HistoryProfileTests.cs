@@ -21,17 +21,6 @@ namespace JalneTo.Tests
     public class HistoryProfileTests
     {
         /// <summary>
-        /// An earlier test's app may still end a request cut off when its server stopped and push a
-        /// popup (the forced update) after that test ended; that popup is not this phone's.
-        /// </summary>
-        public HistoryProfileTests()
-        {
-            Thread.Sleep(300);
-            if (PopupNavigation.PopupStack.Count > 0)
-                PopupNavigation.PopAllAsync().Wait();
-        }
-
-        /// <summary>
         /// Payments made earlier from a card in the wallet to the given accounts of the catalogue.
         /// </summary>
         static Payment[] Paid(Phone phone, params (string Number, decimal Amount)[] payments)

@@ -20,17 +20,6 @@ namespace JalneTo.Tests
         static readonly string NextYear = (DateTime.Today.Year + 1 - 2000).ToString();
 
         /// <summary>
-        /// Signs in; first closes a popup an app of an earlier test left behind (its version check
-        /// fails when that test's server stops, and the update popup comes after its end).
-        /// </summary>
-        static async Task<HomeView> SignIn(Phone phone)
-        {
-            if (PopupNavigation.PopupStack.Count > 0)
-                await PopupNavigation.PopAllAsync();
-            return await phone.SignIn();
-        }
-
-        /// <summary>
         /// The user opens the wallet tab and waits for the list to load.
         /// </summary>
         static async Task<WalletViewModel> OpenWallet(HomeView home)
@@ -97,7 +86,7 @@ namespace JalneTo.Tests
         public async Task TypedCardIsAddedToTheWallet()
         {
             using var phone = new Phone();
-            var wallet = await OpenWallet(await SignIn(phone));
+            var wallet = await OpenWallet(await phone.SignIn());
             Assert.True(wallet.IsCardEmpty && wallet.IsBankEmpty);
 
             var add = await OpenAddMethod(wallet);
@@ -120,7 +109,7 @@ namespace JalneTo.Tests
         public async Task ScannedCardFillsTheFormAndIsAdded()
         {
             using var phone = new Phone();
-            var add = await OpenAddMethod(await OpenWallet(await SignIn(phone)));
+            var add = await OpenAddMethod(await OpenWallet(await phone.SignIn()));
             add.ShowCardTabCommand.Execute(null);
             TestPhone.CardToScan = new CreditCard { CardNumber = "5555555555554444", ExpiryMonth = 3, ExpiryYear = DateTime.Today.Year + 2, Cvv = "321", CardholderName = "ANN LEE" };
             try
@@ -147,7 +136,7 @@ namespace JalneTo.Tests
         public async Task CheckingAccountIsAddedWithTheBankOfItsRoutingNumber()
         {
             using var phone = new Phone();
-            var add = await OpenAddMethod(await OpenWallet(await SignIn(phone)));
+            var add = await OpenAddMethod(await OpenWallet(await phone.SignIn()));
             add.ShowBankingTabCommand.Execute(null);
             add.ShowCheckingAccountCommand.Execute(null);
             add.PaymentMethodCommand.RoutingNumber = "123456789";
@@ -167,7 +156,7 @@ namespace JalneTo.Tests
         public async Task CardExpiryIsEdited()
         {
             using var phone = new Phone();
-            var home = await SignIn(phone);
+            var home = await phone.SignIn();
             var seeded = SeedCard(phone.Api, "411111", "1111", "Visa");
             var edit = await OpenCard(await OpenWallet(home), seeded.Id);
             Assert.Equal(("Ann Lee", "06", ""), (edit.PaymentMethodCommand.NameOnCard, edit.PaymentMethodCommand.CardExpirationMonth, edit.PaymentMethodCommand.CardNumber));
@@ -185,7 +174,7 @@ namespace JalneTo.Tests
         public async Task UnusedMethodIsDeleted()
         {
             using var phone = new Phone();
-            var home = await SignIn(phone);
+            var home = await phone.SignIn();
             var seeded = SeedCard(phone.Api, "411111", "1111", "Visa");
             var kept = SeedCard(phone.Api, "555555", "4444", "MasterCard");
             var shown = TestPhone.Dialogs.Count;
@@ -204,7 +193,7 @@ namespace JalneTo.Tests
         public async Task MethodUsedByAnAutopayIsReplacedThenDeleted()
         {
             using var phone = new Phone();
-            var home = await SignIn(phone);
+            var home = await phone.SignIn();
             var old = SeedCard(phone.Api, "411111", "1111", "Visa");
             var replacement = SeedCard(phone.Api, "555555", "4444", "MasterCard");
             Autopay autopay;
@@ -240,7 +229,7 @@ namespace JalneTo.Tests
         public async Task CardNumberFailingTheLuhnCheckIsRefused()
         {
             using var phone = new Phone();
-            var add = await OpenAddMethod(await OpenWallet(await SignIn(phone)));
+            var add = await OpenAddMethod(await OpenWallet(await phone.SignIn()));
             add.ShowCardTabCommand.Execute(null);
             add.PaymentMethodCommand.NameOnCard = "Ann Lee";
             add.PaymentMethodCommand.CardNumber = "4111111111111112";
@@ -258,7 +247,7 @@ namespace JalneTo.Tests
         public async Task MovedRoutingNumberIsReplacedByTheBanksNewOne()
         {
             using var phone = new Phone();
-            var add = await OpenAddMethod(await OpenWallet(await SignIn(phone)));
+            var add = await OpenAddMethod(await OpenWallet(await phone.SignIn()));
             add.ShowBankingTabCommand.Execute(null);
             var shown = TestPhone.Dialogs.Count;
             add.GetBankNameCommand.Execute("222222226");
