@@ -212,6 +212,12 @@ namespace JalneTo.Tests
             using var phone = new Phone();
             var accounts = await SignInWith(phone, "100200300");
             AddCard(phone, "Visa", "4242", DateTime.Today);
+            // An active autopay whose first run is still ahead has nothing to tell.
+            lock (phone.Api.State)
+            {
+                var state = phone.Api.State;
+                state.Autopays.Add(new Autopay { Id = state.NextId(), User = state.FindUser(Phone.Email), Account = state.Accounts.Single().Account, DaysBeforeDueDate = 2, Active = true });
+            }
             accounts.ShowNotificationsCommand.Execute(null);
 
             var notifications = (AccountsNotificationViewModel)(await Phone.WaitFor<AccountsNotificationView>()).BindingContext;
@@ -256,9 +262,13 @@ namespace JalneTo.Tests
             var search = (SearchBillersViewModel)(await Phone.WaitFor<SearchBillersView>()).BindingContext;
             await Phone.Until(() => search.BillerLists?.Count > 0);
             search.ViewBillerInfoCommand.Execute(search.BillerLists.Single(b => b.Name == "Riverside Water & Power"));
-            var add = (AddAccountViewModel)(await Phone.WaitFor<AddAccountView>()).BindingContext;
+            var page = await Phone.WaitFor<AddAccountView>();
+            var add = (AddAccountViewModel)page.BindingContext;
             add.AccountNumber = "100200300";
             add.SelectedBillType = add.BillTypes.Single(t => t.Name == "Utility");
+            // The chosen bill type shows the green radio image, the other the grey one.
+            Assert.Equal(new[] { ("Utility", "radio_green.png"), ("property tax", "radio_gray.png") },
+                Descendants(page).OfType<Image>().Where(i => i.IsVisible && i.BindingContext is BillTypeModel).Select(i => (((BillTypeModel)i.BindingContext).Name, ((FileImageSource)i.Source).File)));
             add.CheckAccountNumberExistsCommand.Execute(null);
 
             var takeOver = (AccountTakeOverPopupViewModel)(await Phone.WaitFor<AccountTakeOverPopupView>()).BindingContext;
@@ -276,12 +286,28 @@ namespace JalneTo.Tests
         public async Task AccountOfAnotherBillTypeHasNoDetails()
         {
             using var phone = new Phone();
-            var accounts = await SignInWith(phone, "TX-4455");
+            var accounts = await SignInWith(phone, "100200300", "TX-4455");
+            var tax = accounts.UserAccountList.Single(a => a.AccountNum == "TX-4455");
+            // Only the utility account's row offers Pay now.
+            Assert.Equal(new[] { ("100200300", true), ("TX-4455", false) }, accounts.UserAccountList.Select(a => (a.AccountNum, PayNowShown(a))).OrderBy(r => r.Item1));
             var shown = TestPhone.Dialogs.Count;
-            accounts.AccountDetailsCommand.Execute(accounts.UserAccountList[0]);
+            accounts.AccountDetailsCommand.Execute(tax);
             await Phone.Until(() => TestPhone.Dialogs.Count == shown + 1);
             Assert.Equal(Resources.Strings.AddAccountBillTypePaymentNonUtilityMessage, TestPhone.Dialogs.Last().Message);
             Assert.IsType<AccountsView>(Phone.Shown);
         }
+
+        /// <summary>
+        /// Whether the accounts page's row for the account shows its Pay now button.
+        /// </summary>
+        static bool PayNowShown(UserAccountsModel account)
+        {
+            var cell = (ViewCell)((ContentPage)Phone.Shown).FindByName<ListView>("accountList").ItemTemplate.CreateContent();
+            cell.BindingContext = account;
+            return Descendants(cell.View).OfType<Button>().Single(b => b.StyleId == "btnPayNow").IsVisible;
+        }
+
+        static IEnumerable<Element> Descendants(Element element) =>
+            new[] { element }.Concat(((IElementController)element).LogicalChildren.SelectMany(Descendants));
     }
 }

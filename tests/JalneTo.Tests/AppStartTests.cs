@@ -1,6 +1,10 @@
 using System.Threading.Tasks;
+using Android.App;
 using JalneTo.View.Authentication;
 using JalneTo.View.UserPopups;
+using JalneTo.ViewModel.Authentication;
+using Plugin.LatestVersion;
+using Xamarin.Forms;
 using Xunit;
 
 namespace JalneTo.Tests
@@ -27,7 +31,15 @@ namespace JalneTo.Tests
         public async Task NewerServerVersionOpensTheUpdatePopup()
         {
             using var phone = new Phone(serverVersion: "9.0.0");
-            await Phone.WaitFor<Update_PopupView>();
+            var popup = await Phone.WaitFor<Update_PopupView>();
+            // The update can't be dismissed: a tap beside it leaves it open.
+            await popup.SendBackgroundClick();
+            Assert.Same(popup, Phone.Shown);
+
+            var opened = CrossLatestVersion.StoreOpenCount;
+            ((Update_PopupViewModel)popup.BindingContext).Okcommand.Execute(null);
+            await Phone.Until(() => ((Activity)Forms.Context).IsFinishing);
+            Assert.True(CrossLatestVersion.StoreOpenCount > opened);
         }
     }
 }

@@ -185,11 +185,13 @@ namespace JalneTo.Tests
         {
             using var phone = new Phone();
             var (account, _, shown) = await SignInWithAccountAndCard(phone);
-            TestPhone.GooglePayToken = GooglePayToken("4242");
             try
             {
                 var select = await OpenPayNow(shown);
                 Assert.True(select.ShowGPay);
+                // The user closes the first pay sheet unpaid and pays on the second.
+                select.GooglePaylCommand.Execute(null);
+                TestPhone.GooglePayToken = GooglePayToken("4242");
                 select.GooglePaylCommand.Execute(null);
                 Wallet googlePay = null;
                 await Phone.Until(() => (googlePay = WalletEndingIn(phone, "4242")) != null && select.ConfirmCartCommand.WalletId == googlePay.Id);
@@ -201,7 +203,10 @@ namespace JalneTo.Tests
 
                 await Phone.WaitFor<SummaryView>();
                 lock (phone.Api.State)
+                {
                     Assert.Equal((googlePay, 0m), (Assert.Single(phone.Api.State.Payments).Wallet, account.Balance));
+                    Assert.Single(phone.Api.State.Wallets, w => w.LastFour == "4242");
+                }
             }
             finally
             {

@@ -270,6 +270,11 @@ namespace JalneTo.Tests
             details.OkButtonCommand.Execute(null);
             await Phone.WaitFor<LoginView>();
             Assert.Empty(PopupNavigation.PopupStack);
+
+            TestPhone.AlertAnswers.Enqueue(false);
+            TestPhone.ActionSheetAnswers.Enqueue(Strings.ButtonShareDetailsToDevelopersTitle);
+            await LogIn(Phone.Email, Phone.Password);
+            await Phone.Until(() => TestPhone.Dialogs.Last().Title == "Error Details");
         }
     }
 }

@@ -1488,6 +1488,7 @@ namespace JalneTo.Api
                     cfg.CreateMap<JalneTo.Service.Models.Accounts.BillingDetailsGraphConfig, JalneTo.Logic.Models.Accounts.BillingDetailsGraphConfigModel>();
                     cfg.CreateMap<JalneTo.Service.Models.Accounts.BillingDetailsEbills, JalneTo.Logic.Models.Accounts.BillingDetailsEbillsModel>();
                     cfg.CreateMap<JalneTo.Service.Models.Accounts.BillingDetailsEntity, JalneTo.Logic.Models.Accounts.BillingDetailsEntityModel>();
+                    cfg.CreateMap<JalneTo.Service.Models.Accounts.BillType, JalneTo.Logic.Models.Accounts.BillTypeModel>();
                     cfg.CreateMap<JalneTo.Service.Models.Accounts.BillingDetailsLinkedAccount, JalneTo.Logic.Models.Accounts.BillingDetailsLinkedAccountModel>();
                     cfg.CreateMap<JalneTo.Service.Models.Accounts.AccountDetailMeterReading, JalneTo.Logic.Models.Accounts.AccountDetailMeterReadingModel>();
                     cfg.CreateMap<JalneTo.Service.Models.Accounts.BillingDetailsTransactions, JalneTo.Logic.Models.Accounts.BillingDetailsTransactionsModel>();

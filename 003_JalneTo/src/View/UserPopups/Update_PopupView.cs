@@ -36,6 +36,11 @@ namespace JalneTo.View.UserPopups
         {
 
         }
+        protected override bool OnBackgroundClicked()
+        {
+            // The update can't be dismissed: a tap beside the popup leaves it open.
+            return false;
+        }
         void PopupPage_Disappearing(object sender, System.EventArgs e)
         {
             DialogResult = ((Update_PopupViewModel)BindingContext).DialogResult;

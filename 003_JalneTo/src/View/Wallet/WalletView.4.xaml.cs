@@ -72,9 +72,7 @@ namespace JalneTo.View.Wallet
                     WidthRequest = 300,
                     HeightRequest = 160
                 };
-                // The converter resource maps the card type to a background image; a missing
-                // "cardTypeBackgroundImageConverter" key throws KeyNotFoundException when the
-                // first cell is built.
+                // The converter resource maps the card type to a background image.
                 cardImage.SetBinding(Image.SourceProperty, new Binding { Path = "CardType",
                     Converter = (Xamarin.Forms.IValueConverter)root.FindStaticResource("cardTypeBackgroundImageConverter")
                 });

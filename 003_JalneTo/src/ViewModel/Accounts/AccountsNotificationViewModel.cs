@@ -23,8 +23,8 @@ namespace JalneTo.ViewModel.Accounts
 
     /// <summary>
     /// View model for the account notifications. There is no notification service, so they are
-    /// gathered from the user's data: bills with a due date, autopays that are scheduled or were
-    /// disabled, and cards that have expired or expire within a month. Newest first.
+    /// gathered from the user's data: bills with a due date, autopays that were disabled, and cards
+    /// that have expired or expire within a month. Newest first.
     /// </summary>
     public class AccountsNotificationViewModel : BaseViewModel
     {
@@ -72,11 +72,7 @@ namespace JalneTo.ViewModel.Accounts
                 foreach (var autopay in autopaysRepository.GetAutopays())
                 {
                     string message = $"{autopay.EntityName} {Strings.LabelTextAccountHash} {autopay.AccountNumber}";
-                    if (autopay.IsActive && autopay.RunDate != null)
-                    {
-                        notifications.Add(new AccountNotification { Type = NotificationModelEnum.AutopaySuccess, Date = autopay.RunDate, Message = message });
-                    }
-                    else if (!autopay.IsActive && !string.IsNullOrEmpty(autopay.Inactive_Reason))
+                    if (!autopay.IsActive && !string.IsNullOrEmpty(autopay.Inactive_Reason))
                     {
                         notifications.Add(new AccountNotification { Type = NotificationModelEnum.AutopayFailed, Date = autopay.RunDate, Message = $"{message}: {autopay.Inactive_Reason}" });
                     }

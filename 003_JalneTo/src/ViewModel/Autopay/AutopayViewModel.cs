@@ -55,10 +55,10 @@ namespace JalneTo.ViewModel.Autopay
 
 
             // The subscription has no matching unsubscribe in this class, so it stays active after
-            // the page closes and pushes any page sent under this key onto this navigation stack.
+            // the page closes and pushes a page sent under this key onto this navigation stack
+            // unless the tab's root page has pushed it already.
             MessagingCenter.Subscribe<ContentPage>(this, "AutoChildRedirect", (sender) =>
             {
-                // The tab's root page may have pushed it already.
                 if (sender.Parent == null)
                     _navigation.PushAsync(sender);
             });

@@ -750,6 +750,8 @@ namespace JalneTo.ViewModel.Payment
 
         }
 
+        private static EventHandler<string> authorizationCompleteHandler;
+
         /// <summary>
         /// Event to handle google pay button uf clicked
         /// </summary>
@@ -761,7 +763,9 @@ namespace JalneTo.ViewModel.Payment
                 var paymentserviceClient = DependencyService.Get<IPaymentService>(DependencyFetchTarget.GlobalInstance);
 
                 paymentserviceClient.CanMakePaymentsUpdated += this.PaymentService_CanMakePaymentsUpdated;
-                paymentserviceClient.AuthorizationComplete += this.PaymentserviceClient_AuthorizationComplete;
+                // The service is shared, so only the page tapped last handles the next sheet, once.
+                paymentserviceClient.AuthorizationComplete -= authorizationCompleteHandler;
+                paymentserviceClient.AuthorizationComplete += authorizationCompleteHandler = this.PaymentserviceClient_AuthorizationComplete;
                 // Authorization is asynchronous; the result is handled in
                 // PaymentserviceClient_AuthorizationComplete.
                 paymentserviceClient.AuthorizePayment(ConfirmCartCommand.Amount);

@@ -113,9 +113,9 @@ namespace JalneTo.ViewModel.Wallet
                     cfg.CreateMap<AssociateScheduledPayment, AssociateScheduledPaymentModel>();
                 });
                 _associateAutopays = Mapper.Map<List<AssociateAutopayModel>>(wallet.assoc_auto_pays ?? new List<AssociateAutopay>());
+                _associatePayByTexts = Mapper.Map<List<AssociatePayByTextModel>>(wallet.assoc_pay_by_text ?? new List<AssociatePayByText>());
+                _associateScheduledPayments = Mapper.Map<List<AssociateScheduledPaymentModel>>(wallet.assoc_scheduled_payments ?? new List<AssociateScheduledPayment>());
             }
-            _associatePayByTexts = Mapper.Map<List<AssociatePayByTextModel>>(wallet.assoc_pay_by_text ?? new List<AssociatePayByText>());
-            _associateScheduledPayments = Mapper.Map<List<AssociateScheduledPaymentModel>>(wallet.assoc_scheduled_payments ?? new List<AssociateScheduledPayment>());
         }
 
         /// <summary>

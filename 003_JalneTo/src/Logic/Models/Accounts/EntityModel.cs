@@ -32,6 +32,7 @@ namespace JalneTo.Logic.Models.Accounts
         public int Id { get; set; }
         public string Name { get; set; }
         public bool EnableAutopay { get; set; }
+        public bool IsSelected { get; set; }
     }
 
     public class AllowedPayMethodsModel

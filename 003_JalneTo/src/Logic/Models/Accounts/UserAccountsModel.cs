@@ -1,3 +1,5 @@
+using JalneTo.Resources;
+
 namespace JalneTo.Logic.Models.Accounts
 {
     /// <summary>
@@ -80,5 +82,10 @@ namespace JalneTo.Logic.Models.Accounts
 
         private string _autopayRunDate;
         public string AutopayRunDate { get => _autopayRunDate; set => SetValue(ref _autopayRunDate, value); }
+
+        /// <summary>
+        /// Only utility accounts are paid, put on autopay or made paperless from the accounts list.
+        /// </summary>
+        public bool IsUtilityType => ConfPaymentType == Strings.CompaireWordUtility;
     }
 }
