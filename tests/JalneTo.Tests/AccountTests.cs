@@ -56,8 +56,7 @@ namespace JalneTo.Tests
         /// <summary>
         /// The texts of the labels the page shows.
         /// </summary>
-        static List<string> Texts(Element element) => (element is Label label ? new List<string> { label.Text } : new List<string>())
-            .Concat(((IElementController)element).LogicalChildren.SelectMany(Texts)).ToList();
+        static List<string> Texts(Element element) => Phone.Descendants(element).OfType<Label>().Select(label => label.Text).ToList();
 
         /// <summary>
         /// Waits for the message popup, presses its OK and returns its message.
@@ -268,7 +267,7 @@ namespace JalneTo.Tests
             add.SelectedBillType = add.BillTypes.Single(t => t.Name == "Utility");
             // The chosen bill type shows the green radio image, the other the grey one.
             Assert.Equal(new[] { ("Utility", "radio_green.png"), ("property tax", "radio_gray.png") },
-                Descendants(page).OfType<Image>().Where(i => i.IsVisible && i.BindingContext is BillTypeModel).Select(i => (((BillTypeModel)i.BindingContext).Name, ((FileImageSource)i.Source).File)));
+                Phone.Descendants(page).OfType<Image>().Where(i => i.IsVisible && i.BindingContext is BillTypeModel).Select(i => (((BillTypeModel)i.BindingContext).Name, ((FileImageSource)i.Source).File)));
             add.CheckAccountNumberExistsCommand.Execute(null);
 
             var takeOver = (AccountTakeOverPopupViewModel)(await Phone.WaitFor<AccountTakeOverPopupView>()).BindingContext;
@@ -304,10 +303,7 @@ namespace JalneTo.Tests
         {
             var cell = (ViewCell)((ContentPage)Phone.Shown).FindByName<ListView>("accountList").ItemTemplate.CreateContent();
             cell.BindingContext = account;
-            return Descendants(cell.View).OfType<Button>().Single(b => b.StyleId == "btnPayNow").IsVisible;
+            return Phone.Descendants(cell.View).OfType<Button>().Single(b => b.StyleId == "btnPayNow").IsVisible;
         }
-
-        static IEnumerable<Element> Descendants(Element element) =>
-            new[] { element }.Concat(((IElementController)element).LogicalChildren.SelectMany(Descendants));
     }
 }

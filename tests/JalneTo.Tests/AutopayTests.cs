@@ -343,8 +343,8 @@ namespace JalneTo.Tests
             var schedule = (ScheduleViewModel)page.BindingContext;
             schedule.SaveAutopayCommand.DaysBeforeDueDate = 1;
             var days = await OpenDaysPopup(page);
-            Tap(All(days).OfType<CurvedLabel>().First(l => l.Text == "15"));
-            ((IButtonController)All(days).OfType<Button>().First(b => b.Text == "Ok")).SendClicked();
+            Tap(Phone.Descendants(days).OfType<CurvedLabel>().First(l => l.Text == "15"));
+            ((IButtonController)Phone.Descendants(days).OfType<Button>().First(b => b.Text == "Ok")).SendClicked();
             await Phone.WaitFor<ScheduledViewNew>();
             Assert.Equal(15, schedule.SaveAutopayCommand.DayOfMonth);
 
@@ -401,7 +401,7 @@ namespace JalneTo.Tests
 
             var page = await Phone.WaitFor<ScheduledViewNew>();
             var schedule = (ScheduleViewModel)page.BindingContext;
-            ((IButtonController)All(await OpenDaysPopup(page)).OfType<Button>().First(b => b.Text == "Ok")).SendClicked();
+            ((IButtonController)Phone.Descendants(await OpenDaysPopup(page)).OfType<Button>().First(b => b.Text == "Ok")).SendClicked();
             await Phone.WaitFor<ScheduledViewNew>();
 
             schedule.UcRoundedNextButton.ButtonCommand.Execute(null);
@@ -418,8 +418,6 @@ namespace JalneTo.Tests
             Tap(page.FindByName<Picker>("scheduleCalendar").Parent.LogicalChildren.OfType<StackLayout>().First());
             return await Phone.WaitFor<DaysPopup>();
         }
-
-        static System.Collections.Generic.IEnumerable<Element> All(Element element) => element.LogicalChildren.SelectMany(All).Prepend(element);
 
         /// <summary>
         /// The user taps the view: its tap gesture runs.

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.Linq;
 using System.Threading.Tasks;
@@ -100,6 +101,11 @@ namespace JalneTo.Tests
             await Until(() => Shown is T, seconds);
             return (T)Shown;
         }
+
+        /// <summary>
+        /// The element and every element below it.
+        /// </summary>
+        public static IEnumerable<Element> Descendants(Element element) => element.LogicalChildren.SelectMany(Descendants).Prepend(element);
 
         public void Dispose()
         {
