@@ -104,11 +104,12 @@ namespace SessionRepository
 				session.Email = refresh;
 				var expDateStr = await GetValue(EXPRIRES_AT_UTC);
 				long expDate;
-				long.TryParse(expDateStr, out expDate);
 				// Stored ticks come back as a DateTime with Kind Unspecified. If the value is
-				// empty or does not parse, TryParse leaves 0, so the expiry becomes
-				// DateTime.MinValue instead of null.
-				session.ExpriresAtUTC = new DateTime(expDate);
+				// empty or does not parse, the expiry is left null.
+				if (long.TryParse(expDateStr, out expDate))
+					session.ExpriresAtUTC = new DateTime(expDate);
+				else
+					session.ExpriresAtUTC = null;
 				return session;
 			}
 			else
