@@ -78,6 +78,12 @@ namespace JalneTo.Api
                         return null;
                 }
 
+                if (response.StatusCode == System.Net.HttpStatusCode.Unauthorized)
+                {
+                    MessagingCenter.Send<string>("FromNativeCode", "Logout");
+                    return null;
+                }
+
                 string responseJSON = response.Content;
                 // The whole body is deserialized again from Content, independent of RestSharp's
                 // typed result.
@@ -134,6 +140,12 @@ namespace JalneTo.Api
                         return null;
                 }
 
+                if (response.StatusCode == System.Net.HttpStatusCode.Unauthorized)
+                {
+                    MessagingCenter.Send<string>("FromNativeCode", "Logout");
+                    return null;
+                }
+
                 string responseJSON = response.Content;
                 return JsonConvert.DeserializeObject<ApiResponse>(responseJSON);
             }
@@ -174,15 +186,21 @@ namespace JalneTo.Api
                 requestRest.Timeout = 10000;
 
                 //getting stored session from local storage  
-                var session = UserSessionRepository.GetCurrentSession();
+                var session = await UserSessionRepository.GetCurrentSession();
                 //adding token to request header for each request if it exists  
-                if (AccessToken.Length > 0)
-                    requestRest.AddHeader("Authorization", "bearer " + AccessToken);
+                if (session != null && session.AccessToken.Length > 0)
+                    requestRest.AddHeader("Authorization", "bearer " + session.AccessToken);
                 requestRest.AddHeader("ContentType", "application/json");
 
                 var response =await client.ExecuteAsync<ApiResponse>(requestRest);
                 if (response == null)                
                     return null; 
+
+                if (response.StatusCode == System.Net.HttpStatusCode.Unauthorized)
+                {
+                    MessagingCenter.Send<string>("FromNativeCode", "Logout");
+                    return null;
+                }
 
                 string responseJSON = response.Content;
                 return JsonConvert.DeserializeObject<ApiResponse>(responseJSON);
