@@ -111,8 +111,8 @@ namespace JalneTo.Logic.Commands.Authentication
             else
             {
                 result.Status = false;
-                result.Error = response.ErrorDetails;
-                result.ErrorCode = response.ErrorCode;
+                result.Error = response?.ErrorDetails;
+                result.ErrorCode = response?.ErrorCode ?? result.ErrorCode;
             }
             return result;
         }
@@ -230,8 +230,8 @@ namespace JalneTo.Logic.Commands.Authentication
             else
             {
                 result.Status = false;
-                result.Error = response.ErrorDetails;
-                result.ErrorCode = response.ErrorCode;
+                result.Error = response?.ErrorDetails;
+                result.ErrorCode = response?.ErrorCode ?? result.ErrorCode;
             }
 
             return result;
@@ -273,8 +273,8 @@ namespace JalneTo.Logic.Commands.Authentication
             else
             {
                 result.Status = false;
-                result.Error = response.ErrorDetails;
-                result.ErrorCode = response.ErrorCode;
+                result.Error = response?.ErrorDetails;
+                result.ErrorCode = response?.ErrorCode ?? result.ErrorCode;
             }
 
             return result;
@@ -316,13 +316,13 @@ namespace JalneTo.Logic.Commands.Authentication
             if (response != null && response.ErrorDetails==null && response.IsSuccess())
             {
                 result.Status = true;
-                result.Data = (string)response.Result;
+                result.Data = response.Result;
             }
             else
             {
                 result.Status = false;
-                result.Error = response.ErrorDetails;
-                result.ErrorCode = response.ErrorCode;
+                result.Error = response?.ErrorDetails;
+                result.ErrorCode = response?.ErrorCode ?? result.ErrorCode;
             }
 
             return result;
@@ -349,13 +349,13 @@ namespace JalneTo.Logic.Commands.Authentication
             if (response != null && response.ErrorDetails ==null && response.IsSuccess())
             {
                 result.Status = true;
-                result.Data = (string)response.Result;
+                result.Data = response.Result;
             }
             else
             {
                 result.Status = false;
-                result.Error = response.ErrorDetails;
-                result.ErrorCode = response.ErrorCode;
+                result.Error = response?.ErrorDetails;
+                result.ErrorCode = response?.ErrorCode ?? result.ErrorCode;
             }
 
             return result;
@@ -436,8 +436,8 @@ namespace JalneTo.Logic.Commands.Authentication
             else
             {
                 result.Status = false;
-                result.Error = response.ErrorDetails;
-                result.ErrorCode = response.ErrorCode;
+                result.Error = response?.ErrorDetails;
+                result.ErrorCode = response?.ErrorCode ?? result.ErrorCode;
             }
 
             return result;
@@ -466,8 +466,8 @@ namespace JalneTo.Logic.Commands.Authentication
             else
             {
                 result.Status = false;
-                result.Error = response.ErrorDetails;
-                result.ErrorCode = response.ErrorCode;
+                result.Error = response?.ErrorDetails;
+                result.ErrorCode = response?.ErrorCode ?? result.ErrorCode;
             }
 
             return result;
