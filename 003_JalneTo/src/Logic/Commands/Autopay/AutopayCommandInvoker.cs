@@ -128,8 +128,11 @@ namespace JalneTo.Logic.Commands.Autopay
             else
             {
                 commandResult.Status = false;
-                commandResult.Error = response.ErrorDetails;
-                commandResult.ErrorCode = response.ErrorCode;
+                if (response != null)
+                {
+                    commandResult.Error = response.ErrorDetails;
+                    commandResult.ErrorCode = response.ErrorCode;
+                }
             }
             return commandResult;
         }
