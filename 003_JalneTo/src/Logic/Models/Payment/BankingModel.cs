@@ -51,8 +51,10 @@ namespace JalneTo.Logic.Models.Payment
                 IsCard = false;
                 SetValue(ref _accountNumber, value);
                 // Keeps only the last four digits, e.g. "000123456789" becomes "*****6789"; a null
-                // value or one shorter than 4 characters throws here.
-                FormattedAccountNumber = "*****" + _accountNumber.Substring(_accountNumber.Length - 4);
+                // value or one shorter than 4 characters is appended as it is.
+                FormattedAccountNumber = "*****" + (_accountNumber == null || _accountNumber.Length < 4
+                    ? _accountNumber
+                    : _accountNumber.Substring(_accountNumber.Length - 4));
             }
         }
 
