@@ -90,7 +90,7 @@ namespace JalneTo.Logic.Models.Profile
                 LastName != null && !LastName.Equals(_originalLastName) ||
                 Email != null && !Email.Equals(_originalEmail) ||
                 Phone != null && !Phone.Equals(_originalPhone) ||
-                MobileNumber != null && !MobileNumber.Equals(_originalMobileNumber) ||
+                MobileNumber != null && !MobileNumber.Equals(_originalMobileNumber ?? string.Empty) ||
                 ZipCode != null && !ZipCode.Equals(_originalZip) ||
                 Address != null && !Address.Equals(_originalAddress) ||
                 City != null && !City.Equals(_originalCity) ||
