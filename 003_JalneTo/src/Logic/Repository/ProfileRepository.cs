@@ -105,13 +105,19 @@ namespace JalneTo.Logic.Repository
         private async Task<HttpRequestCallResult> GetProfileAsync()
         {
             var response = new HttpRequestCallResult();
-            IsLoading = true;
             if (!_profileRequestExecuter.IsBusy)
             {
-                response = await _profileRequestExecuter
-                    .MakeRequest(mcdDECall: new HttpRequestCall(serviceRequest: CreateRequest(),
-                                                                responseHandler: new CommonResponseHandler<User>()));
-                IsLoading = false;
+                IsLoading = true;
+                try
+                {
+                    response = await _profileRequestExecuter
+                        .MakeRequest(mcdDECall: new HttpRequestCall(serviceRequest: CreateRequest(),
+                                                                    responseHandler: new CommonResponseHandler<User>()));
+                }
+                finally
+                {
+                    IsLoading = false;
+                }
             }
             return response;
         }
@@ -119,26 +125,38 @@ namespace JalneTo.Logic.Repository
         private async Task<HttpRequestCallResult> SendOTPAsync()
         {
             var response = new HttpRequestCallResult();
-            IsLoading = true;
             if (!_profileRequestExecuter.IsBusy)
             {
-                response = await _profileRequestExecuter
-                    .MakeRequest(mcdDECall: new HttpRequestCall(serviceRequest: CreateSendOTPRequest(),
-                                                                responseHandler: new CommonResponseHandler<Service.Models.Profile.GenerateVerificationCodeResponse>()));
-                IsLoading = false;
+                IsLoading = true;
+                try
+                {
+                    response = await _profileRequestExecuter
+                        .MakeRequest(mcdDECall: new HttpRequestCall(serviceRequest: CreateSendOTPRequest(),
+                                                                    responseHandler: new CommonResponseHandler<Service.Models.Profile.GenerateVerificationCodeResponse>()));
+                }
+                finally
+                {
+                    IsLoading = false;
+                }
             }
             return response;
         }
         private async Task<HttpRequestCallResult> VerifyOTPAsync(string otp)
         {
             var response = new HttpRequestCallResult();
-            IsLoading = true;
             if (!_profileRequestExecuter.IsBusy)
             {
-                response = await _profileRequestExecuter
-                    .MakeRequest(mcdDECall: new HttpRequestCall(serviceRequest: CreateVerifyOTPRequest(otp),
-                                                                responseHandler: new CommonResponseHandler<Service.Models.Profile.VerifyMobileNumberResponse>()));
-                IsLoading = false;
+                IsLoading = true;
+                try
+                {
+                    response = await _profileRequestExecuter
+                        .MakeRequest(mcdDECall: new HttpRequestCall(serviceRequest: CreateVerifyOTPRequest(otp),
+                                                                    responseHandler: new CommonResponseHandler<Service.Models.Profile.VerifyMobileNumberResponse>()));
+                }
+                finally
+                {
+                    IsLoading = false;
+                }
             }
             return response;
         }
