@@ -119,7 +119,7 @@ namespace JalneTo.View.AutoPay
             {
                 // Fires for both checking and unchecking; only a checked button clears
                 // EndAutoPayDate, leaving the payment with no end date.
-                if (ucCustomRadioButton.IsChecked)
+                if (ucCustomRadioButton.IsChecked && vm.SaveAutopayCommand != null)
                 {
                     vm.SaveAutopayCommand.EndAutoPayDate = null;
                 }
