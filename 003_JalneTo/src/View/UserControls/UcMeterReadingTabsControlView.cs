@@ -96,7 +96,7 @@ namespace JalneTo.View.UserControls
                             {
                                 IsActive = (tabIndex == SelectedTabID),
                                 Header = configModel.Series.Replace("#", ""),
-                                HeaderText = configModel.GraphReadings[0].GraphMeterName,
+                                HeaderText = configModel.GraphReadings.FirstOrDefault()?.GraphMeterName ?? string.Empty,
                                 AccountGraphConfig = configModel
                             };
                             // configModel comes from GraphsData itself, so this lookup finds at
