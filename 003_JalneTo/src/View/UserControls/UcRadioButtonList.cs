@@ -11,7 +11,26 @@ namespace JalneTo.View.UserControls
     public class UcRadioButtonList : StackLayout
     {
         public static readonly BindableProperty SelectedItemProperty =
-        BindableProperty.Create(propertyName: "SelectedItem", returnType: typeof(PaymenFrequency), declaringType: typeof(UcRadioButtonList), defaultValue: null);
+        BindableProperty.Create(propertyName: "SelectedItem", returnType: typeof(PaymenFrequency), declaringType: typeof(UcRadioButtonList), defaultValue: null,
+            propertyChanged: (bindable, oldValue, newValue) => ((UcRadioButtonList)bindable).SyncCheckedButtons());
+
+        bool _syncingChecks = false;
+
+        private void SyncCheckedButtons()
+        {
+            if (SelectedItem == null)
+                return;
+            _syncingChecks = true;
+            foreach (Xamarin.Forms.View view in this.Children)
+            {
+                if (view.GetType() == typeof(UcCustomRadioButton))
+                {
+                    UcCustomRadioButton button = (UcCustomRadioButton)view;
+                    button.IsChecked = button.Text == SelectedItem.Title;
+                }
+            }
+            _syncingChecks = false;
+        }
 
        
         public PaymenFrequency SelectedItem
@@ -83,7 +102,7 @@ namespace JalneTo.View.UserControls
         {
             var button = (UcCustomRadioButton)sender;
             
-            if (button.IsChecked)
+            if (button.IsChecked && !_syncingChecks)
             {
                 // The selected frequency is looked up by the button's displayed text. With
                 // duplicate titles, the last one would be chosen.
