@@ -261,6 +261,7 @@ namespace JalneTo.ViewModel.Accounts
             }
             catch (Exception ex)
             {
+                HideAPIIndicator();
                 await Dialog.ShowErrorDialogAsync(Resources.Strings.ErrorMessageOopsSomethingWentWrong, ex.StackTrace);
             }
         }
