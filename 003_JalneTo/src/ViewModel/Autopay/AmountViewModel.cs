@@ -190,9 +190,8 @@ namespace JalneTo.ViewModel.Autopay
             if (IsLimitAmountLock)
             {
                 double maxPayAmount = 0;
-                // Blank or non-positive input is refused. Text that does not parse passes this
-                // check with maxPayAmount left at 0, so it also skips the limit check below.
-                if (string.IsNullOrWhiteSpace(SaveAutopayCommand.MaxPayAmount) || (double.TryParse(SaveAutopayCommand.MaxPayAmount, out maxPayAmount) && maxPayAmount <= 0))
+                // Blank, non-positive or unparsable input is refused.
+                if (string.IsNullOrWhiteSpace(SaveAutopayCommand.MaxPayAmount) || !double.TryParse(SaveAutopayCommand.MaxPayAmount, out maxPayAmount) || maxPayAmount <= 0)
                 {
                     await Dialog.ShowInformationDialog(Strings.ErrorValidationPleaseEnterFullAmountOrSetAmount);
                     return false;
@@ -214,7 +213,7 @@ namespace JalneTo.ViewModel.Autopay
             {
                 double payAmount = 0;
                 // Same rules as the cap, applied to the set amount.
-                if (string.IsNullOrWhiteSpace(SaveAutopayCommand.PayAmount) || (double.TryParse(SaveAutopayCommand.PayAmount, out payAmount) && payAmount <= 0))
+                if (string.IsNullOrWhiteSpace(SaveAutopayCommand.PayAmount) || !double.TryParse(SaveAutopayCommand.PayAmount, out payAmount) || payAmount <= 0)
                 {
                     await Dialog.ShowInformationDialog(Strings.ErrorValidationPleaseEnterSetAmount);
                     return false;
