@@ -174,7 +174,7 @@ namespace JalneTo.ViewModel.Autopay
             ShowAPIIndicator();
             IsEmpty = false;
             // The indicator is shown before this check. If the repository is already loading,
-            // nothing here hides it again.
+            // it is hidden again without a reload.
             if (!_autopaysRepository.IsLoading)
             {
                 var errorMessage = await GetAutopays();
@@ -189,6 +189,10 @@ namespace JalneTo.ViewModel.Autopay
                     await Dialog.ShowInformationDialog(errorMessage);
                 }
 
+            }
+            else
+            {
+                HideAPIIndicator();
             }
         }
 
@@ -491,6 +495,7 @@ namespace JalneTo.ViewModel.Autopay
 
             // The handler takes the first answer (OK or Cancel) of this popup and then removes
             // itself, so an earlier popup's subscription cannot run the save flow again.
+            MessagingCenter.Unsubscribe<AccountTakeOverPopupViewModel>(this, Strings.AccountTakeOverTitle);
             MessagingCenter.Subscribe<AccountTakeOverPopupViewModel>(this, Strings.AccountTakeOverTitle, (sender) =>
             {
                 MessagingCenter.Unsubscribe<AccountTakeOverPopupViewModel>(this, Strings.AccountTakeOverTitle);
