@@ -96,9 +96,9 @@ namespace JalneTo.ViewModel.AutoPay
 
             _CancelCommand = new Command(async (obj) => await Cancel(obj));
             _UpdateCommand = new Command(async (obj) => await Update(obj));
-            // Both UpdateCommand and FeeCalculateCommand run Update; the fee request is made only
-            // through GetFeesCalculation.
-            _FeeCalculateCommand = new Command(async (obj) => await Update(obj));
+            // UpdateCommand runs Update; FeeCalculateCommand requests fees through
+            // GetFeesCalculation, using the command parameter as the amount.
+            _FeeCalculateCommand = new Command(async (obj) => await GetFeesCalculation(_PendingPayments.Confirmation_Num, Convert.ToDouble(obj)));
         }
         /// <summary>
         /// Loads the wallet, submits an edit built from the current model and pops the page when
