@@ -108,11 +108,15 @@ namespace JalneTo.ViewModel.AutoPay
 
         private async Task OnOkcommand()
         {
-            // DialogResult is set before sending so subscribers read true. Unlike cancel, errors
-            // here are not caught.
+            // DialogResult is set before sending so subscribers read true. As with cancel, any
+            // error while closing is ignored.
             DialogResult  = true;
-            MessagingCenter.Send(this, this._titleText);
-            await IPopupNavigation.PopAllAsync();
+            try
+            {
+                MessagingCenter.Send(this, this._titleText);
+                await IPopupNavigation.PopAllAsync();
+            }
+            catch (Exception) { }
         }
         #endregion
     }
