@@ -47,7 +47,7 @@ namespace JalneTo.Service.Handlers.Authentication
 
         public override HttpMethod HttpMethodType
         {
-            get { return HttpMethod.Post; }
+            get { return HttpMethod.POST; }
         }
 
         public override string ContentType
