@@ -48,7 +48,7 @@ namespace JalneTo.Service.Handlers.Authentication
 
         public override HttpMethod HttpMethodType
         {
-            get { return HttpMethod.POST; }
+            get { return HttpMethod.Post; }
         }
 
         public override string ContentType
