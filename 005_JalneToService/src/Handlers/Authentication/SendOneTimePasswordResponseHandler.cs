@@ -33,8 +33,8 @@ namespace JalneTo.Service.Handlers.Authentication
                     // On success ErrorCode is set to 200 and ErrorDetails holds the data text, so
                     // callers may read these fields on success too.
                     result.ErrorCode = 200;
-                    // This throws if the server reports success with null Data.
-                    result.ErrorDetails = response.Data.ToString();
+                    // ErrorDetails stays null if the server reports success with null Data.
+                    result.ErrorDetails = response.Data?.ToString();
                 }
             }
             else
