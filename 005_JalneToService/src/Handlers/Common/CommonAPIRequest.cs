@@ -57,9 +57,8 @@ namespace JalneTo.Service.Handlers.Common
                     uri = string.Format("{0}?", uri);
                     foreach (var p in _parameters)
                     {
-                        // Names and values are inserted as they are, without URL encoding, so
-                        // values containing "&", "=" or spaces change the query.
-                        uri = string.Format("{0}{1}={2}&", uri, p.ParameterName, p.ParameterValue);
+                        // Names and values are URL encoded, so "&", "=" or spaces stay inside their value.
+                        uri = string.Format("{0}{1}={2}&", uri, Uri.EscapeDataString(string.Format("{0}", p.ParameterName)), Uri.EscapeDataString(string.Format("{0}", p.ParameterValue)));
                     }
                     // Drops the trailing "&"; for parameters a=1 and b=2 this gives "...?a=1&b=2".
                     uri = uri.Substring(0, uri.Length - 1);
