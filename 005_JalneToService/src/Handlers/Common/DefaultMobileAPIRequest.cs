@@ -82,8 +82,8 @@ namespace JalneTo.Service.Handlers.Common
                     uri = string.Format("{0}?", uri);
                     foreach (var p in _parameters)
                     {
-                        // Names and values are not URL-encoded.
-                        uri = string.Format("{0}{1}={2}&", uri, p.ParameterName, p.ParameterValue);
+                        // Values are URL-encoded; names are not.
+                        uri = string.Format("{0}{1}={2}&", uri, p.ParameterName, Uri.EscapeDataString(Convert.ToString(p.ParameterValue) ?? string.Empty));
                     }
                     // Removes the trailing "&" added after the last parameter.
                     uri = uri.Substring(0, uri.Length - 1);
