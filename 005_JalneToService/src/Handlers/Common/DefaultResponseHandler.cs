@@ -128,8 +128,13 @@ namespace JalneTo.Service.Handlers.Common
                 // Data is always read as a string here; subclasses that need a typed result must
                 // override this method.
                 var response = Serializer.DeserializeObject<BaseResponse<string>>(_responseBytes.ToArray());
-                // On failure Error must be present, or this line throws.
-                if (!response.Success)
+                // On failure without an Error object, a generic error is reported.
+                if (!response.Success && response.Error == null)
+                {
+                    httpResult.ErrorDetails = "Error in processing request. Please try again!";
+                    httpResult.ErrorCode = this._statusCode;
+                }
+                else if (!response.Success)
                 {
                     httpResult.ErrorCode = response.Error.ErrorCode;
                     httpResult.ErrorDetails = response.Error.Message;
