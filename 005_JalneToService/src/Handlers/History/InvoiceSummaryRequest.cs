@@ -27,7 +27,7 @@ namespace JalneTo.Service.Handlers.History
 
         public override HttpRequest.HttpMethod HttpMethodType
         {
-            get { return HttpRequest.HttpMethod.GET; }
+            get { return HttpRequest.HttpMethod.HttpGet; }
         }
 
         public override Dictionary<string, string> CustomHeaders
