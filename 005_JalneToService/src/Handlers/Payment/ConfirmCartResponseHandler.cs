@@ -17,10 +17,21 @@ namespace JalneTo.Service.Handlers.Payment
         public override HttpRequestCallResult ResponseFinished()
         {
             HttpRequestCallResult result = new HttpRequestCallResult();
+            BaseResponse<ConfirmCartResponse> jsonObject = null;
             if (_responseBytes != null && _responseBytes.Count > 0)
             {
-                BaseResponse<ConfirmCartResponse> jsonObject =
+                try
+                {
+                    jsonObject =
         Serializer.DeserializeObject<BaseResponse<ConfirmCartResponse>>(_responseBytes.ToArray());
+                }
+                catch (Exception)
+                {
+                    jsonObject = null;
+                }
+            }
+            if (jsonObject != null && (jsonObject.Success || jsonObject.Error != null))
+            {
                 // Success false means Error holds the code and message; Data is not used.
                 if (!jsonObject.Success)
                 {
