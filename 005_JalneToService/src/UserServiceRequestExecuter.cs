@@ -192,7 +192,13 @@ namespace JalneTo.Service
             {
                 if (currentSession != null && !string.IsNullOrEmpty(currentSession.Email) && !string.IsNullOrEmpty(currentSession.AccessToken) && !string.IsNullOrEmpty(currentSession.RefreshToken))
                 {
-                    if (await this.CallRefreshTokenAPIAsync(currentSession.AccessToken, currentSession.RefreshToken, currentSession.Email))
+                    // Another caller may have refreshed while this one waited for the semaphore.
+                    var latestSession = await UserSessionRepository.GetCurrentSession();
+                    if (latestSession != null && latestSession.AccessToken != currentSession.AccessToken && !latestSession.IsTokenExpired())
+                    {
+                        renewed = true;
+                    }
+                    else if (await this.CallRefreshTokenAPIAsync(currentSession.AccessToken, currentSession.RefreshToken, currentSession.Email))
                     {
                         renewed = true;
                     }
