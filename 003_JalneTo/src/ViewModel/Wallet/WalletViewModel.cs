@@ -223,8 +223,8 @@ namespace JalneTo.ViewModel.Wallet
         }
 
         /// <summary>
-        /// Skips the load while the repository is already loading; the busy indicator set by the
-        /// caller is then not cleared here.
+        /// Skips the load while the repository is already loading, and then hides the busy
+        /// indicator set by the caller.
         /// </summary>
         private async Task GetUserPaymentMethods()
         {
@@ -252,6 +252,10 @@ namespace JalneTo.ViewModel.Wallet
                 {
                     await Dialog.ShowInformationDialog(errorMessage);
                 }
+            }
+            else
+            {
+                HideAPIIndicator();
             }
         }
 
