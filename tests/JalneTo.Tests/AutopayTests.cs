@@ -94,14 +94,14 @@ namespace JalneTo.Tests
         /// <summary>
         /// Signs in, then opens the AutoPays tab and its list.
         /// </summary>
-        static async Task<AutopayViewModel> OpenAutopays(Phone phone)
+        static async Task<AutopayViewModel> OpenAutopays(Phone phone, int rows = 1)
         {
             await SignIn(phone);
             var home = (View.HomeView)Application.Current.MainPage;
             home.CurrentPage = home.Children[1];
             ((AutopayOptionViewModel)(await Phone.WaitFor<AutopayOptionView>()).BindingContext).AutoPayGestureCommand.Execute(null);
             var list = (AutopayViewModel)(await Phone.WaitFor<AutopayView>()).BindingContext;
-            await Phone.Until(() => list.UserAutopaysList?.Count == 1 && !list.IsBusy);
+            await Phone.Until(() => list.UserAutopaysList?.Count == rows && !list.IsBusy);
             return list;
         }
 
@@ -183,6 +183,25 @@ namespace JalneTo.Tests
             await Phone.Until(() => list.UserAutopaysList?.Count == 1 && list.UserAutopaysList[0].ApMasterId != null && !list.IsBusy);
             Assert.True(list.UserAutopaysList[0].IsActive);
             Assert.Equal(50, list.UserAutopaysList[0].Amount);
+        }
+
+        [Fact]
+        public async Task SetAmountThatIsNotANumberIsRefused()
+        {
+            using var phone = new Phone();
+            Seed(phone);
+            var list = await OpenAutopays(phone);
+            list.SetupAutopayCommand.Execute(list.UserAutopaysList[0]);
+            var schedule = (ScheduleViewModel)(await Phone.WaitFor<ScheduledViewNew>()).BindingContext;
+            schedule.SaveAutopayCommand.DaysBeforeDueDate = 2;
+            schedule.UcRoundedNextButton.ButtonCommand.Execute(null);
+
+            var amount = (AmountViewModel)(await Phone.WaitFor<AmountView>()).BindingContext;
+            amount.ShowSetAmountCommand.Execute(null);
+            amount.SaveAutopayCommand.PayAmount = "5O";
+            amount.UcRoundedNextButton.ButtonCommand.Execute(null);
+            Assert.Equal(Strings.ErrorValidationPleaseEnterSetAmount, await ReadMessage());
+            Assert.IsType<AmountView>(Phone.Shown);
         }
 
         [Fact]
@@ -369,6 +388,33 @@ namespace JalneTo.Tests
             Assert.Null(schedule.SaveAutopayCommand.AutopayId);
             lock (phone.Api.State)
                 Assert.Equal((ann, false), (account.Controller, bobAutopay.Active));
+        }
+
+        [Fact]
+        public async Task TakeOverPopupClosedByTheBackgroundTakesNothingOver()
+        {
+            using var phone = new Phone();
+            var (ann, first, _) = Seed(phone);
+            UtilityAccount second;
+            lock (phone.Api.State)
+            {
+                second = phone.Api.State.UtilityAccounts.Single(a => a.AccountNumber == "100200301");
+                phone.Api.State.Accounts.Add(new UserAccount { Id = phone.Api.State.NextId(), User = ann, Account = second });
+            }
+            var bob = SeedOtherPayer(phone, first).User;
+            lock (phone.Api.State)
+                second.Controller = bob;
+            var list = await OpenAutopays(phone, 2);
+
+            list.SetupAutopayCommand.Execute(list.UserAutopaysList.Single(row => row.AccountNumber == first.AccountNumber));
+            await (await Phone.WaitFor<AccountTakeOverPopupView>()).SendBackgroundClick();
+            list.SetupAutopayCommand.Execute(list.UserAutopaysList.Single(row => row.AccountNumber == second.AccountNumber));
+            ((AccountTakeOverPopupViewModel)(await Phone.WaitFor<AccountTakeOverPopupView>()).BindingContext).Okcommand.Execute(null);
+
+            var schedule = (ScheduleViewModel)(await Phone.WaitFor<ScheduledViewNew>()).BindingContext;
+            Assert.Equal(second.AccountNumber, schedule.SaveAutopayCommand.AccountNumber);
+            lock (phone.Api.State)
+                Assert.Equal((bob, ann), (first.Controller, second.Controller));
         }
 
         [Fact]

@@ -309,6 +309,17 @@ namespace JalneTo.Tests
         }
 
         [Fact]
+        public async Task TypedMobileNumberTakesThePhoneMask()
+        {
+            using var phone = new Phone();
+            (await OpenProfile(await SignIn(phone))).MobileNumberGestureCommand.Execute(null);
+            var page = await Phone.WaitFor<ReceiveTextMessage>();
+
+            ((Xamarin.Forms.Entry)page.FindByName("txtMobileNumber")).Text = "2175550199";
+            Assert.Equal("(217) 555-0199", ((ReceiveTextMessageViewModel)page.BindingContext).MobileNumber);
+        }
+
+        [Fact]
         public async Task MobileNumberIsVerifiedWithTheTextedCode()
         {
             using var phone = new Phone();

@@ -203,6 +203,23 @@ namespace JalneTo.Tests
         }
 
         [Fact]
+        public async Task SessionEndedOnTheServerLeadsBackToLogin()
+        {
+            using var phone = new Phone();
+            var user = Seed(phone);
+            lock (phone.Api.State)
+                phone.Api.State.Accounts.Add(new JalneTo.Stubs.ApiServer.UserAccount { Id = phone.Api.State.NextId(), User = user, Account = phone.Api.State.UtilityAccounts.First() });
+            var home = await phone.SignIn();
+            var accounts = (AccountsViewModel)((NavigationPage)home.Children[0]).RootPage.BindingContext;
+            await Phone.Until(() => accounts.UserAccountList?.Count > 0 && !accounts.IsBusy);
+            lock (phone.Api.State)
+                phone.Api.State.Sessions.ForEach(session => session.Revoked = true);
+
+            accounts.RefreshAccountListcommand.Execute(null);
+            await Phone.Until(() => Application.Current.MainPage is NavigationPage page && page.CurrentPage is LoginView);
+        }
+
+        [Fact]
         public async Task EmptyEmailOnForgotPasswordIsRequiredThenTheCodeGoesByEmail()
         {
             using var phone = new Phone();
