@@ -131,7 +131,7 @@ namespace JalneTo.ViewModel.Authentication
 
                 }
                 // Every read of this property reassigns the command and text and copies IsBusy
-                // into IsButtonEnabled, so the flag is true while a request runs.
+                // into IsButtonEnabled, so the button is disabled while a request runs.
                 _ucRoundedButton.ButtonCommand = new Command(async (obj) => await Submit());
                 _ucRoundedButton.ButtonText = Strings.ButtonSubmitTitle;
                 _ucRoundedButton.IsButtonEnabled = IsBusy;

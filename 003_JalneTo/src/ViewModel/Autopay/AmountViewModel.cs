@@ -69,7 +69,7 @@ namespace JalneTo.ViewModel.Autopay
                     _ucRoundedNextButton = new UcRoundedButtonViewModel();
                 }
 
-                // The getter resets the command and flags on every read, so the button is disabled
+                // The getter resets the command and flags on every read, so the button is enabled
                 // again after each access.
                 _ucRoundedNextButton.ButtonCommand = new Command(async (obj) => await OnNextButtonClicked());
                 _ucRoundedNextButton.ButtonText = Strings.ButtonNextTitleCaps;

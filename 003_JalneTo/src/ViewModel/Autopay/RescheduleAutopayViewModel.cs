@@ -84,8 +84,8 @@ namespace JalneTo.ViewModel.Autopay
                 // enabled state is only as current as the last time a binding read this property.
                 _ucLinkButtonClickHere.LinkButtonCommand = new Command(async (obj) => await ModifyAutoPay());
                 _ucLinkButtonClickHere.LinkButtonText = Resources.Strings.LinkButtonClickHere;
-                // The link is enabled while a call is in progress and disabled while idle, because
-                // it is given IsBusy itself and not its negation.
+                // The link is disabled while a call is in progress and enabled while idle, because
+                // the link shows IsLinkButtonEnabled inverted.
                 _ucLinkButtonClickHere.IsLinkButtonEnabled = IsBusy;
                 return _ucLinkButtonClickHere;
             }

@@ -130,7 +130,7 @@ namespace JalneTo.ViewModel.Payment
                     _ucRoundedProceedToButton.ButtonText = Strings.ButtonTitleProceedToSubmitPaymentCaps;
                 else
                     _ucRoundedProceedToButton.ButtonText = Strings.ButtonTitleProceedToSchedulePaymentCaps;
-                // Enabled mirrors IsBusy, so the button is enabled only while busy; Proceed in
+                // IsButtonEnabled mirrors IsBusy, so the button is disabled while busy; Proceed in
                 // turn does nothing while IsBusy is true.
                 _ucRoundedProceedToButton.IsButtonEnabled = IsBusy;
                 return _ucRoundedProceedToButton;

@@ -51,7 +51,7 @@ namespace JalneTo.ViewModel.Profile
                 // state on the same cached instance.
                 _ucRoundedChangePasswordButton.ButtonCommand = new Command(async (obj) => await ChangePassword());
                 _ucRoundedChangePasswordButton.ButtonText = Strings.ButtonTitleChangePasswordCaps;
-                // Enabled follows IsBusy, which is read here but not raised again for this
+                // Disabled follows IsBusy, which is read here but not raised again for this
                 // property when IsBusy changes.
                 _ucRoundedChangePasswordButton.IsButtonEnabled = IsBusy;
                 return _ucRoundedChangePasswordButton;

@@ -21,7 +21,7 @@ namespace JalneTo.ViewModel.UserControls
         #endregion
 
         #region Properties
-        //Property to check if the button is enabled
+        //UcLinkButton binds this through inverseBool, so true disables the link
         public bool IsLinkButtonEnabled
         {
             get

@@ -30,7 +30,7 @@ namespace JalneTo.ViewModel.UserControls
         #endregion
 
         #region Properties
-        //Property to check if the button is enabled
+        //UcRoundedButton binds this through inverseBool, so true disables the button
         public bool IsButtonEnabled
         {
             get

@@ -164,8 +164,7 @@ namespace JalneTo.ViewModel.Wallet
                 // view reads the property.
                 _ucRoundedProceed.ButtonCommand = new Command(async (obj) => await Proceed());
                 _ucRoundedProceed.ButtonText = Localization.Strings.ButtonSelectDifferentPayMethod;
-                // Each read forces the button back to disabled, and nothing in this class enables
-                // it.
+                // Each read sets IsButtonEnabled back to false, which keeps the button enabled.
                 _ucRoundedProceed.IsButtonEnabled = false;
                 return _ucRoundedProceed;
             }

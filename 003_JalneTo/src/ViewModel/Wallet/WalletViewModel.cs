@@ -84,7 +84,7 @@ namespace JalneTo.ViewModel.Wallet
         #region Properties
 
         /// <summary>
-        /// Each read rebuilds the command and text and sets the button disabled on the same cached
+        /// Each read rebuilds the command and text and keeps the button enabled on the same cached
         /// instance.
         /// </summary>
         public UcRoundedButtonViewModel UcRoundedAddMethod
