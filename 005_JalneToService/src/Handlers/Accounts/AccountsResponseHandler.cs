@@ -25,8 +25,8 @@ namespace JalneTo.Service.Handlers.Accounts
                 var response = Serializer.DeserializeObject<BaseResponse<List<UserAccounts>>>(_responseBytes.ToArray());
                 if (!response.Success)
                 {
-                    resp.ErrorCode = response.Error.ErrorCode;
-                    resp.ErrorDetails = response.Error.Message;
+                    resp.ErrorCode = response.Error?.ErrorCode ?? _statusCode;
+                    resp.ErrorDetails = response.Error?.Message ?? "Error in processing request. Please try again!";
                 }
                 else
                 {

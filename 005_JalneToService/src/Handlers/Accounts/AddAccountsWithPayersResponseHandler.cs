@@ -30,8 +30,8 @@ namespace JalneTo.Service.Handlers.Accounts
                 }
                 else
                 {
-                    resp.ErrorCode = response.Error.ErrorCode;
-                    resp.ErrorDetails = response.Error.Message;
+                    resp.ErrorCode = response.Error?.ErrorCode ?? _statusCode;
+                    resp.ErrorDetails = response.Error?.Message ?? "Error in processing request. Please try again!";
                 }
             }
             else if (String.IsNullOrWhiteSpace(_errorMessage) && _errorCode == 0)

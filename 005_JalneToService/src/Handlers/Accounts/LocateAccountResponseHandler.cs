@@ -26,8 +26,8 @@ namespace JalneTo.Service.Handlers.Accounts
                 }
                 else
                 {
-                    httpRequestCallResult.ErrorCode = response.Error.ErrorCode;
-                    httpRequestCallResult.ErrorDetails = response.Error.Message;
+                    httpRequestCallResult.ErrorCode = response.Error?.ErrorCode ?? _statusCode;
+                    httpRequestCallResult.ErrorDetails = response.Error?.Message ?? "Error in processing request. Please try again!";
                 }
             }
             else

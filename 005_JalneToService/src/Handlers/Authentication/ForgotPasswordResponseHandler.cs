@@ -97,8 +97,8 @@ namespace JalneTo.Service.Handlers.Authentication
                 var response = JalneTo.Service.Utility.Serializer.DeserializeObject<BaseResponse<Object>>(_responseBytes.ToArray());
                 if (!response.Success)
                 {
-                    resp.ErrorCode = response.Error.ErrorCode;
-                    resp.ErrorDetails = response.Error.Message;
+                    resp.ErrorCode = response.Error?.ErrorCode ?? _statusCode;
+                    resp.ErrorDetails = response.Error?.Message ?? "Error in processing request. Please try again!";
                 }
                 else
                 {

@@ -91,11 +91,11 @@ namespace JalneTo.Service.Handlers.Autopay
             if (this._statusCode == 200 && this._responseBytes != null && this._responseBytes.Count > 0)
             {
                 var response = Serializer.DeserializeObject<BaseResponse<ActivateAutopayResponse>>(_responseBytes.ToArray());
-                // If Success is false, Error must not be null or this throws.
+                // A failed reply without Error reports the generic error with the status code.
                 if (!response.Success)
                 {
-                    httpResult.ErrorCode = response.Error.ErrorCode;
-                    httpResult.ErrorDetails = response.Error.Message;
+                    httpResult.ErrorCode = response.Error?.ErrorCode ?? _statusCode;
+                    httpResult.ErrorDetails = response.Error?.Message ?? "Error in processing request. Please try again!";
                 }
                 else
                 {

@@ -86,11 +86,11 @@ namespace JalneTo.Service.Handlers.Autopay
             if (this._responseBytes != null && this._responseBytes.Count > 0)
             {
                 var response = Serializer.DeserializeObject<BaseResponse<SaveAutopayResponse>>(_responseBytes.ToArray());
-                // Assumes Error is set on failure; a null Error throws.
+                // A failed reply without Error reports the generic error with the status code.
                 if (!response.Success)
                 {
-                    httpResult.ErrorCode = response.Error.ErrorCode;
-                    httpResult.ErrorDetails = response.Error.Message;
+                    httpResult.ErrorCode = response.Error?.ErrorCode ?? _statusCode;
+                    httpResult.ErrorDetails = response.Error?.Message ?? "Error in processing request. Please try again!";
                 }
                 else
                 {

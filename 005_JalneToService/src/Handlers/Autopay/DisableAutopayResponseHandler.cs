@@ -29,8 +29,8 @@ namespace JalneTo.Service.Handlers.Autopay
                 {
                     // On failure the server's error code and message are passed through as they
                     // are.
-                    result.ErrorCode = response.Error.ErrorCode;
-                    result.ErrorDetails = response.Error.Message;
+                    result.ErrorCode = response.Error?.ErrorCode ?? _statusCode;
+                    result.ErrorDetails = response.Error?.Message ?? "Error in processing request. Please try again!";
                 }
             }
             else

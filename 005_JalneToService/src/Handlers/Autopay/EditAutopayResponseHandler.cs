@@ -25,9 +25,9 @@ namespace JalneTo.Service.Handlers.Autopay
 
                 if (!response.Success)
                 {
-                    result.ErrorCode = response.Error.ErrorCode;
+                    result.ErrorCode = response.Error?.ErrorCode ?? _statusCode;
 
-                    result.ErrorDetails = response.Error.Message;
+                    result.ErrorDetails = response.Error?.Message ?? "Error in processing request. Please try again!";
 
                 }
                 else

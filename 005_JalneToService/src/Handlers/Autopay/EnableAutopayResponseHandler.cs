@@ -27,8 +27,8 @@ namespace JalneTo.Service.Handlers.Autopay
                 }
                 else
                 {
-                    result.ErrorCode = response.Error.ErrorCode;
-                    result.ErrorDetails = response.Error.Message;
+                    result.ErrorCode = response.Error?.ErrorCode ?? _statusCode;
+                    result.ErrorDetails = response.Error?.Message ?? "Error in processing request. Please try again!";
                 }
             }
             else

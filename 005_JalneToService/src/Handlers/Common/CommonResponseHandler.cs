@@ -120,11 +120,11 @@ namespace JalneTo.Service.Handlers.Common
             if (this._statusCode == 200 && this._responseBytes != null && this._responseBytes.Count > 0)
             {
                 var response = Serializer.DeserializeObject<BaseResponse<T>>(_responseBytes.ToArray());
-                // Assumes Error is present when Success is false; if it is null this throws.
+                // A failed reply without Error reports the generic error with the status code.
                 if (!response.Success)
                 {
-                    httpResult.ErrorCode = response.Error.ErrorCode;
-                    httpResult.ErrorDetails = response.Error.Message;
+                    httpResult.ErrorCode = response.Error?.ErrorCode ?? _statusCode;
+                    httpResult.ErrorDetails = response.Error?.Message ?? "Error in processing request. Please try again!";
                 }
                 else
                 {

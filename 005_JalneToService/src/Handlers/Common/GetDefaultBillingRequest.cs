@@ -151,8 +151,8 @@ namespace JalneTo.Service.Handlers.Common
                     }
                     else
                     {
-                        httpResult.ErrorCode = response.Error.ErrorCode;
-                        httpResult.ErrorDetails = response.Error.Message;
+                        httpResult.ErrorCode = response.Error?.ErrorCode ?? _statusCode;
+                        httpResult.ErrorDetails = response.Error?.Message ?? "Error in processing request. Please try again!";
                     }
                 }
                 else

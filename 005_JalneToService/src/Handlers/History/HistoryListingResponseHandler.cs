@@ -28,12 +28,11 @@ namespace JalneTo.Service.Handlers.History
                 // The model type is fully qualified because History is also the name of the
                 // namespace these handlers live in.
                 var response = Serializer.DeserializeObject<BaseResponse<List<JalneTo.Service.Models.History.History>>>(_responseBytes.ToArray());
-                // On failure Error is read without a null check; a reply with Success false and no
-                // Error throws.
+                // A failed reply without Error reports the generic error with the status code.
                 if (!response.Success)
                 {
-                    httpResult.ErrorCode = response.Error.ErrorCode;
-                    httpResult.ErrorDetails = response.Error.Message;
+                    httpResult.ErrorCode = response.Error?.ErrorCode ?? _statusCode;
+                    httpResult.ErrorDetails = response.Error?.Message ?? "Error in processing request. Please try again!";
                 }
                 else
                 {

@@ -28,11 +28,11 @@ namespace JalneTo.Service.Handlers.History
                 // Unlike the base handler this branch does not require status 200, so any
                 // non-empty body is parsed, including an error page.
                 var response = Serializer.DeserializeObject<BaseResponse<List<Statement>>>(_responseBytes.ToArray());
-                // A failed reply is expected to carry Error; if it is null this throws.
+                // A failed reply without Error reports the generic error with the status code.
                 if (!response.Success)
                 {
-                    httpResult.ErrorCode = response.Error.ErrorCode;
-                    httpResult.ErrorDetails = response.Error.Message;
+                    httpResult.ErrorCode = response.Error?.ErrorCode ?? _statusCode;
+                    httpResult.ErrorDetails = response.Error?.Message ?? "Error in processing request. Please try again!";
                 }
                 else
                 {

@@ -24,8 +24,8 @@ namespace JalneTo.Service.Handlers.Payment
                 // Envelope-level failure: the server's code and message are passed through.
                 if (!jsonObject.Success)
                 {
-                    result.ErrorCode = jsonObject.Error.ErrorCode;
-                    result.ErrorDetails = jsonObject.Error.Message;
+                    result.ErrorCode = jsonObject.Error?.ErrorCode ?? _statusCode;
+                    result.ErrorDetails = jsonObject.Error?.Message ?? "Error in processing request. Please try again!";
                 }
                 else
                 {

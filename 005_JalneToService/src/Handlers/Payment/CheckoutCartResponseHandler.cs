@@ -23,8 +23,8 @@ namespace JalneTo.Service.Handlers.Payment
                 // The envelope may report failure even on HTTP 200; its error replaces the data.
                 if (!jsonObject.Success)
                 {
-                    result.ErrorCode = jsonObject.Error.ErrorCode;
-                    result.ErrorDetails = jsonObject.Error.Message;
+                    result.ErrorCode = jsonObject.Error?.ErrorCode ?? _statusCode;
+                    result.ErrorDetails = jsonObject.Error?.Message ?? "Error in processing request. Please try again!";
                 }
                 else
                 {

@@ -23,8 +23,8 @@ namespace JalneTo.Service.Handlers.Payment
                 // The server may reject the schedule inside a 200 reply; its error is passed on.
                 if (!jsonObject.Success)
                 {
-                    result.ErrorCode = jsonObject.Error.ErrorCode;
-                    result.ErrorDetails = jsonObject.Error.Message;
+                    result.ErrorCode = jsonObject.Error?.ErrorCode ?? _statusCode;
+                    result.ErrorDetails = jsonObject.Error?.Message ?? "Error in processing request. Please try again!";
                 }
                 else
                 {

@@ -22,8 +22,8 @@ namespace JalneTo.Service.Handlers.Profile
                 // A failed payload reports the server's error code and message.
                 if (!payload.Success)
                 {
-                    callResult.ErrorCode = payload.Error.ErrorCode;
-                    callResult.ErrorDetails = payload.Error.Message;
+                    callResult.ErrorCode = payload.Error?.ErrorCode ?? _statusCode;
+                    callResult.ErrorDetails = payload.Error?.Message ?? "Error in processing request. Please try again!";
                 }
                 else
                 {

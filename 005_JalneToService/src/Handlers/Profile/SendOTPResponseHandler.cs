@@ -25,8 +25,8 @@ namespace JalneTo.Service.Handlers.Profile
                 // on in that case.
                 if (!jsonObject.Success)
                 {
-                    result.ErrorCode = jsonObject.Error.ErrorCode;
-                    result.ErrorDetails = jsonObject.Error.Message;
+                    result.ErrorCode = jsonObject.Error?.ErrorCode ?? _statusCode;
+                    result.ErrorDetails = jsonObject.Error?.Message ?? "Error in processing request. Please try again!";
                 }
                 else
                 {

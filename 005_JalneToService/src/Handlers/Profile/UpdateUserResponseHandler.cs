@@ -23,8 +23,8 @@ namespace JalneTo.Service.Handlers.Profile
                 // The envelope's own failure flag wins over the HTTP success.
                 if (!jsonObject.Success)
                 {
-                    result.ErrorCode = jsonObject.Error.ErrorCode;
-                    result.ErrorDetails = jsonObject.Error.Message;
+                    result.ErrorCode = jsonObject.Error?.ErrorCode ?? _statusCode;
+                    result.ErrorDetails = jsonObject.Error?.Message ?? "Error in processing request. Please try again!";
                 }
                 else
                 {

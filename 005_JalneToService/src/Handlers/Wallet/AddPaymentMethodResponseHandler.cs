@@ -26,8 +26,8 @@ namespace JalneTo.Service.Handlers.Wallet
                 // on as is.
                 if (!payload.Success)
                 {
-                    callResult.ErrorCode = payload.Error.ErrorCode;
-                    callResult.ErrorDetails = payload.Error.Message;
+                    callResult.ErrorCode = payload.Error?.ErrorCode ?? _statusCode;
+                    callResult.ErrorDetails = payload.Error?.Message ?? "Error in processing request. Please try again!";
                 }
                 else
                 {

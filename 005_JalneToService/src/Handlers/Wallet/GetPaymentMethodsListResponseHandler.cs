@@ -24,8 +24,8 @@ namespace JalneTo.Service.Handlers.Wallet
                 // Failure payloads report the server's own error code and message.
                 if (!payload.Success)
                 {
-                    callResult.ErrorCode = payload.Error.ErrorCode;
-                    callResult.ErrorDetails = payload.Error.Message;
+                    callResult.ErrorCode = payload.Error?.ErrorCode ?? _statusCode;
+                    callResult.ErrorDetails = payload.Error?.Message ?? "Error in processing request. Please try again!";
                 }
                 else
                 {
