@@ -216,8 +216,8 @@ namespace JalneTo.Logic.Commands.Autopay
             else
             {
                 commandResult.Status = false;
-                commandResult.Error = response.ErrorDetails;
-                commandResult.ErrorCode = response.ErrorCode;
+                commandResult.Error = response?.ErrorDetails;
+                commandResult.ErrorCode = response?.ErrorCode ?? commandResult.ErrorCode;
             }
             return commandResult;
         }
@@ -267,8 +267,8 @@ namespace JalneTo.Logic.Commands.Autopay
             else
             {
                 commandResult.Status = false;
-                commandResult.Error = response.ErrorDetails;
-                commandResult.ErrorCode = response.ErrorCode;
+                commandResult.Error = response?.ErrorDetails;
+                commandResult.ErrorCode = response?.ErrorCode ?? commandResult.ErrorCode;
             }
             return commandResult;
         }
@@ -356,8 +356,8 @@ namespace JalneTo.Logic.Commands.Autopay
             else
             {
                 commandResult.Status = false;
-                commandResult.Error = response.ErrorDetails;
-                commandResult.ErrorCode = response.ErrorCode;
+                commandResult.Error = response?.ErrorDetails;
+                commandResult.ErrorCode = response?.ErrorCode ?? commandResult.ErrorCode;
             }
             return commandResult;
         }
@@ -405,8 +405,8 @@ namespace JalneTo.Logic.Commands.Autopay
             else
             {
                 commandResult.Status = false;
-                commandResult.Error = response.ErrorDetails;
-                commandResult.ErrorCode = response.ErrorCode;
+                commandResult.Error = response?.ErrorDetails;
+                commandResult.ErrorCode = response?.ErrorCode ?? commandResult.ErrorCode;
             }
             return commandResult;
         }
@@ -443,8 +443,8 @@ namespace JalneTo.Logic.Commands.Autopay
             else
             {
                 commandResult.Status = false;
-                commandResult.Error = response.ErrorDetails;
-                commandResult.ErrorCode = response.ErrorCode;
+                commandResult.Error = response?.ErrorDetails;
+                commandResult.ErrorCode = response?.ErrorCode ?? commandResult.ErrorCode;
             }
             return commandResult;
         }
@@ -524,8 +524,8 @@ namespace JalneTo.Logic.Commands.Autopay
             else
             {
                 commandResult.Status = false;
-                commandResult.Error = response.ErrorDetails;
-                commandResult.ErrorCode = response.ErrorCode;
+                commandResult.Error = response?.ErrorDetails;
+                commandResult.ErrorCode = response?.ErrorCode ?? commandResult.ErrorCode;
             }
             return commandResult;
         }
@@ -557,8 +557,8 @@ namespace JalneTo.Logic.Commands.Autopay
             else
             {
                 commandResult.Status = false;
-                commandResult.Error = response.ErrorDetails;
-                commandResult.ErrorCode = response.ErrorCode;
+                commandResult.Error = response?.ErrorDetails;
+                commandResult.ErrorCode = response?.ErrorCode ?? commandResult.ErrorCode;
             }
             return commandResult;
         }
@@ -612,8 +612,8 @@ namespace JalneTo.Logic.Commands.Autopay
             else
             {
                 commandResult.Status = false;
-                commandResult.Error = response.ErrorDetails;
-                commandResult.ErrorCode = response.ErrorCode;
+                commandResult.Error = response?.ErrorDetails;
+                commandResult.ErrorCode = response?.ErrorCode ?? commandResult.ErrorCode;
             }
             return commandResult;
         }
@@ -659,8 +659,8 @@ namespace JalneTo.Logic.Commands.Autopay
             else
             {
                 commandResult.Status = false;
-                commandResult.Error = response.ErrorDetails;
-                commandResult.ErrorCode = response.ErrorCode;
+                commandResult.Error = response?.ErrorDetails;
+                commandResult.ErrorCode = response?.ErrorCode ?? commandResult.ErrorCode;
             }
             return commandResult;
         }
