@@ -12,7 +12,26 @@ namespace JalneTo.View.UserControls
     public class UCPaymentTypeRadioButtonList : StackLayout
     {
         public static readonly BindableProperty SelectedItemProperty =
-        BindableProperty.Create(propertyName: "SelectedItem", returnType: typeof(PaymenFrequency), declaringType: typeof(UCPaymentTypeRadioButtonList), defaultValue: null);
+        BindableProperty.Create(propertyName: "SelectedItem", returnType: typeof(PaymenFrequency), declaringType: typeof(UCPaymentTypeRadioButtonList), defaultValue: null,
+            propertyChanged: (bindable, oldValue, newValue) => ((UCPaymentTypeRadioButtonList)bindable).SyncCheckedButtons());
+
+        bool _syncingChecks = false;
+
+        private void SyncCheckedButtons()
+        {
+            if (SelectedItem == null)
+                return;
+            _syncingChecks = true;
+            foreach (Xamarin.Forms.View view in this.Children)
+            {
+                if (view.GetType() == typeof(UcCustomRadioButton))
+                {
+                    UcCustomRadioButton button = (UcCustomRadioButton)view;
+                    button.IsChecked = button.Text == SelectedItem.Title;
+                }
+            }
+            _syncingChecks = false;
+        }
 
 
         public PaymenFrequency SelectedItem
@@ -85,7 +104,7 @@ namespace JalneTo.View.UserControls
         {
             var button = (UcCustomRadioButton)sender;
 
-            if (button.IsChecked)
+            if (button.IsChecked && !_syncingChecks)
             {
                 // The selection is looked up by the button's text. If titles were duplicated, the
                 // last match would win.
