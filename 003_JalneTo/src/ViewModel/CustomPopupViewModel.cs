@@ -79,7 +79,13 @@ namespace JalneTo.ViewModel
         async System.Threading.Tasks.Task OnOkcommand()
         {
             DialogResult = true;
-            await PopupNavigation.PopAllAsync();
+            try
+            {
+                await PopupNavigation.PopAllAsync();
+            }
+            catch (Exception)
+            {
+            }
         }
     }
 }

@@ -50,8 +50,12 @@ namespace JalneTo.ViewModel.Authentication
         async Task OnOkcommand()
         {
             DialogResult = true;
-            MessagingCenter.Send(this, _titleText);
-            await PopupNavigation.PopAllAsync();
+            try
+            {
+                MessagingCenter.Send(this, _titleText);
+                await PopupNavigation.PopAllAsync();
+            }
+            catch (System.Exception) { }
         }
     }
 }

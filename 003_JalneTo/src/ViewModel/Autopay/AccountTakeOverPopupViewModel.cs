@@ -90,8 +90,12 @@ namespace JalneTo.ViewModel.AutoPay
         {
             // Set before Send so subscribers see true when the message arrives.
             DialogResult = true;
-            MessagingCenter.Send<AccountTakeOverPopupViewModel>(this, _titleText);
-            await PopupNavigation.PopAllAsync();
+            try
+            {
+                MessagingCenter.Send<AccountTakeOverPopupViewModel>(this, _titleText);
+                await PopupNavigation.PopAllAsync();
+            }
+            catch (Exception) { }
         }
         #endregion
     }
