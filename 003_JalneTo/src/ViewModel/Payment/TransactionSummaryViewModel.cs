@@ -611,8 +611,7 @@ namespace JalneTo.ViewModel.Payment
             }
             catch (Exception exception)
             {
-                // The busy indicator is not hidden here, so a failure in the reload leaves IsBusy
-                // true.
+                HideAPIIndicator();
                 await Dialog.ShowErrorDialogAsync(Strings.ErrorMessageOopsSomethingWentWrong, exception.StackTrace);
             }
         }
