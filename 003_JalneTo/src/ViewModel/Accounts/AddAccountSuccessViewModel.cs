@@ -156,7 +156,9 @@ namespace JalneTo.ViewModel.Accounts
             var accountTakeOverPopup = new AccountTakeOverPopupView(Resources.Strings.AccountTakeOverTitle, Resources.Strings.AccountTakeOverMessage);
             await PopupNavigation.PushAsync(accountTakeOverPopup);
             // The subscription is keyed on the take-over title string, and the ispopup flag lets
-            // only the first confirming result run the take-over for this popup.
+            // only the first confirming result run the take-over for this popup. An earlier
+            // popup's subscription is removed first, so it cannot run the take-over as well.
+            MessagingCenter.Unsubscribe<AccountTakeOverPopupViewModel>(this, Resources.Strings.AccountTakeOverTitle);
             MessagingCenter.Subscribe<AccountTakeOverPopupViewModel>(this, Resources.Strings.AccountTakeOverTitle, (sender) =>
             {
                 // A dismissed or declined popup leaves ispopup set, so a later confirmation
