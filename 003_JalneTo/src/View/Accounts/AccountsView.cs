@@ -15,7 +15,7 @@ namespace JalneTo.View.Accounts
             InitializeComponent();
             // Attach the ListViewHighlightEffect
             accountList.Effects.Add(Effect.Resolve("JalneToEffects.ListViewHighlightEffect"));
-            // The XAML cell binds another app's account fields; the account cell of AccountsView.3 is used.
+            // The XAML cell binds another app's account fields; the account cell of AccountsView.AccountCell.cs is used.
             accountList.ItemTemplate = new DataTemplate(CreateAccountCell);
             // The view model receives this page's Navigation so its commands can push pages.
             BindingContext = new AccountsViewModel(Navigation);

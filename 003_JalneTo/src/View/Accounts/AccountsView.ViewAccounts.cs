@@ -8,7 +8,7 @@ namespace JalneTo.View.Accounts
 {
     public partial class AccountsView : ContentPage
     {
-        private void ber(string sender)
+        private void OnViewAccounts(string sender)
         {
             // Only the biller search screen is popped; any other page on top stays, and the
             // refresh still runs.

@@ -117,7 +117,7 @@ namespace JalneTo.View.Autopay
             autopayList.ItemTapped += autopayList_ItemTapped;
             autopayList.SetBinding(VisualElement.HeightRequestProperty, new Binding("Height", source: outerStack));
 
-            var itemTemplateProvider = new dp();
+            var itemTemplateProvider = new AutopayTemplate();
             itemTemplateProvider.root = this;
             var autopayItemTemplate = new DataTemplate(itemTemplateProvider.LoadDataTemplate);
             itemTemplateProvider.parentValues = new object[]

@@ -11,7 +11,7 @@ namespace JalneTo.View.Autopay
         /// Builds one autopay cell; its bindings resolve against the row's AutopayListingModel, the
         /// commands against the page's view model (root.BindingContext).
         /// </summary>
-        private sealed class dp
+        private sealed class AutopayTemplate
         {
             internal AutopayView root;
             internal object[] parentValues;
