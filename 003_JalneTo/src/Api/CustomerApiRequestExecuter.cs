@@ -167,8 +167,7 @@ namespace JalneTo.Api
                 {
                     // The response data must be a bare number. Anything else throws and ends in
                     // the catch block, returning 0.
-                    var addAccountResponse = JsonConvert.DeserializeObject<long>(response.data.ToString());
-                    return addAccountResponse;
+                    return JsonConvert.DeserializeObject<long>(response.data.ToString());
                 }
                 return 0;
 
@@ -435,8 +434,7 @@ namespace JalneTo.Api
                 }
                 if (response != null)
                 {
-                    var addAccountResponse = JsonConvert.DeserializeObject<VerifyMobileNumberResponse>(response.data.ToString());
-                    return addAccountResponse;
+                    return JsonConvert.DeserializeObject<VerifyMobileNumberResponse>(response.data.ToString());
                 }
                 return null;
 
@@ -626,8 +624,7 @@ namespace JalneTo.Api
                 if (response != null)
                 {
                     // Returns null when the call fails or the data deserializes to null.
-                    var rescheduleAutopayResponse = JsonConvert.DeserializeObject<Terms_And_Conditions>(response.data.ToString());
-                    return rescheduleAutopayResponse;
+                    return JsonConvert.DeserializeObject<Terms_And_Conditions>(response.data.ToString());
                 }
                 return null;
 

@@ -67,8 +67,7 @@ namespace JalneTo.Api
                 }
                 if (response != null)
                 {
-                    var accounts = JsonConvert.DeserializeObject<System.Collections.Generic.List<JalneTo.Service.Models.Accounts.Entity>>(response.data.ToString());
-                    return accounts;
+                    return JsonConvert.DeserializeObject<System.Collections.Generic.List<JalneTo.Service.Models.Accounts.Entity>>(response.data.ToString());
                 }
                 return null;
             }
@@ -101,8 +100,7 @@ namespace JalneTo.Api
                 }
                 if (response != null)
                 {
-                    var accounts = JsonConvert.DeserializeObject<System.Collections.Generic.List<JalneTo.Service.Models.Accounts.UserAccounts>>(response.data.ToString());
-                    return accounts;
+                    return JsonConvert.DeserializeObject<System.Collections.Generic.List<JalneTo.Service.Models.Accounts.UserAccounts>>(response.data.ToString());
                 }
                 return null;
             }
@@ -389,8 +387,7 @@ namespace JalneTo.Api
                 }
                 if (response != null)
                 {
-                    var addAccountResponse = JsonConvert.DeserializeObject<AddPaymentMethodResponse>(response.data.ToString());
-                    return addAccountResponse;
+                    return JsonConvert.DeserializeObject<AddPaymentMethodResponse>(response.data.ToString());
                 }
                 return null;
             }
@@ -421,8 +418,7 @@ namespace JalneTo.Api
                 }
                 if (response != null)
                 {
-                    var addAccountResponse = JsonConvert.DeserializeObject<GooglePayResponse>(response.data.ToString());
-                    return addAccountResponse;
+                    return JsonConvert.DeserializeObject<GooglePayResponse>(response.data.ToString());
                 }
                 return null;
             }
@@ -510,8 +506,7 @@ namespace JalneTo.Api
                 }
                 if (response != null)
                 {
-                    var addAccountResponse = JsonConvert.DeserializeObject<System.Collections.Generic.List<JalneTo.Service.Models.AutoPay.AutopayListing>>(response.data.ToString());
-                    return addAccountResponse;
+                    return JsonConvert.DeserializeObject<System.Collections.Generic.List<JalneTo.Service.Models.AutoPay.AutopayListing>>(response.data.ToString());
                 }
 
                 return null;
@@ -814,8 +809,7 @@ namespace JalneTo.Api
                 }
                 if (response != null)
                 {
-                    var rescheduleAutopayResponse = JsonConvert.DeserializeObject<GetTermsAndConditionsResponse>(response.data.ToString());
-                    return rescheduleAutopayResponse;
+                    return JsonConvert.DeserializeObject<GetTermsAndConditionsResponse>(response.data.ToString());
                 }
                 return null;
             }
@@ -848,8 +842,7 @@ namespace JalneTo.Api
                 }
                 if (response != null)
                 {
-                    var accounts = JsonConvert.DeserializeObject<List<JalneTo.Service.Models.Wallet.GetWalletListResponse>>(response.data.ToString());
-                    return accounts;
+                    return JsonConvert.DeserializeObject<List<JalneTo.Service.Models.Wallet.GetWalletListResponse>>(response.data.ToString());
                 }
                 return null;
             }
@@ -1062,8 +1055,7 @@ namespace JalneTo.Api
                 }
                 if (response != null)
                 {
-                    var rescheduleAutopayResponse = JsonConvert.DeserializeObject<GetBankNameByRoutingNumberResponse>(response.data.ToString());
-                    return rescheduleAutopayResponse;
+                    return JsonConvert.DeserializeObject<GetBankNameByRoutingNumberResponse>(response.data.ToString());
                 }
                 return null;
             }
@@ -1093,8 +1085,7 @@ namespace JalneTo.Api
                 // response returns null instead of throwing on ToString.
                 if (response != null && response.data != null)
                 {
-                    var rescheduleAutopayResponse = JsonConvert.DeserializeObject<BillingInfo>(response.data.ToString());
-                    return rescheduleAutopayResponse;
+                    return JsonConvert.DeserializeObject<BillingInfo>(response.data.ToString());
                 }
                 return null;
             }
@@ -1123,8 +1114,7 @@ namespace JalneTo.Api
                 // A null data value on success returns null rather than throwing.
                 if (response != null && response.data != null)
                 {
-                    var rescheduleAutopayResponse = JsonConvert.DeserializeObject<GetWalletresponse>(response.data.ToString());
-                    return rescheduleAutopayResponse;
+                    return JsonConvert.DeserializeObject<GetWalletresponse>(response.data.ToString());
                 }
                 return null;
             }
@@ -1163,8 +1153,7 @@ namespace JalneTo.Api
                 }
                 if (response != null)
                 {
-                    var accounts = JsonConvert.DeserializeObject<GetAvailableWalletResponse>(response.data.ToString());
-                    return accounts;
+                    return JsonConvert.DeserializeObject<GetAvailableWalletResponse>(response.data.ToString());
                 }
                 return null;
             }
