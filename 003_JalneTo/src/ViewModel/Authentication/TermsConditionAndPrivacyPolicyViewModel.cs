@@ -32,7 +32,7 @@ namespace JalneTo.ViewModel.Authentication
             // Fields are assigned directly instead of through the property setters, so SetValue is
             // not called during construction. The source is built once, and nothing later in this
             // class rebuilds it.
-            _pageSource = GetHTMLSource(pageURL, html); ;
+            _pageSource = GetHTMLSource(pageURL, html);
         }
 
         /// <summary>

@@ -91,7 +91,7 @@ namespace JalneTo.Logic.Commands.Authentication
             };
 
             // The email and password go in the POST body of the "Login" call.
-            return new CommonAPIRequest("Login", HttpRequest.HttpMethod.POST, user); ;
+            return new CommonAPIRequest("Login", HttpRequest.HttpMethod.POST, user);
         }
 
         /// <summary>
@@ -165,7 +165,7 @@ namespace JalneTo.Logic.Commands.Authentication
                 BusinessName = command.BusinessName
             };
 
-            return new CommonAPIRequest("Create", HttpRequest.HttpMethod.POST, user); ;
+            return new CommonAPIRequest("Create", HttpRequest.HttpMethod.POST, user);
         }
 
         /// <summary>
@@ -418,7 +418,7 @@ namespace JalneTo.Logic.Commands.Authentication
                     new RequestParameter("refreshToken", WebUtility.UrlEncode(refreshToken.RefreshToken)),
                 };
 
-            return new DefaultCustomerAPIRequest("RefreshToken", HttpRequest.HttpMethod.GET, parameters); ;
+            return new DefaultCustomerAPIRequest("RefreshToken", HttpRequest.HttpMethod.GET, parameters);
         }
 
         CommandResult ProcessRefreshTokenResponse(HttpRequestCallResult response, RefreshTokenCommand command)
