@@ -78,11 +78,8 @@ namespace JalneTo.Api
                         return null;
                 }
 
-                if (response.StatusCode == System.Net.HttpStatusCode.Unauthorized)
-                {
-                    MessagingCenter.Send<string>("FromNativeCode", "Logout");
+                if (LoggedOut(response))
                     return null;
-                }
 
                 string responseJSON = response.Content;
                 // The whole body is deserialized again from Content, independent of RestSharp's
@@ -140,11 +137,8 @@ namespace JalneTo.Api
                         return null;
                 }
 
-                if (response.StatusCode == System.Net.HttpStatusCode.Unauthorized)
-                {
-                    MessagingCenter.Send<string>("FromNativeCode", "Logout");
+                if (LoggedOut(response))
                     return null;
-                }
 
                 string responseJSON = response.Content;
                 return JsonConvert.DeserializeObject<ApiResponse>(responseJSON);
@@ -196,11 +190,8 @@ namespace JalneTo.Api
                 if (response == null)                
                     return null; 
 
-                if (response.StatusCode == System.Net.HttpStatusCode.Unauthorized)
-                {
-                    MessagingCenter.Send<string>("FromNativeCode", "Logout");
+                if (LoggedOut(response))
                     return null;
-                }
 
                 string responseJSON = response.Content;
                 return JsonConvert.DeserializeObject<ApiResponse>(responseJSON);
@@ -224,15 +215,15 @@ namespace JalneTo.Api
         }
 
         /// <summary>
-        /// Reads the current session synchronously through .Result.
+        /// An unauthorized reply broadcasts "Logout", as an exception with the unauthorized text
+        /// does.
         /// </summary>
-        public string AccessToken
+        bool LoggedOut(RestResponse response)
         {
-            get
-            {
-                var session = UserSessionRepository.GetCurrentSession().Result;
-                return session !=null ? session.AccessToken : string.Empty;
-            }
+            if (response.StatusCode != System.Net.HttpStatusCode.Unauthorized)
+                return false;
+            MessagingCenter.Send<string>("FromNativeCode", "Logout");
+            return true;
         }
 
         /// <summary>
