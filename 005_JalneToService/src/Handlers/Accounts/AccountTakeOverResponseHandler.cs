@@ -96,7 +96,7 @@ namespace JalneTo.Service.Handlers.Accounts
                 else
                 {
                     resp.ErrorCode = response.Error?.ErrorCode ?? _statusCode;
-                    resp.ErrorDetails = response.Error?.Message ?? "Error in processing request. Please try again!";
+                    resp.ErrorDetails = response.Error?.Message ?? ServiceConstants.ERROR_IN_PROCESSING_REQUEST_PLEASE_TRY_AGAIN;
                 }
             }
             else if (String.IsNullOrWhiteSpace(_errorMessage) && _errorCode == 0)

@@ -28,7 +28,7 @@ namespace JalneTo.Service.Handlers.Accounts
                 else
                 {
                     httpRequestCallResult.ErrorCode = response.Error?.ErrorCode ?? _statusCode;
-                    httpRequestCallResult.ErrorDetails = response.Error?.Message ?? "Error in processing request. Please try again!";
+                    httpRequestCallResult.ErrorDetails = response.Error?.Message ?? ServiceConstants.ERROR_IN_PROCESSING_REQUEST_PLEASE_TRY_AGAIN;
                 }
             }
             else

@@ -25,7 +25,7 @@ namespace JalneTo.Service.Handlers.Authentication
                 if (!response.Success)
                 {
                     resp.ErrorCode = response.Error?.ErrorCode ?? _statusCode;
-                    resp.ErrorDetails = response.Error?.Message ?? "Error in processing request. Please try again!";
+                    resp.ErrorDetails = response.Error?.Message ?? ServiceConstants.ERROR_IN_PROCESSING_REQUEST_PLEASE_TRY_AGAIN;
                 }
                 else
                 {

@@ -24,7 +24,7 @@ namespace JalneTo.Service.Handlers.Authentication
                 {
                     result.ErrorCode = response.Error?.ErrorCode ?? _statusCode;
 
-                    result.ErrorDetails = response.Error?.Message ?? "Error in processing request. Please try again!";
+                    result.ErrorDetails = response.Error?.Message ?? ServiceConstants.ERROR_IN_PROCESSING_REQUEST_PLEASE_TRY_AGAIN;
 
                 }
                 else

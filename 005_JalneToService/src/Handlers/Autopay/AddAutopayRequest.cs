@@ -90,7 +90,7 @@ namespace JalneTo.Service.Handlers.Autopay
                 if (!response.Success)
                 {
                     httpResult.ErrorCode = response.Error?.ErrorCode ?? _statusCode;
-                    httpResult.ErrorDetails = response.Error?.Message ?? "Error in processing request. Please try again!";
+                    httpResult.ErrorDetails = response.Error?.Message ?? ServiceConstants.ERROR_IN_PROCESSING_REQUEST_PLEASE_TRY_AGAIN;
                 }
                 else
                 {

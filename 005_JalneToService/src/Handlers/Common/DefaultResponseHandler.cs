@@ -131,7 +131,7 @@ namespace JalneTo.Service.Handlers.Common
                 // On failure without an Error object, a generic error is reported.
                 if (!response.Success && response.Error == null)
                 {
-                    httpResult.ErrorDetails = "Error in processing request. Please try again!";
+                    httpResult.ErrorDetails = ServiceConstants.ERROR_IN_PROCESSING_REQUEST_PLEASE_TRY_AGAIN;
                     httpResult.ErrorCode = this._statusCode;
                 }
                 else if (!response.Success)

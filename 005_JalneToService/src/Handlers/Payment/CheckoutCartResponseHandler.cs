@@ -24,7 +24,7 @@ namespace JalneTo.Service.Handlers.Payment
                 if (!jsonObject.Success)
                 {
                     result.ErrorCode = jsonObject.Error?.ErrorCode ?? _statusCode;
-                    result.ErrorDetails = jsonObject.Error?.Message ?? "Error in processing request. Please try again!";
+                    result.ErrorDetails = jsonObject.Error?.Message ?? ServiceConstants.ERROR_IN_PROCESSING_REQUEST_PLEASE_TRY_AGAIN;
                 }
                 else
                 {

@@ -26,7 +26,7 @@ namespace JalneTo.Service.Handlers.Profile
                 if (!jsonObject.Success)
                 {
                     result.ErrorCode = jsonObject.Error?.ErrorCode ?? _statusCode;
-                    result.ErrorDetails = jsonObject.Error?.Message ?? "Error in processing request. Please try again!";
+                    result.ErrorDetails = jsonObject.Error?.Message ?? ServiceConstants.ERROR_IN_PROCESSING_REQUEST_PLEASE_TRY_AGAIN;
                 }
                 else
                 {

@@ -25,7 +25,7 @@ namespace JalneTo.Service.Handlers.Wallet
                 if (!payload.Success)
                 {
                     callResult.ErrorCode = payload.Error?.ErrorCode ?? _statusCode;
-                    callResult.ErrorDetails = payload.Error?.Message ?? "Error in processing request. Please try again!";
+                    callResult.ErrorDetails = payload.Error?.Message ?? ServiceConstants.ERROR_IN_PROCESSING_REQUEST_PLEASE_TRY_AGAIN;
                 }
                 else
                 {
