@@ -129,6 +129,23 @@ namespace JalneTo.Tests
             return summary;
         }
 
+        /// <summary>
+        /// Sets up the first row's autopay two days before the due date and presses Next on the
+        /// set amount typed as given.
+        /// </summary>
+        static async Task SetUpWithSetAmount(AutopayViewModel list, string payAmount)
+        {
+            list.SetupAutopayCommand.Execute(list.UserAutopaysList[0]);
+            var schedule = (ScheduleViewModel)(await Phone.WaitFor<ScheduledViewNew>()).BindingContext;
+            schedule.SaveAutopayCommand.DaysBeforeDueDate = 2;
+            schedule.UcRoundedNextButton.ButtonCommand.Execute(null);
+
+            var amount = (AmountViewModel)(await Phone.WaitFor<AmountView>()).BindingContext;
+            amount.ShowSetAmountCommand.Execute(null);
+            amount.SaveAutopayCommand.PayAmount = payAmount;
+            amount.UcRoundedNextButton.ButtonCommand.Execute(null);
+        }
+
         static async Task NextFromMethods()
         {
             var methods = (AddAutopayPaymentMethodsViewModel)(await Phone.WaitFor<AddAutopayPaymentMethodsView>()).BindingContext;
@@ -144,16 +161,7 @@ namespace JalneTo.Tests
             var (_, _, card) = Seed(phone);
             var list = await OpenAutopays(phone);
             Assert.Null(list.UserAutopaysList[0].ApMasterId);
-            list.SetupAutopayCommand.Execute(list.UserAutopaysList[0]);
-
-            var schedule = (ScheduleViewModel)(await Phone.WaitFor<ScheduledViewNew>()).BindingContext;
-            schedule.SaveAutopayCommand.DaysBeforeDueDate = 2;
-            schedule.UcRoundedNextButton.ButtonCommand.Execute(null);
-
-            var amount = (AmountViewModel)(await Phone.WaitFor<AmountView>()).BindingContext;
-            amount.ShowSetAmountCommand.Execute(null);
-            amount.SaveAutopayCommand.PayAmount = "50";
-            amount.UcRoundedNextButton.ButtonCommand.Execute(null);
+            await SetUpWithSetAmount(list, "50");
 
             var methods = (AddAutopayPaymentMethodsViewModel)(await Phone.WaitFor<AddAutopayPaymentMethodsView>()).BindingContext;
             await Phone.Until(() => methods.PrimaryMethodList?.Count == 1);
@@ -190,16 +198,7 @@ namespace JalneTo.Tests
         {
             using var phone = new Phone();
             Seed(phone);
-            var list = await OpenAutopays(phone);
-            list.SetupAutopayCommand.Execute(list.UserAutopaysList[0]);
-            var schedule = (ScheduleViewModel)(await Phone.WaitFor<ScheduledViewNew>()).BindingContext;
-            schedule.SaveAutopayCommand.DaysBeforeDueDate = 2;
-            schedule.UcRoundedNextButton.ButtonCommand.Execute(null);
-
-            var amount = (AmountViewModel)(await Phone.WaitFor<AmountView>()).BindingContext;
-            amount.ShowSetAmountCommand.Execute(null);
-            amount.SaveAutopayCommand.PayAmount = "5O";
-            amount.UcRoundedNextButton.ButtonCommand.Execute(null);
+            await SetUpWithSetAmount(await OpenAutopays(phone), "5O");
             Assert.Equal(Strings.ErrorValidationPleaseEnterSetAmount, await ReadMessage());
             Assert.IsType<AmountView>(Phone.Shown);
         }
