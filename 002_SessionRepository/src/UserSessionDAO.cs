@@ -34,7 +34,8 @@ namespace SessionRepository
 			// so ClearSessionWithoutEmail can keep it.
 			await SaveValue(ACCESS_TOKEN_USERID, updatedSession.Email);
 			await SaveValue(ACCESS_TOKEN, updatedSession.AccessToken);
-			await SaveValue(REFRESH_TOKEN, updatedSession.RefreshToken);
+			// Secure storage refuses null, so a session without a refresh token stores an empty one.
+			await SaveValue(REFRESH_TOKEN, GetValidValue(updatedSession.RefreshToken));
 			await SaveValue(EXPRIRES_AT_UTC, exp);
 		}
 

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Threading;
 using System.Threading.Tasks;
 using HttpServiceStack.Executer;
 using HttpServiceStack.Request;
@@ -54,6 +55,44 @@ namespace JalneTo.Tests
 
             Assert.Equal("GET /v8/mobile/SearchBillers?searchText=Water bearer old  ", seen[0]);
             Assert.Equal("POST /v8/mobile/LocateAccount bearer old application/json {\"account_num\":\"1\"}", seen[1]);
+        }
+
+        [Fact]
+        public async Task RequestMadeWhileBusyLeavesTheRunningOneAlone()
+        {
+            await SignIn(DateTime.UtcNow.AddHours(1));
+            using var listener = new Listener((request, body) =>
+            {
+                Thread.Sleep(500);
+                return (200, "{\"success\":true,\"data\":\"first\"}");
+            });
+            var executer = new HttpRequestExecuter();
+
+            var first = executer.MakeRequest(new HttpRequestCall(new DefaultMobileAPIRequest("Accounts", HttpRequest.HttpMethod.Get), new CommonResponseHandler<string>()));
+            var second = await executer.MakeRequest(new HttpRequestCall(new DefaultMobileAPIRequest("Accounts", HttpRequest.HttpMethod.Get), new CommonResponseHandler<string>()));
+
+            Assert.Equal(HttpRequestExecuter.API_EXCEPTION_ERROR_CODE, second.ErrorCode);
+            Assert.Same(first, await Task.WhenAny(first, Task.Delay(10000)));
+            Assert.Equal("first", (await first).Result);
+        }
+
+        [Fact]
+        public async Task ServerThatNeverAnswersEndsInAnError()
+        {
+            await SignIn(DateTime.UtcNow.AddHours(1));
+            using var answer = new ManualResetEventSlim();
+            using var listener = new Listener((request, body) =>
+            {
+                answer.Wait(TimeSpan.FromSeconds(45));
+                return (200, "");
+            });
+
+            var call = new HttpRequestExecuter().MakeRequest(new HttpRequestCall(new DefaultMobileAPIRequest("Accounts", HttpRequest.HttpMethod.Get), new CommonResponseHandler<string>()));
+            var done = await Task.WhenAny(call, Task.Delay(40000));
+            answer.Set();
+
+            Assert.Same(call, done);
+            Assert.Equal(HttpRequestExecuter.API_EXCEPTION_ERROR_CODE, (await call).ErrorCode);
         }
 
         [Fact]
@@ -116,6 +155,11 @@ namespace JalneTo.Tests
             UserSessionRepository.ClearSession();
             Assert.Null(await UserSessionRepository.GetCurrentSession());
             Assert.Null((await UserSessionRepository.GetRenewCredentials()).Email);
+
+            // A session without a refresh token is stored too.
+            await UserSessionRepository.SaveSession(new UserSessionModel { Email = "ann@example.com", AccessToken = "bare" });
+            UserSessionRepository.ClearCurrentSession();
+            Assert.Equal("bare", (await UserSessionRepository.GetCurrentSession()).AccessToken);
         }
     }
 }

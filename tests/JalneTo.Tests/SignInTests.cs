@@ -220,7 +220,7 @@ namespace JalneTo.Tests
         }
 
         [Fact]
-        public async Task EmptyEmailOnForgotPasswordIsRequiredThenTheCodeGoesByEmail()
+        public async Task EmptyOrUnknownEmailOnForgotPasswordIsRefusedThenTheCodeGoesByEmail()
         {
             using var phone = new Phone();
             Seed(phone);
@@ -231,10 +231,19 @@ namespace JalneTo.Tests
             Assert.Equal(string.Format(Strings.REQUIRD_FEILD_EXPERESSION, Strings.LabelTextEmail), await Ok());
 
             await Phone.WaitFor<ForgotPasswordView>();
+            const string unknown = "We could not find an account with this e-mail address or phone number.";
+            forgot.UserData = "nobody@example.com";
+            forgot.SendOneTimesPasswordCommand.Execute(null);
+            Assert.Equal(unknown, await Ok());
+            await Phone.Until(() => TestPhone.Dialogs.Any(dialog => dialog.Message == unknown));
+
+            await Phone.WaitFor<ForgotPasswordView>();
             forgot.UserData = Phone.Email;
             forgot.SendOneTimesPasswordCommand.Execute(null);
             await Phone.WaitFor<ValidateVerificationCodeView>();
             Assert.Equal($"A verification code was sent to {Phone.Email}.", TestPhone.Dialogs.Last().Message);
+            // No code page was opened for the unknown address.
+            Assert.Single(Phone.Shown.Navigation.NavigationStack.OfType<ValidateVerificationCodeView>());
             lock (phone.Api.State)
                 Assert.NotNull(phone.Api.State.LastMessageTo(Phone.Email).Code);
         }

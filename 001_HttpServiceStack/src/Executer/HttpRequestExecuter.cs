@@ -15,8 +15,8 @@ namespace HttpServiceStack.Executer
 	public delegate void ResponseDelegate(HttpRequestCallResult httpRequestCallResult);
 
 	/// <summary>
-	/// Runs one request at a time; a second MakeRequest while busy fails through the catch and
-	/// reports to the current call's handler.
+	/// Runs one request at a time; a second MakeRequest while busy fails at once and reports to
+	/// its own handler, leaving the running request alone.
 	/// </summary>
 	public class HttpRequestExecuter
 	{
@@ -57,13 +57,16 @@ namespace HttpServiceStack.Executer
 		/// </summary>
 		public async Task<HttpRequestCallResult> MakeRequest(HttpRequestCall mcdDECall)
 		{
+			if (IsBusy)
+			{
+				// Kept out of the try, whose catch and finally would report to and clean up the
+				// running request.
+				mcdDECall.HttpResponseHandler.ProcessError(API_EXCEPTION_ERROR_CODE, "Executer busy loading another request.");
+				return mcdDECall.HttpResponseHandler.ResponseFinished();
+			}
+
 			try
 			{
-				if (IsBusy)
-				{
-					throw new Exception("Executer busy loading another request.");
-				}
-
 				IsBusy = true;
 
                 if (!CrossConnectivity.Current.IsConnected)
@@ -172,9 +175,14 @@ namespace HttpServiceStack.Executer
 			    {
                     asynchronousResult = GetResponse();
 			    }
-                // Waits with no timeout; a callback must always call Set, which the finally blocks
-                // and catches ensure.
-                _waitRequest.WaitOne();
+                // A callback must always call Set, which the finally blocks and catches ensure. A
+                // request with no answer by the timeout is aborted; its callback then reports the
+                // failure and calls Set.
+                if (!_waitRequest.WaitOne(_defaultTimeout))
+                {
+                    _httpWebRequest.Abort();
+                    _waitRequest.WaitOne();
+                }
 				return asynchronousResult;
 			}
 			catch (Exception ex)
@@ -223,6 +231,11 @@ namespace HttpServiceStack.Executer
                 if (_httpRequestCall.HttpResponseHandler.ProcessResponse((int)httpWebResponse.StatusCode, GetHeaders(httpWebResponse)))
                 {
                     ReadAPIResponse(httpWebResponse);
+                }
+                else
+                {
+                    // The body is not read, so the response is closed here to release its connection.
+                    httpWebResponse.Close();
                 }
             }
             catch (Exception ex)

@@ -195,8 +195,8 @@ namespace JalneTo.ViewModel.Authentication
                         return;
                     }
 
-                    // The code-entry page is opened whether or not the result carries an error,
-                    // and also when result is null. Any error text is shown first.
+                    // The server's text is shown first; the code-entry page is opened only when
+                    // a code was sent.
                     CommandResult result = await new CustomerApiRequestExecuter(_navigation).ForgotPassword(ForgotPasswordCommand);
                     HideAPIIndicator();
                     if (result != null)
@@ -206,7 +206,11 @@ namespace JalneTo.ViewModel.Authentication
                             await Dialog.ShowInformationDialog(Strings.PopHeaderResetPasswordMessage, result.Error);
                         }
                     }
-                    
+                    if (result == null || !result.Status)
+                    {
+                        return;
+                    }
+
                     ValidateVerificationCodeView view = new ValidateVerificationCodeView(ForgotPasswordCommand, result);
                     await _navigation.PushAsync(view);
                     return;
@@ -216,9 +220,6 @@ namespace JalneTo.ViewModel.Authentication
             {
                 HideAPIIndicator();
                 await Dialog.ShowErrorDialogAsync(Strings.ErrorMessageOopsSomethingWentWrong, ex.StackTrace);
-                // After the dialog the exception is rethrown, so it propagates out of the
-                // command's async lambda.
-                throw;
             }
         }
 

@@ -85,8 +85,8 @@ namespace JalneTo.ViewModel.Payment
         }
 
         /// <summary>
-        /// Scheduled variant: the autopay setting is always hidden and the status title is
-        /// overwritten after binding, so the order of the last two steps matters.
+        /// Scheduled variant: the autopay setting is always hidden and, without an error, the status
+        /// title is overwritten after binding, so the order of the last two steps matters.
         /// </summary>
         public TransactionSummaryViewModel(INavigation navigation, CheckoutCartResponseModel checkoutCartResponse, string errorMessage, DateTime scheduledDate)
         {
@@ -119,9 +119,9 @@ namespace JalneTo.ViewModel.Payment
 
             BindTransactionDetails(checkoutCartResponse, errorMessage);
             // This must come after BindTransactionDetails, which sets the successful or failed
-            // title. A scheduled payment with an error message still ends up with the scheduled
-            // title.
-            TransactionStatusMessage = Strings.TransactionStatusTitleScheduled;
+            // title. A scheduled payment with an error message keeps the failed title.
+            if (string.IsNullOrEmpty(errorMessage))
+                TransactionStatusMessage = Strings.TransactionStatusTitleScheduled;
         }
 
         #region Properties

@@ -158,8 +158,8 @@ namespace JalneTo.ViewModel.Wallet
         }
 
         /// <summary>
-        /// The button comes back disabled on every read, because the getter resets IsButtonEnabled
-        /// to false on the cached instance.
+        /// The getter resets IsButtonEnabled to false on every read; UcRoundedButton shows the flag
+        /// inverted, so the button stays enabled.
         /// </summary>
         public UcRoundedButtonViewModel UcRoundedButtonConfirm
         {

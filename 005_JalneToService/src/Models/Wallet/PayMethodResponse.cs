@@ -9,11 +9,8 @@ namespace JalneTo.Service.Models.Wallet
     /// </summary>
     public class PayMethodResponse
     {
-        /// <summary>
-        /// Declared int, while other contracts use long for wallet_id, so large ids overflow here.
-        /// </summary>
         [JsonProperty("wallet_id")]
-        public int WalletId { get; set; }
+        public long WalletId { get; set; }
 
         [JsonProperty("bank_name")]
         public string BankName { get; set; }

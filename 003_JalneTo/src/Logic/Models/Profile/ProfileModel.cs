@@ -189,9 +189,8 @@ namespace JalneTo.Logic.Models.Profile
             set
             {
                 SetValue(ref _originalMobileNumber, value);
-                // Requires _mobileNumber to be non-null, which holds once MobileNumber has been
-                // assigned.
-                var newMobileNumber = new string(_mobileNumber.ToCharArray().Where(char.IsDigit).ToArray());
+                // _mobileNumber is still null when the model was made without a user.
+                var newMobileNumber = new string((_mobileNumber ?? string.Empty).ToCharArray().Where(char.IsDigit).ToArray());
                 var oldMObileNumber = string.IsNullOrEmpty(_originalMobileNumber)
                     ? null
                     : new string(_originalMobileNumber.ToCharArray().Where(char.IsDigit).ToArray());
